@@ -1,0 +1,7 @@
+using System.Windows;
+
+namespace de.BrileTia.NetInfoman.Permissions {
+	partial class App : Application {
+
+	}
+}

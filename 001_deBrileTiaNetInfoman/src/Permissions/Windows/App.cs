@@ -1,0 +1,11 @@
+using System.Windows;
+
+namespace de.BrileTia.NetInfoman.Permissions.Windows {
+	/// <summary>
+	/// Application subclass in its own namespace, separate from the partial App.
+	/// </summary>
+	class App : Application
+
+	{
+	}
+}

@@ -1,0 +1,832 @@
+internal class Module1
+{
+	[System.Runtime.InteropServices.DllImport("msvcrt.dll", EntryPoint = "malloc", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, SetLastError = true)]
+	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
+	[System.Security.SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void* malloc(uint p0);
+
+	[System.Runtime.InteropServices.DllImport("msvcrt.dll", EntryPoint = "memset", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, SetLastError = true)]
+	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
+	[System.Security.SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void* memset(void* p0, int p1, uint p2);
+
+	[System.Runtime.InteropServices.DllImport("msvcrt.dll", EntryPoint = "free", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, SetLastError = true)]
+	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
+	[System.Security.SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void free(void* p0);
+
+	[System.Runtime.InteropServices.DllImport("msvcrt.dll", EntryPoint = "strcpy_s", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, SetLastError = true)]
+	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
+	[System.Security.SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int strcpy_s(sbyte* p0, uint p1, sbyte* p2);
+
+	/// <summary>
+	/// The file name is taken from the FileStream beneath the reader's stream, so this needs the
+	/// reader to be backed by an open FileStream.
+	/// </summary>
+	internal static unsafe string GetIniFileName(tagINIFile* @file)
+	{
+		global::System.String @string = ((global::System.IO.FileStream)GetIniRootMember(@file).BaseStream).Name;
+		return @string;
+	}
+
+	internal static unsafe int FastINI_Create(sbyte* fileName, int** filePtr)
+	{
+		tagINIFile* tag = (tagINIFile*)malloc(8u);
+		// The handle block is 8 bytes: offset 0 holds a GCHandle to the INIReaderWriter, offset 4
+		// a GCHandle to the last exception. Only the first 4 bytes are zeroed before both slots
+		// are overwritten, and storing each handle as a 32-bit int assumes a 32-bit process.
+		memset(tag, 0, 4u);
+		*(int*)tag = (int)global::System.Runtime.InteropServices.GCHandle.ToIntPtr(global::System.Runtime.InteropServices.GCHandle.Alloc(null));
+		*(int*)((nint)tag + 4) = (int)global::System.Runtime.InteropServices.GCHandle.ToIntPtr(global::System.Runtime.InteropServices.GCHandle.Alloc(null));
+		*filePtr = (int*)tag;
+		try
+		{
+			SetIniRoot(tag, new global::de.BrileTia.Core.IO.INIReaderWriter(new global::System.String(fileName)));
+		}
+		catch (global::System.Exception exception)
+		{
+			// Failures are never thrown across to the native side; the exception is parked in the
+			// slot at offset 4 and the call returns 0.
+			SetExceptionRoot((void*)((nint)tag + 4), exception);
+			return 0;
+		}
+		return 1;
+	}
+
+	internal static unsafe int FastINI_CreateAndRead(sbyte* fileName, int** filePtr)
+	{
+		int result;
+		// The read is skipped when creation failed; *filePtr is still set in that case and must
+		// still be disposed.
+		if (FastINI_Create(fileName, filePtr) != 0)
+		{
+			result = FastINI_Read(*filePtr);
+		}
+		else
+		{
+			result = 0;
+		}
+		return result;
+	}
+
+	internal static unsafe void FastINI_Dispose(int** ini)
+	{
+		if (ini == null)
+		{
+			return;
+		}
+		// Both a null pointer-to-handle and a null handle are accepted, so disposing twice is
+		// harmless once *ini has been cleared.
+		tagINIFile* ptr = (tagINIFile*)(*ini);
+		if (ptr == null)
+		{
+			return;
+		}
+		global::System.IDisposable disposable = GetIniRootValue(ptr);
+		if (disposable != null)
+		{
+			disposable.Dispose();
+		}
+		// The handle targets are cleared before the handles are freed, and the handles before the
+		// block, because each freeing step reads the handle values out of the block.
+		SetExceptionRoot((void*)((nint)ptr + 4), null);
+		SetIniRoot(ptr, null);
+		global::System.Runtime.InteropServices.GCHandle.FromIntPtr(new global::System.IntPtr(*(int*)ptr)).Free();
+		global::System.Runtime.InteropServices.GCHandle.FromIntPtr(new global::System.IntPtr(*(int*)((nint)ptr + 4))).Free();
+		free(ptr);
+		*ini = null;
+	}
+
+	internal static unsafe int FastINI_Read(int* ini)
+	{
+		tagINIFile* ptr = (tagINIFile*)ini;
+		if (ptr == null)
+		{
+			return 0;
+		}
+		try
+		{
+			GetIniRootMember(ptr).Read();
+		}
+		catch (global::System.Exception exception)
+		{
+			SetExceptionRoot((void*)((nint)ptr + 4), exception);
+			return 0;
+		}
+		return 1;
+	}
+
+	internal static unsafe int FastINI_GetValue(int* ini, sbyte* group, sbyte* prop, sbyte* targetOutput, int targetOutputLength)
+	{
+		tagINIFile* ptr = (tagINIFile*)ini;
+		if (ptr == null)
+		{
+			return 0;
+		}
+		global::System.String @string = null;
+		try
+		{
+			global::System.String value = new global::System.String(group);
+			global::System.String value2 = new global::System.String(prop);
+			@string = GetIniRootMember(ptr).GetValue<global::System.String>(value, value2);
+			// Output is copied only when the caller passes a non-null buffer of non-zero length; a
+			// missing value also leaves the buffer untouched but still returns 1.
+			ManagedStringToNativeString(@string, targetOutput, targetOutputLength);
+		}
+		catch (global::System.Exception exception)
+		{
+			SetExceptionRoot((void*)((nint)ptr + 4), exception);
+			return 0;
+		}
+		return 1;
+	}
+
+	internal static unsafe int FastINI_GetValueInt(int* ini, sbyte* group, sbyte* prop, int* targetOutput)
+	{
+		tagINIFile* ptr = (tagINIFile*)ini;
+		if (ptr == null)
+		{
+			return 0;
+		}
+		try
+		{
+			global::de.BrileTia.Core.IO.INIReaderWriter iNIReaderWriter = GetIniRootMember(ptr);
+			global::System.String value = new global::System.String(group);
+			global::System.String propName = new global::System.String(prop);
+			int value2 = iNIReaderWriter.GetValue<int>(value, propName);
+			*targetOutput = value2;
+		}
+		catch (global::System.Exception exception)
+		{
+			SetExceptionRoot((void*)((nint)ptr + 4), exception);
+			return 0;
+		}
+		return 1;
+	}
+
+	internal static unsafe int FastINI_GetValueDouble(int* ini, sbyte* group, sbyte* prop, double* targetOutput)
+	{
+		tagINIFile* ptr = (tagINIFile*)ini;
+		if (ptr == null)
+		{
+			return 0;
+		}
+		try
+		{
+			global::de.BrileTia.Core.IO.INIReaderWriter iNIReaderWriter = GetIniRootMember(ptr);
+			global::System.String value = new global::System.String(group);
+			global::System.String propName = new global::System.String(prop);
+			double value2 = iNIReaderWriter.GetValue<double>(value, propName);
+			*targetOutput = value2;
+		}
+		catch (global::System.Exception exception)
+		{
+			SetExceptionRoot((void*)((nint)ptr + 4), exception);
+			return 0;
+		}
+		return 1;
+	}
+
+	/// <summary>
+	/// The plain setters only change the in-memory data and report no result; nothing reaches disk
+	/// until FastINI_Write, and exceptions here are not caught.
+	/// </summary>
+	internal static unsafe void FastINI_SetValue(int* ini, sbyte* group, sbyte* prop, sbyte* value)
+	{
+		tagINIFile* ptr = (tagINIFile*)ini;
+		if (ptr == null)
+		{
+			return;
+		}
+		GetIniRootMember(ptr).AddSetValue(new global::System.String(group), new global::System.String(prop), (object)new global::System.String(value));
+	}
+
+	internal static unsafe void FastINI_SetValueInt(int* ini, sbyte* group, sbyte* prop, int value)
+	{
+		tagINIFile* ptr = (tagINIFile*)ini;
+		if (ptr == null)
+		{
+			return;
+		}
+		GetIniRootMember(ptr).AddSetValue(new global::System.String(group), new global::System.String(prop), (object)value);
+	}
+
+	internal static unsafe void FastINI_SetValueDouble(int* ini, sbyte* group, sbyte* prop, double value)
+	{
+		tagINIFile* ptr = (tagINIFile*)ini;
+		if (ptr == null)
+		{
+			return;
+		}
+		GetIniRootMember(ptr).AddSetValue(new global::System.String(group), new global::System.String(prop), (object)value);
+	}
+
+	internal static unsafe int FastINI_SetValueAutoSave(int* ini, sbyte* group, sbyte* prop, sbyte* value)
+	{
+		global::System.String string3 = null;
+		global::System.String text = null;
+		global::System.String string4 = null;
+		global::de.BrileTia.Core.IO.WindowsIniFile windowsIniFile = null;
+		tagINIFile* ptr = (tagINIFile*)ini;
+		int result;
+		if (ptr == null)
+		{
+			result = 0;
+		}
+		else
+		{
+			string4 = new global::System.String(group);
+			text = new global::System.String(prop);
+			string3 = new global::System.String(value);
+			// Only a changed value is written. The cached reader is updated and the single key is
+			// written straight into the file by name, so the rest of the in-memory data is not
+			// saved. Exceptions in these AutoSave methods are not caught.
+			if (GetIniRootMember(ptr).GetValue<global::System.String>(string4, text) != string3)
+			{
+				GetIniRootMember(ptr).AddSetValue(string4, text, (object)string3);
+				windowsIniFile = new global::de.BrileTia.Core.IO.WindowsIniFile(GetIniFileName(ptr));
+				int result2;
+				if (windowsIniFile.WriteValue(string4, text, string3))
+				{
+					result2 = 1;
+				}
+				else
+				{
+					result2 = 0;
+				}
+				result = result2;
+			}
+			else
+			{
+				result = 1;
+			}
+		}
+		return result;
+	}
+
+	internal static unsafe int FastINI_SetValueIntAutoSave(int* ini, sbyte* group, sbyte* prop, int value)
+	{
+		global::System.String text = null;
+		global::System.String text2 = null;
+		global::System.String string3 = null;
+		global::de.BrileTia.Core.IO.WindowsIniFile windowsIniFile = null;
+		tagINIFile* ptr = (tagINIFile*)ini;
+		int result;
+		if (ptr == null)
+		{
+			result = 0;
+		}
+		else
+		{
+			text = new global::System.String(group);
+			text2 = new global::System.String(prop);
+			// The default passed is value - 1 so that a missing key never compares equal to value
+			// and is always written; for value 5 a missing key yields 4, which differs from 5.
+			if (GetIniRootMember(ptr).GetValue<int>(text, text2, value - 1) != value)
+			{
+				GetIniRootMember(ptr).AddSetValue(text, text2, (object)value);
+				// The file gets the current-culture ToString text, so a double such as 1.5 may be
+				// written with a comma as separator.
+				string3 = value.ToString();
+				windowsIniFile = new global::de.BrileTia.Core.IO.WindowsIniFile(GetIniFileName(ptr));
+				int result2;
+				if (windowsIniFile.WriteValue(text, text2, string3))
+				{
+					result2 = 1;
+				}
+				else
+				{
+					result2 = 0;
+				}
+				result = result2;
+			}
+			else
+			{
+				result = 1;
+			}
+		}
+		return result;
+	}
+
+	internal static unsafe int FastINI_SetValueDoubleAutoSave(int* ini, sbyte* group, sbyte* prop, double value)
+	{
+		global::System.String text = null;
+		global::System.String text2 = null;
+		global::System.String string3 = null;
+		global::de.BrileTia.Core.IO.WindowsIniFile windowsIniFile = null;
+		tagINIFile* ptr = (tagINIFile*)ini;
+		int result;
+		if (ptr == null)
+		{
+			result = 0;
+		}
+		else
+		{
+			text = new global::System.String(group);
+			text2 = new global::System.String(prop);
+			// Same missing-key default as the int version: for 2.5 a missing key yields 1.5.
+			if (GetIniRootMember(ptr).GetValue<double>(text, text2, value - 1.0) != value)
+			{
+				GetIniRootMember(ptr).AddSetValue(text, text2, (object)value);
+				string3 = value.ToString();
+				windowsIniFile = new global::de.BrileTia.Core.IO.WindowsIniFile(GetIniFileName(ptr));
+				int result2;
+				if (windowsIniFile.WriteValue(text, text2, string3))
+				{
+					result2 = 1;
+				}
+				else
+				{
+					result2 = 0;
+				}
+				result = result2;
+			}
+			else
+			{
+				result = 1;
+			}
+		}
+		return result;
+	}
+
+	internal static unsafe int FastINI_Write(int* ini)
+	{
+		tagINIFile* ptr = (tagINIFile*)ini;
+		if (ptr == null)
+		{
+			return 0;
+		}
+		try
+		{
+			GetIniRootMember(ptr).Save();
+		}
+		catch (global::System.Exception exception)
+		{
+			SetExceptionRoot((void*)((nint)ptr + 4), exception);
+			return 0;
+		}
+		return 1;
+	}
+
+	internal static unsafe int FastINI_GetLastException(int* ini, sbyte* targetOutput, int targetOutputLength, int includeStackTrace)
+	{
+		string text = null;
+		tagINIFile* ptr = (tagINIFile*)ini;
+		int result;
+		if (ptr == null)
+		{
+			result = 0;
+		}
+		else if (GetExceptionRootValue((void*)((nint)ptr + 4)) != null)
+		{
+			string text2;
+			// Only exactly 1 gives the full text with stack trace; any other value gives just the
+			// message.
+			if (includeStackTrace == 1)
+			{
+				text2 = GetExceptionRootMember((void*)((nint)ptr + 4)).ToString();
+			}
+			else
+			{
+				text2 = GetExceptionRootMember((void*)((nint)ptr + 4)).Message;
+			}
+			text = text2;
+			ManagedStringToNativeString(text, targetOutput, targetOutputLength);
+			SetExceptionRoot((void*)((nint)ptr + 4), null);
+			result = 1;
+		}
+		else
+		{
+			result = 0;
+		}
+		return result;
+	}
+
+	/// <summary>
+	/// The Get...Member and Get...Value pairs do the same thing: they read the GCHandle stored at
+	/// the given address and cast its target.
+	/// </summary>
+	[System.Security.SecuritySafeCritical]
+	internal static unsafe global::System.Exception GetExceptionRootMember(void* s)
+	{
+		global::System.Runtime.InteropServices.GCHandle handle = (global::System.Runtime.InteropServices.GCHandle)(new global::System.IntPtr(*(int*)s));
+		global::System.Exception result = (global::System.Exception)handle.Target;
+		return result;
+	}
+
+	[System.Security.SecuritySafeCritical]
+	internal static unsafe global::System.Exception GetExceptionRootValue(void* s)
+	{
+		global::System.Runtime.InteropServices.GCHandle handle = (global::System.Runtime.InteropServices.GCHandle)(new global::System.IntPtr(*(int*)s));
+		global::System.Exception result = (global::System.Exception)handle.Target;
+		return result;
+	}
+
+	[System.Security.SecurityCritical]
+	[global::System.Diagnostics.DebuggerStepThrough]
+	internal static unsafe void* SetExceptionRoot(void* s, global::System.Exception t)
+	{
+		global::System.Runtime.InteropServices.GCHandle handle = (global::System.Runtime.InteropServices.GCHandle)(new global::System.IntPtr(*(int*)s));
+		handle.Target = t;
+		return s;
+	}
+
+	[System.Security.SecuritySafeCritical]
+	internal static unsafe global::de.BrileTia.Core.IO.INIReaderWriter GetIniRootMember(void* s)
+	{
+		global::System.Runtime.InteropServices.GCHandle handle = (global::System.Runtime.InteropServices.GCHandle)(new global::System.IntPtr(*(int*)s));
+		global::de.BrileTia.Core.IO.INIReaderWriter result = (global::de.BrileTia.Core.IO.INIReaderWriter)handle.Target;
+		return result;
+	}
+
+	[System.Security.SecuritySafeCritical]
+	internal static unsafe global::de.BrileTia.Core.IO.INIReaderWriter GetIniRootValue(void* s)
+	{
+		global::System.Runtime.InteropServices.GCHandle handle = (global::System.Runtime.InteropServices.GCHandle)(new global::System.IntPtr(*(int*)s));
+		global::de.BrileTia.Core.IO.INIReaderWriter result = (global::de.BrileTia.Core.IO.INIReaderWriter)handle.Target;
+		return result;
+	}
+
+	[System.Security.SecurityCritical]
+	[global::System.Diagnostics.DebuggerStepThrough]
+	internal static unsafe void* SetIniRoot(void* s, global::de.BrileTia.Core.IO.INIReaderWriter t)
+	{
+		global::System.Runtime.InteropServices.GCHandle handle = (global::System.Runtime.InteropServices.GCHandle)(new global::System.IntPtr(*(int*)s));
+		handle.Target = t;
+		return s;
+	}
+
+	internal static unsafe void ManagedStringToNativeString(global::System.String str, sbyte* target, int targetLen)
+	{
+		if (target == null || str == null || targetLen == 0)
+		{
+			return;
+		}
+		// The text is converted to the ANSI code page; strcpy_s copies at most targetLen bytes
+		// including the terminator, and its return value is ignored.
+		global::System.IntPtr intPtr = global::System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(str);
+		strcpy_s(target, (uint)targetLen, (sbyte*)intPtr.ToPointer());
+		global::System.Runtime.InteropServices.Marshal.FreeHGlobal(intPtr);
+	}
+
+	/// <summary>
+	/// Checks the first three 4-byte slots of the callback struct, assuming 32-bit function
+	/// pointers. A single message is shown at the first empty slot; the caller is not told of the
+	/// failure in any other way.
+	/// </summary>
+	internal static unsafe void NULLCheckNetInfomanCallbacksStruct(tagNetInfomanCallbacks* callbacks)
+	{
+		int num = 0;
+		while ((uint)num < 3u)
+		{
+			int* slot = (int*)((nint)callbacks + (nint)num * 4);
+			if (*slot != 0)
+			{
+				num++;
+				continue;
+			}
+			global::System.Windows.Forms.MessageBox.Show("One ore more function pointer inside NetInfomanCallbacks structure were not set! Please set all references before calling NetInfoman_Init");
+			break;
+		}
+	}
+
+	internal static void NetInfoman_Shutdown()
+	{
+		global::de.BrileTia.NetInfoman.NativeApi.NetInfoman.Shutdown();
+	}
+
+	/// <summary>
+	/// The editor wrappers catch every exception and show it in a message box, so no managed
+	/// exception reaches the native caller. The IsOpen wrappers have no such guard.
+	/// </summary>
+	internal static unsafe void FilialEditor_Show(HWND__* parent, uint menuID)
+	{
+		try
+		{
+			global::System.IntPtr parent2 = new global::System.IntPtr((void*)parent);
+			global::de.BrileTia.NetInfoman.NativeApi.FilialadressenEditor.Show(parent2, menuID);
+		}
+		catch (global::System.Exception ex)
+		{
+			global::System.Windows.Forms.MessageBox.Show(ex.ToString());
+		}
+	}
+
+	internal static int FilialEditor_IsOpen()
+	{
+		int result;
+		if (global::de.BrileTia.NetInfoman.NativeApi.FilialadressenEditor.IsOpen())
+		{
+			result = 1;
+		}
+		else
+		{
+			result = 0;
+		}
+		return result;
+	}
+
+	internal static unsafe void FilialEditor_ShowDialog(HWND__* parent)
+	{
+		try
+		{
+			global::System.IntPtr parent2 = new global::System.IntPtr((void*)parent);
+			global::de.BrileTia.NetInfoman.NativeApi.FilialadressenEditor.ShowDialog(parent2);
+		}
+		catch (global::System.Exception ex)
+		{
+			global::System.Windows.Forms.MessageBox.Show(ex.ToString());
+		}
+	}
+
+	internal static unsafe void KundenEditor_Show(HWND__* parent, uint menuID)
+	{
+		try
+		{
+			global::System.IntPtr parent2 = new global::System.IntPtr((void*)parent);
+			global::de.BrileTia.NetInfoman.NativeApi.KundenEditor.Show(parent2, menuID);
+		}
+		catch (global::System.Exception ex)
+		{
+			global::System.Windows.Forms.MessageBox.Show(ex.ToString());
+		}
+	}
+
+	internal static int KundenEditor_IsOpen()
+	{
+		int result;
+		if (global::de.BrileTia.NetInfoman.NativeApi.KundenEditor.IsOpen())
+		{
+			result = 1;
+		}
+		else
+		{
+			result = 0;
+		}
+		return result;
+	}
+
+	internal static unsafe void KundenEditor_ShowDialog(HWND__* parent)
+	{
+		try
+		{
+			global::System.IntPtr parent2 = new global::System.IntPtr((void*)parent);
+			global::de.BrileTia.NetInfoman.NativeApi.KundenEditor.ShowDialog(parent2);
+		}
+		catch (global::System.Exception ex)
+		{
+			global::System.Windows.Forms.MessageBox.Show(ex.ToString());
+		}
+	}
+
+	internal static unsafe void LieferantenAdressdatenEditor_Show(HWND__* parent, uint menuID)
+	{
+		try
+		{
+			global::System.IntPtr parent2 = new global::System.IntPtr((void*)parent);
+			global::de.BrileTia.NetInfoman.NativeApi.LieferantenAdressdatenEditor.Show(parent2, menuID);
+		}
+		catch (global::System.Exception ex)
+		{
+			global::System.Windows.Forms.MessageBox.Show(ex.ToString());
+		}
+	}
+
+	internal static int LieferantenAdressdatenEditor_IsOpen()
+	{
+		int result;
+		if (global::de.BrileTia.NetInfoman.NativeApi.LieferantenAdressdatenEditor.IsOpen())
+		{
+			result = 1;
+		}
+		else
+		{
+			result = 0;
+		}
+		return result;
+	}
+
+	internal static unsafe void LieferantenAdressdatenEditor_ShowDialog(HWND__* parent)
+	{
+		try
+		{
+			global::System.IntPtr parent2 = new global::System.IntPtr((void*)parent);
+			global::de.BrileTia.NetInfoman.NativeApi.LieferantenAdressdatenEditor.ShowDialog(parent2);
+		}
+		catch (global::System.Exception ex)
+		{
+			global::System.Windows.Forms.MessageBox.Show(ex.ToString());
+		}
+	}
+
+	internal static unsafe void MengenschluesselEditor_Show(HWND__* parent, uint menuID)
+	{
+		try
+		{
+			global::System.IntPtr parent2 = new global::System.IntPtr((void*)parent);
+			global::de.BrileTia.NetInfoman.NativeApi.MengenschluesselEditor.Show(parent2, menuID);
+		}
+		catch (global::System.Exception ex)
+		{
+			global::System.Windows.Forms.MessageBox.Show(ex.ToString());
+		}
+	}
+
+	internal static int MengenschluesselEditor_IsOpen()
+	{
+		int result;
+		if (global::de.BrileTia.NetInfoman.NativeApi.MengenschluesselEditor.IsOpen())
+		{
+			result = 1;
+		}
+		else
+		{
+			result = 0;
+		}
+		return result;
+	}
+
+	internal static unsafe void MengenschluesselEditor_ShowDialog(HWND__* parent)
+	{
+		try
+		{
+			global::System.IntPtr parent2 = new global::System.IntPtr((void*)parent);
+			global::de.BrileTia.NetInfoman.NativeApi.MengenschluesselEditor.ShowDialog(parent2);
+		}
+		catch (global::System.Exception ex)
+		{
+			global::System.Windows.Forms.MessageBox.Show(ex.ToString());
+		}
+	}
+
+	internal static unsafe void MerkmalEditor_Show(HWND__* parent, uint menuID, int liste)
+	{
+		try
+		{
+			global::System.IntPtr parent2 = new global::System.IntPtr((void*)parent);
+			global::de.BrileTia.NetInfoman.NativeApi.MerkmalEditor.Show(parent2, menuID, liste);
+		}
+		catch (global::System.Exception ex)
+		{
+			global::System.Windows.Forms.MessageBox.Show(ex.ToString());
+		}
+	}
+
+	internal static int MerkmalEditor_IsOpen(int liste)
+	{
+		int result;
+		if (global::de.BrileTia.NetInfoman.NativeApi.MerkmalEditor.IsOpen(liste))
+		{
+			result = 1;
+		}
+		else
+		{
+			result = 0;
+		}
+		return result;
+	}
+
+	internal static unsafe void MerkmalEditor_ShowDialog(HWND__* parent, int liste)
+	{
+		try
+		{
+			global::System.IntPtr parent2 = new global::System.IntPtr((void*)parent);
+			global::de.BrileTia.NetInfoman.NativeApi.MerkmalEditor.ShowDialog(parent2, liste);
+		}
+		catch (global::System.Exception ex)
+		{
+			global::System.Windows.Forms.MessageBox.Show(ex.ToString());
+		}
+	}
+
+	internal static unsafe void VerkauferEditor_Show(HWND__* parent, uint menuID)
+	{
+		try
+		{
+			global::System.IntPtr parent2 = new global::System.IntPtr((void*)parent);
+			global::de.BrileTia.NetInfoman.NativeApi.VerkauferEditor.Show(parent2, menuID);
+		}
+		catch (global::System.Exception ex)
+		{
+			global::System.Windows.Forms.MessageBox.Show(ex.ToString());
+		}
+	}
+
+	internal static int VerkauferEditor_IsOpen()
+	{
+		int result;
+		if (global::de.BrileTia.NetInfoman.NativeApi.VerkauferEditor.IsOpen())
+		{
+			result = 1;
+		}
+		else
+		{
+			result = 0;
+		}
+		return result;
+	}
+
+	internal static unsafe void VerkauferEditor_ShowDialog(HWND__* parent)
+	{
+		try
+		{
+			global::System.IntPtr parent2 = new global::System.IntPtr((void*)parent);
+			global::de.BrileTia.NetInfoman.NativeApi.VerkauferEditor.ShowDialog(parent2);
+		}
+		catch (global::System.Exception ex)
+		{
+			global::System.Windows.Forms.MessageBox.Show(ex.ToString());
+		}
+	}
+
+	internal static unsafe void EinzelteilAnzeigen_Show(HWND__* parent, uint menuID, int* selectedIdent)
+	{
+		try
+		{
+			// A null pointer means no selected item, passed on as a null int?; otherwise the value
+			// is copied out before the call.
+			int? num;
+			if (selectedIdent != null)
+			{
+				int? num2 = new int?(*selectedIdent);
+				num = num2;
+			}
+			else
+			{
+				num = null;
+			}
+			int? selectedIdent2 = num;
+			global::System.IntPtr parent2 = new global::System.IntPtr((void*)parent);
+			global::de.BrileTia.NetInfoman.NativeApi.EinzelteilAnzeigen.Show(parent2, menuID, selectedIdent2);
+		}
+		catch (global::System.Exception ex)
+		{
+			global::System.Windows.Forms.MessageBox.Show(ex.ToString());
+		}
+	}
+
+	internal static int EinzelteilAnzeigen_IsOpen()
+	{
+		int result;
+		if (global::de.BrileTia.NetInfoman.NativeApi.EinzelteilAnzeigen.IsOpen())
+		{
+			result = 1;
+		}
+		else
+		{
+			result = 0;
+		}
+		return result;
+	}
+
+	internal static unsafe void EinzelteilAnzeigen_ShowDialog(HWND__* parent, int* selectedIdent)
+	{
+		try
+		{
+			int? num;
+			if (selectedIdent != null)
+			{
+				int? num2 = new int?(*selectedIdent);
+				num = num2;
+			}
+			else
+			{
+				num = null;
+			}
+			int? selectedIdent2 = num;
+			global::System.IntPtr parent2 = new global::System.IntPtr((void*)parent);
+			global::de.BrileTia.NetInfoman.NativeApi.EinzelteilAnzeigen.ShowDialog(parent2, selectedIdent2);
+		}
+		catch (global::System.Exception ex)
+		{
+			global::System.Windows.Forms.MessageBox.Show(ex.ToString());
+		}
+	}
+
+	internal static void NetInfoman_Dump()
+	{
+		global::de.BrileTia.NetInfoman.NativeApi.NetInfomanDumper.Dump();
+	}
+
+	internal static void SplashScreen_Show()
+	{
+		global::de.BrileTia.NetInfoman.NativeApi.SplashScreen.Show();
+	}
+
+	internal static void SplashScreen_Close()
+	{
+		global::de.BrileTia.NetInfoman.NativeApi.SplashScreen.Close();
+	}
+
+	/// <summary>
+	/// The native text is read as a null-terminated string in the ANSI code page; a null pointer
+	/// yields an empty string.
+	/// </summary>
+	internal static unsafe void SplashScreen_SetText(sbyte* str)
+	{
+		global::System.String text = null;
+		text = new global::System.String(str);
+		global::de.BrileTia.NetInfoman.NativeApi.SplashScreen.SetText(text);
+	}
+}
