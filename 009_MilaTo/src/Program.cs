@@ -85,9 +85,8 @@ namespace MilaTo
 
             // Save result
             var targetPath = Path.GetDirectoryName(targetFile);
-            // GetDirectoryName returns an empty string for a bare file name, which CreateDirectory
-            // rejects.
-            if (!Directory.Exists(targetPath))
+            // GetDirectoryName returns an empty string for a bare file name: nothing to create then.
+            if (!string.IsNullOrEmpty(targetPath) && !Directory.Exists(targetPath))
             {
                 Directory.CreateDirectory(targetPath);
             }
