@@ -10,7 +10,7 @@ namespace de.BrileTia.LSSafeGuardClient
     {
         public const string FileName = "LSSafeGuardFileTracker.dba";
         
-        public static readonly string FilePath = Path.Combine(Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName), FileName); 
+        public static readonly string FilePath = Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetEntryAssembly().Location), FileName); 
 
         private Dictionary<string, FileInfo> _Files;
 

@@ -12,7 +12,7 @@ namespace de.BrileTia.LSSafeGuardClient
     {
         public const string FileName = "LSSafeGuardConfig.xml";
         
-        public static readonly string ConfigFile = Path.Combine(Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName), FileName);
+        public static readonly string ConfigFile = Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetEntryAssembly().Location), FileName);
         public string AccessToken { get; set; } = string.Empty;
         public bool AdvancedLogging { get; set; } = false;
         [XmlIgnore]

@@ -25,7 +25,7 @@ namespace de.BrileTia.LSSafeGuardClient
         }
 
         public static string LogFileName => DateTime.Now.ToString("yyyyMMdd") + LogFileNameSufix;
-        public static string LSLogFilePath => Path.Combine(Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName), LogFileName);
+        public static string LSLogFilePath => Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetEntryAssembly().Location), LogFileName);
 
         public static void WriteLog(string message, EventLogEntryType type = EventLogEntryType.Information)
         {

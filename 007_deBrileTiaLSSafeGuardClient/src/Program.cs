@@ -95,7 +95,7 @@ namespace de.BrileTia.LSSafeGuardClient
         {
             try
             {
-                var logFile = Path.Combine(Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName), DateTime.Now.ToString("yyyyMMddhhmm") + "_panic.log");
+                var logFile = Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetEntryAssembly().Location), DateTime.Now.ToString("yyyyMMddhhmm") + "_panic.log");
                 File.WriteAllText(logFile, e.ExceptionObject.ToString());
             } catch(Exception)
             {
@@ -125,6 +125,8 @@ namespace de.BrileTia.LSSafeGuardClient
                     ServiceHelper.StopService();
                 else if (CommandLineArgument.ContainsKey("isrunning"))
                     Environment.Exit(ServiceHelper.IsRunning() ? 1 : 0);
+                else if (CommandLineArgument.ContainsKey("console"))
+                    Run();
                 else
                     return false;
 
@@ -146,7 +148,7 @@ namespace de.BrileTia.LSSafeGuardClient
                 {
                     // redirect console output to a file, since a service process has no console
                     outputStream = File.OpenWrite(filePath);
-                    StreamWriter writer = new StreamWriter(outputStream);
+                    StreamWriter writer = new StreamWriter(outputStream) { AutoFlush = true };
                     Console.SetOut(writer);
                 }
                 

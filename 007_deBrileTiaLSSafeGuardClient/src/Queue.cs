@@ -102,7 +102,7 @@ namespace de.BrileTia.LSSafeGuardClient
 
             foreach (string s in config.FileBlacklist)
             {
-                if (s.IndexOf(toCheck, StringComparison.OrdinalIgnoreCase) >= 0)
+                if (toCheck.IndexOf(s, StringComparison.OrdinalIgnoreCase) >= 0)
                     return true;
             }
             return false;
