@@ -161,6 +161,8 @@ namespace ConfigCreator
                 foreach (string timedFile in timedSyncFiles.Items)
                     loadedConfig.TimedUploads.Files.Add(timedFile);
             }
+            else
+                loadedConfig.TimedUploads = null;
 
             loadedConfig.FileBlacklist = new List<string>();
             foreach (string blacklisted in blacklist.Items)
