@@ -9,7 +9,7 @@ namespace de.BrileTia.PIM.Objects
     public class ArtikelMerkmal : HasMerkmalBase
     {
         [Mappable("idArtikel")]
-        [Relation(typeof(Artikel), nameof(ID))]
+        [Relation(typeof(Artikel), nameof(Artikel.ID))]
         public override long ForeignKey { get; set; }
 
         [Mappable("idMerkmal")]

@@ -25,7 +25,7 @@ namespace de.BrileTia.PIM.Objects
       // ImageType, separated by semicolons.
       sb.Append("IMG|");
 
-      JoinHelper.Join(
+      de.BrileTia.Core.Text.JoinHelper.Join(
         GetFileExtensionsList(),
         () => sb.Append(";"),
         e =>

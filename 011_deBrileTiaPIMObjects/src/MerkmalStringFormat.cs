@@ -9,5 +9,6 @@ namespace de.BrileTia.PIM.Objects
         Langtext,
         KurztextStrichLangtext,
         LangtextInKlammernKurztext,
+        TitleCase,
     }
 }

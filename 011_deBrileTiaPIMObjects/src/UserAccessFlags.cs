@@ -43,7 +43,7 @@ namespace de.BrileTia.PIM.Objects
         /// This description is the same as the one for DouplicateEAN, so the two rights show the
         /// same label wherever the descriptions are displayed.
         /// </summary>
-        [LSDescription("Doppelte EANs")]
+        [LSDescription("Beschreibungsgenerator")]
         DescriptionGenerator = 32768,
         [LSDescription("String Editor")]
         StringEditor = 65536,

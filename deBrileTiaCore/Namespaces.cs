@@ -1,0 +1,5 @@
+// Namespaces that the suite's files import without using anything from them.
+namespace de.BrileTia.Core.Day { internal static class NamespaceMarker { } }
+namespace de.BrileTia.Core.Log { internal static class NamespaceMarker { } }
+namespace de.BrileTia.Core.LSNet.Web { internal static class NamespaceMarker { } }
+namespace de.BrileTia.Core.Utility { internal static class NamespaceMarker { } }
