@@ -3,3 +3,6 @@ namespace de.BrileTia.Core.Day { internal static class NamespaceMarker { } }
 namespace de.BrileTia.Core.Log { internal static class NamespaceMarker { } }
 namespace de.BrileTia.Core.LSNet.Web { internal static class NamespaceMarker { } }
 namespace de.BrileTia.Core.Utility { internal static class NamespaceMarker { } }
+namespace de.BrileTia.Core.Collections { internal static class NamespaceMarker { } }
+namespace de.BrileTia.Core.Encryption { internal static class NamespaceMarker { } }
+namespace de.BrileTia.Core.Xml { internal static class NamespaceMarker { } }

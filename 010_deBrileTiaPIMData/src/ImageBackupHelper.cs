@@ -55,6 +55,7 @@ namespace de.BrileTia.PIM.Data
 					{
 						FieldCollection.FromMappableObject<VariationPicture>(nameof(VariationPicture.ID), nameof(VariationPicture.Name), nameof(VariationPicture.Type), nameof(VariationPicture.IstHauptbild)),
 						FieldCollection.FromMappableObject<ArtikelVariation>(nameof(ArtikelVariation.GTIN), nameof(ArtikelVariation.SKU), nameof(ArtikelVariation.ID)),
+						FieldCollection.FromMappableObject<Lieferant>(nameof(Lieferant.ID), nameof(Lieferant.Kurzname), nameof(Lieferant.Name)),
 					},
 					From = new JoinBuilder()
 					{

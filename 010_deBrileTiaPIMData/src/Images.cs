@@ -59,7 +59,7 @@ namespace de.BrileTia.PIM.Data
 		{
 			switch (targetType)
 			{
-				case ImageType.JPG:
+				case ImageType.JPEG:
 					return ImageFormat.Jpeg;
 
 				case ImageType.PNG:

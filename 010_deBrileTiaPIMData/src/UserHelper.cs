@@ -28,7 +28,7 @@ namespace de.BrileTia.PIM.Data
                 sb.Where = and;
             }
             var fvc = InBuilder<long>.CreateFromMappableObject<T>(supplierIDPropertyName, liefIDList);
-            if (type == SupplierAccessLimitType.Exclude) { fvc.IsNot = true; }
+            if (type == SupplierAccessLimitType.Blacklist) { fvc.IsNot = true; }
             and.Add(fvc);
             return sb;
         }
