@@ -6,3 +6,4 @@ namespace de.BrileTia.Core.Utility { internal static class NamespaceMarker { } }
 namespace de.BrileTia.Core.Collections { internal static class NamespaceMarker { } }
 namespace de.BrileTia.Core.Encryption { internal static class NamespaceMarker { } }
 namespace de.BrileTia.Core.Xml { internal static class NamespaceMarker { } }
+namespace de.BrileTia.Core.Utils { internal static class NamespaceMarker { } }

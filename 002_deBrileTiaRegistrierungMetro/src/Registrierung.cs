@@ -305,7 +305,8 @@ namespace de.BrileTia.Registrierung.Metro
 
         /// <summary>
         /// Runs the check on a background thread while a modal progress window is shown, then
-        /// returns the status. The status starts as OK until the thread replaces it.
+        /// returns the status. The status stays null until the thread replaces it, so a cancelled
+        /// check returns null.
         /// </summary>
         public static StatusResponse RegistrierungPruefenMitLadebalken(IRegForm form)
         {
@@ -324,7 +325,7 @@ namespace de.BrileTia.Registrierung.Metro
 
                         TraceSource.TraceInformation("Cretated RegistrierungLaden Window");
 
-                        var isOk = StatusResponse.FromStatus(Status.OK);
+                        StatusResponse isOk = null;
 
                         var checkRegistrierungThread = new Thread(new ThreadStart(delegate ()
                         {
@@ -381,7 +382,7 @@ namespace de.BrileTia.Registrierung.Metro
                         TraceSource.TraceInformation("Window closed with result " + (isSuccessfull?.ToString() ?? "null"));
 
                         // Aktion wurde abgebrochen --> Thread rauskicken.
-                        if (isSuccessfull == false && isOk.Status == Status.OK)
+                        if (isSuccessfull == false && isOk == null)
                         {
                             checkRegistrierungThread.Abort();
                         }

@@ -22,6 +22,7 @@ namespace de.BrileTia.Registrierung.Metro
             InitializeComponent();
             Title = TryFindResource("registrationActivation")?.ToString() + " - " + sourceForm.Softwarename;
             vModel.RegFormData.CopyValuesToThis(sourceForm);
+            vModel.DataLoadedEvent += AdressdatenHolen_DataLoadedEvent;
             vModel.TryLoadFromExistingRegistration();
         }
 
@@ -67,7 +68,7 @@ namespace de.BrileTia.Registrierung.Metro
         {
             try
             {
-                NeueForm = Registrierung.GetRegform(vModel.RegFormData.Softwarename, false);
+                NeueForm = de.BrileTia.Registrierung.Registrierung.GetRegform(vModel.RegFormData.Softwarename, false);
                 NeueForm.CopyValuesToThis(vModel.RegFormData);
 
                 // Saved before the check, so a failing check leaves the written values in place.

@@ -22,6 +22,11 @@ namespace de.BrileTia.Registrierung.Metro
         private NotifyRegFormData _RegFormData;
 
         /// <summary>
+        /// Raised when the address lookup has filled the form.
+        /// </summary>
+        public event EventHandler DataLoadedEvent;
+
+        /// <summary>
         /// Fetching address data is offered only for customer numbers above 9000.
         /// </summary>
         public ICommand AdressdatenHolen => _AdressdatenHolen ?? (_AdressdatenHolen = new TaskRelayICommand((p) => RegFormData.Kundennummer > 9000, (o, dispatcher) =>
@@ -31,7 +36,8 @@ namespace de.BrileTia.Registrierung.Metro
                 IsLoading = true;
                 try
                 {
-                    Registrierung.FillFormFromExistingCustomerNumber(RegFormData);
+                    de.BrileTia.Registrierung.Registrierung.FillFormFromExistingCustomerNumber(RegFormData);
+                    DataLoadedEvent?.Invoke(this, EventArgs.Empty);
                 }
                 finally
                 {
@@ -96,8 +102,8 @@ namespace de.BrileTia.Registrierung.Metro
                 IsLoading = true;
                 try
                 {
-                    var f = Registrierung.GetRegform(RegFormData.Softwarename, false);
-                    if (Registrierung.FillFormFromExistingMaschine(f))
+                    var f = de.BrileTia.Registrierung.Registrierung.GetRegform(RegFormData.Softwarename, false);
+                    if (de.BrileTia.Registrierung.Registrierung.FillFormFromExistingMaschine(f))
                     {
                         RegFormData.CopyValuesToThis(f);
                     }
