@@ -41,12 +41,14 @@ namespace de.BrileTia.NetInfoman.Controls {
 			set { SetValue(CloseButtonVisibilityProperty, value); }
 		}
 
+		public static readonly DependencyProperty LeftButtonBackgroundProperty;
+
 		/// <summary>
-		/// Reads and writes the BeendenButtonContent property, so it shares that value.
+		/// Background of the close button on the left.
 		/// </summary>
 		public Brush LeftButtonBackground {
-			get { return (Brush)GetValue(BeendenButtonContentProperty); }
-			set { SetValue(BeendenButtonContentProperty, value); }
+			get { return (Brush)GetValue(LeftButtonBackgroundProperty); }
+			set { SetValue(LeftButtonBackgroundProperty, value); }
 		}
 
 		public static readonly DependencyProperty ShowAdditionalButtonsBarProperty;
@@ -62,6 +64,7 @@ namespace de.BrileTia.NetInfoman.Controls {
 			BeendenButtonContentProperty = DependencyProperty.Register("BeendenButtonContent", typeof(object), typeof(FooterControl));
 			BeendenButtonIconContentProperty = DependencyProperty.Register("BeendenButtonIconContent", typeof(object), typeof(FooterControl));
 			CloseButtonVisibilityProperty = DependencyProperty.Register("CloseButtonVisibility", typeof(Visibility), typeof(FooterControl));
+			LeftButtonBackgroundProperty = DependencyProperty.Register("LeftButtonBackground", typeof(Brush), typeof(FooterControl));
 			// Additional buttons bar defaults to shown.
 			ShowAdditionalButtonsBarProperty = DependencyProperty.Register("ShowAdditionalButtonsBar", typeof(bool), typeof(FooterControl), new PropertyMetadata(true));
 
