@@ -3,10 +3,10 @@ using System.Reflection;
 
 namespace de.BrileTia.Core
 {
-    public abstract class LSAttribute : Attribute
+    public abstract class LSAttribute : System.Attribute
     {
         /// <summary>The attribute T on the property, inherited ones included, or null.</summary>
-        public static T Get<T>(PropertyInfo prop) where T : Attribute
+        public static T Get<T>(PropertyInfo prop) where T : System.Attribute
         {
             return (T)GetCustomAttribute(prop, typeof(T), true);
         }

@@ -7,3 +7,5 @@ namespace de.BrileTia.Core.Collections { internal static class NamespaceMarker {
 namespace de.BrileTia.Core.Encryption { internal static class NamespaceMarker { } }
 namespace de.BrileTia.Core.Xml { internal static class NamespaceMarker { } }
 namespace de.BrileTia.Core.Utils { internal static class NamespaceMarker { } }
+namespace de.BrileTia.Core.Collection { internal static class NamespaceMarker { } }
+namespace de.BrileTia.Core.Attribute { internal static class NamespaceMarker { } }

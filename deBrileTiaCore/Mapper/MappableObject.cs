@@ -57,7 +57,7 @@ namespace de.BrileTia.Core.Mapper
 
         public static string GetTableName(Type type)
         {
-            var attribute = (TableNameAttribute)Attribute.GetCustomAttribute(type, typeof(TableNameAttribute), true);
+            var attribute = (TableNameAttribute)System.Attribute.GetCustomAttribute(type, typeof(TableNameAttribute), true);
             if (attribute == null)
                 throw new InvalidOperationException(type.Name + " has no TableName attribute");
             return attribute.Name;
@@ -76,7 +76,7 @@ namespace de.BrileTia.Core.Mapper
         {
             foreach (var property in type.GetProperties(BindingFlags.Public | BindingFlags.Instance))
             {
-                var attribute = (MappableAttribute)Attribute.GetCustomAttribute(property, typeof(MappableAttribute), true);
+                var attribute = (MappableAttribute)System.Attribute.GetCustomAttribute(property, typeof(MappableAttribute), true);
                 if (attribute != null && property.GetIndexParameters().Length == 0)
                     yield return new MappedColumn(property, attribute);
             }
@@ -121,7 +121,7 @@ namespace de.BrileTia.Core.Mapper
             if (value == null)
                 return null;
             var property = owner.GetType().GetProperty(propertyName);
-            var attribute = property == null ? null : (MappableAttribute)Attribute.GetCustomAttribute(property, typeof(MappableAttribute), true);
+            var attribute = property == null ? null : (MappableAttribute)System.Attribute.GetCustomAttribute(property, typeof(MappableAttribute), true);
             if (attribute == null || attribute.MaxStringLength <= 0 || value.Length <= attribute.MaxStringLength)
                 return value;
             return value.Substring(0, attribute.MaxStringLength);

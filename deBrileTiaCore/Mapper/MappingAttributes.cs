@@ -25,7 +25,7 @@ namespace de.BrileTia.Core.Mapper
 
     /// <summary>Marks a property as a column; without a name the column is the property's name.</summary>
     [AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
-    public class MappableAttribute : Attribute
+    public class MappableAttribute : System.Attribute
     {
         public MappableAttribute(string name = null)
         {
@@ -39,7 +39,7 @@ namespace de.BrileTia.Core.Mapper
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = true)]
-    public class TableNameAttribute : Attribute
+    public class TableNameAttribute : System.Attribute
     {
         public TableNameAttribute(string name)
         {
@@ -51,7 +51,7 @@ namespace de.BrileTia.Core.Mapper
 
     /// <summary>The property holds the key of the given type's property (a foreign key).</summary>
     [AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
-    public class RelationAttribute : Attribute
+    public class RelationAttribute : System.Attribute
     {
         public RelationAttribute(Type type, string property)
         {
@@ -64,7 +64,7 @@ namespace de.BrileTia.Core.Mapper
     }
 
     [AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
-    public class PrimaryKeyAttribute : Attribute
+    public class PrimaryKeyAttribute : System.Attribute
     {
     }
 }

@@ -201,7 +201,7 @@ namespace de.BrileTia.Printing.Controls
 
             var y = Padding.Top;
             var startX = Padding.Left;
-            var endX = RenderSize.Width - Padding.Left - Padding.Right;
+            var endX = RenderSize.Width - Padding.Right;
 
             var pen = new Pen(LineBrush, LineThickness);
 

@@ -167,6 +167,7 @@ namespace de.BrileTia.Printing.Dialogs
       Loaded -= MetroWindow_Loaded_FireOnce;
       listBoxScrollViewer = listBox.FindChild<ScrollViewer>();
       listBoxPrintPanel = listBox.FindChild<PrintPanel>();
+      listBoxPrintPanel.FirstVisiblePageChanged += PrintPanel_FirstVisiblePageChanged;
 
       listBoxScrollViewer.PreviewMouseWheel += ListBoxScrollViewer_PreviewMouseWheel;
       bindingTraceGroupBox.Visibility = Visibility.Hidden;
