@@ -173,6 +173,7 @@ namespace de.BrileTia.Printing.Dialogs
             this.Loaded -= MetroWindow_Loaded_FireOnce;
             listBoxScrollViewer = listBox.FindChild<ScrollViewer>();
             listBoxPrintPanel = listBox.FindChild<PrintPanel>();
+            listBoxPrintPanel.FirstVisiblePageChanged += PrintPanel_FirstVisiblePageChanged;
             this.listBoxScrollViewer.PreviewMouseWheel += ListBoxScrollViewer_PreviewMouseWheel;
             bindingTraceGroupBox.Visibility = Visibility.Collapsed;
             vModel.MainWindowIsLoaded = true;
