@@ -55,11 +55,6 @@ namespace de.BrileTia.PIM.Objects
                 return CultureInfo.CurrentCulture.TextInfo.ToTitleCase((Name ?? "").ToLower());
             return MerkmalStringFormatHelper.ToString(Kurzname, Name, format);
         }
-
-        public override string ToString()
-        {
-            return Name;
-        }
     }
 
     public class Lieferant : LieferantBase

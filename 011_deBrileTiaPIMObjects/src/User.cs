@@ -130,10 +130,5 @@ namespace de.BrileTia.PIM.Objects
                 return Convert.ToBase64String(pbkdf2.GetBytes(32));
             }
         }
-
-        public override string ToString()
-        {
-            return Username;
-        }
     }
 }
