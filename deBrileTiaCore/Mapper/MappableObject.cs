@@ -94,7 +94,6 @@ namespace de.BrileTia.Core.Mapper
         public PropertyInfo Property { get; }
         public MappableAttribute Attribute { get; }
         public string Name => Attribute.Name ?? Property.Name;
-        public bool IsPrimaryKey => System.Attribute.IsDefined(Property, typeof(PrimaryKeyAttribute), true);
         public RelationAttribute Relation => (RelationAttribute)System.Attribute.GetCustomAttribute(Property, typeof(RelationAttribute), true);
     }
 

@@ -13,15 +13,10 @@ namespace de.BrileTia.Metro
     {
         public StandaloneMetroWindow(DictionaryResourceLoaderBase loader, DialogSettings settings)
         {
-            Loader = loader;
-            Settings = settings;
             if (loader != null)
                 Resources.MergedDictionaries.Add(loader.Dictionary);
             settings?.ApplyTo(this);
         }
-
-        public DictionaryResourceLoaderBase Loader { get; }
-        public DialogSettings Settings { get; }
 
         protected sealed override void OnInitialized(EventArgs e)
         {
