@@ -7,10 +7,6 @@ namespace de.BrileTia.NetInfoman.Themes {
 	/// The controls' default styles; a link of LibraryAboutLink opens its address in the browser.
 	/// </summary>
 	public partial class Generic : ResourceDictionary {
-		public Generic() {
-			InitializeComponent();
-		}
-
 		private void Hyperlink_RequestNavigate(object sender, RequestNavigateEventArgs e) {
 			if (e.Uri != null) {
 				Process.Start(new ProcessStartInfo(e.Uri.AbsoluteUri) { UseShellExecute = true });

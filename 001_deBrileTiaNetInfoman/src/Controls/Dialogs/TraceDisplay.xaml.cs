@@ -71,6 +71,7 @@ namespace de.BrileTia.NetInfoman.Controls.Dialogs
                 string valueStr = "{N/A}";
                 if (prop != null)
                     valueStr = prop.GetValue(obj)?.ToString() ?? "{NULL}";
+                Trace.WriteLine($"{obj.GetType().Name}.{property} = {valueStr}");
             }
         }
 
