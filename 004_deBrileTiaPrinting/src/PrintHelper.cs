@@ -1,4 +1,5 @@
 using de.BrileTia.Core;
+using de.BrileTia.Core.Threading;
 using de.BrileTia.Printing.Controls;
 using de.BrileTia.Printing.Dialogs;
 using System;
@@ -222,9 +223,9 @@ namespace de.BrileTia.Printing
             return tcs.Task;
         }
         /// <summary>
-        /// Writes the document to the named printer on a background STA thread. The task completes
-        /// once the write returns. progresschanges gets the page number for fixed-page progress and
-        /// -1 for every other progress level.
+        /// Writes the document to the named printer on the STA thread that made its pages. The task
+        /// completes once the write returns. progresschanges gets the page number for fixed-page
+        /// progress and -1 for every other progress level.
         /// </summary>
         public static Task PrintAsync(this LSDocumentPaginator documentPaginator, PrintServer printServer, string printer, PrintTicket ticket, Action<int> progresschanges = null)
         {
@@ -272,11 +273,9 @@ namespace de.BrileTia.Printing
                     tcs.SetException(ex);
                 }
             }
-            // The print thread is STA because the writer and the page visuals are WPF objects with
-            // thread affinity.
-            Thread thread = new Thread(_InternalPrint) { IsBackground = true, Name = "print "+ documentPaginator.DocumentName };
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
+            // The writer and the page visuals are WPF objects with thread affinity: printing runs on
+            // the STA thread that made the pages.
+            TaskHelper.ExecuteInSTAThread(_InternalPrint);
             return tcs.Task;
         }
         /// <summary>

@@ -7,11 +7,15 @@ namespace de.BrileTia.Core.Threading
 {
     public static class TaskHelper
     {
-        /// <summary>Runs the code on a new STA thread, where it may show windows, and completes with its result.</summary>
-        public static Task<T> ExecuteInSTAThread<T>(Func<T> code)
+        /// <summary>
+        /// Runs the code where it may show windows and touch the caller's WPF objects: on the current
+        /// thread when that is an STA thread (unless onNewThread), else on a new STA thread. The task
+        /// completes with the code's result or its exception.
+        /// </summary>
+        public static Task<T> ExecuteInSTAThread<T>(Func<T> code, bool onNewThread = false)
         {
             var completion = new TaskCompletionSource<T>();
-            var thread = new Thread(() =>
+            void Run()
             {
                 try
                 {
@@ -21,7 +25,13 @@ namespace de.BrileTia.Core.Threading
                 {
                     completion.SetException(ex);
                 }
-            });
+            }
+            if (!onNewThread && Thread.CurrentThread.GetApartmentState() == ApartmentState.STA)
+            {
+                Run();
+                return completion.Task;
+            }
+            var thread = new Thread(Run);
             thread.SetApartmentState(ApartmentState.STA);
             thread.IsBackground = true;
             thread.Start();

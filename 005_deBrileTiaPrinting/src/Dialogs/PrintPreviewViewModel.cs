@@ -14,6 +14,7 @@ namespace de.BrileTia.Printing.Dialogs
     internal class PrintPreviewViewModel : NotifyBase
     {
         private readonly LSDocumentPaginator document;
+        private readonly LSDocumentPaginator sizedDocument;
         private readonly PrintPreview window;
         private readonly List<Viewbox> pageBoxes = new List<Viewbox>();
         private PersistentPrintPreviewSettings settings;
@@ -23,6 +24,8 @@ namespace de.BrileTia.Printing.Dialogs
         public PrintPreviewViewModel(LSDocumentPaginator document, PrintPreview window)
         {
             this.document = document.Clone();
+            // A range shows its parent's pages, so it is laid out at the parent's page size.
+            sizedDocument = (this.document as RangeDocumentPaginator)?.Parent ?? this.document;
             this.window = window;
             SetPrintSettings(null);
         }
@@ -58,7 +61,7 @@ namespace de.BrileTia.Printing.Dialogs
         {
             get
             {
-                var size = document.PageSize;
+                var size = sizedDocument.PageSize;
                 return size.IsEmpty ? new Size(0, 0) : new Size(size.Width * Zoom, size.Height * Zoom);
             }
         }
@@ -91,7 +94,7 @@ namespace de.BrileTia.Printing.Dialogs
             var paper = settings.PrintSettings.PageMediaSizeName;
             if (paper.HasValue && PrintHelper.TryGetPageMediaSize(paper.Value, out PageRect rect))
             {
-                document.PageSize = settings.PrintSettings.Orientation == PageOrientation.Landscape || settings.PrintSettings.Orientation == PageOrientation.ReverseLandscape
+                sizedDocument.PageSize = settings.PrintSettings.Orientation == PageOrientation.Landscape || settings.PrintSettings.Orientation == PageOrientation.ReverseLandscape
                     ? new Size(rect.Height, rect.Width)
                     : new Size(rect.Width, rect.Height);
             }
@@ -107,7 +110,7 @@ namespace de.BrileTia.Printing.Dialogs
             foreach (var box in pageBoxes)
                 box.Child = null;
             pageBoxes.Clear();
-            if (!document.PageSize.IsEmpty)
+            if (!sizedDocument.PageSize.IsEmpty)
             {
                 for (int i = 0; i < document.PageCount; i++)
                     pageBoxes.Add(new Viewbox { Child = document.GetPageElement(i) });
