@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
-using de.BrileTia.Core;
 using de.BrileTia.Core.IO;
 
 namespace de.BrileTia.Registrierung
@@ -38,6 +38,8 @@ namespace de.BrileTia.Registrierung
         public uint Kundennummer { get; set; }
         /// <summary>Whether the last Load found the INI file.</summary>
         public bool LasReadResult { get; private set; }
+        /// <summary>When the licence server last answered; a form it never answered, when it was first written.</summary>
+        public DateTime? LetztePruefung { get; set; }
         public List<string> LastModules { get; set; }
         public int MaxTageOhneInternet { get; set; }
         public string Name { get; set; }
@@ -91,9 +93,36 @@ namespace de.BrileTia.Registrierung
             return Path.Combine(BaseDirectory, Softwarename ?? "");
         }
 
+        /// <summary>Takes the registration data a form edits; the days without the server and their limit stay this form's own.</summary>
         public void CopyValuesToThis(IRegFormData source)
         {
-            this.UpdateProperties(source);
+            Kundennummer = source.Kundennummer;
+            Firma = source.Firma;
+            Adresse = source.Adresse;
+            PLZOrt = source.PLZOrt;
+            Standort = source.Standort;
+            Name = source.Name;
+            EMail = source.EMail;
+            Telefon = source.Telefon;
+            DeviceID = source.DeviceID;
+        }
+
+        /// <summary>
+        /// Writes the outcome of a check: an answer of the server sets the days without it back to
+        /// 0, else they are the whole days since it last answered.
+        /// </summary>
+        public void WriteCheck(bool answered)
+        {
+            LetztePruefung = answered ? DateTime.Now : StoredLetztePruefung();
+            TageOhneInternet = (int)(DateTime.Now - LetztePruefung.Value).TotalDays;
+            Write();
+        }
+
+        private DateTime StoredLetztePruefung()
+        {
+            var stored = new Net45RegForm(Softwarename);
+            stored.Load();
+            return stored.LetztePruefung ?? DateTime.Now;
         }
 
         public void Delete()
@@ -121,6 +150,8 @@ namespace de.BrileTia.Registrierung
                 var device = ini.GetValue<string>(Section, nameof(DeviceID));
                 DeviceID = string.IsNullOrEmpty(device) ? (long?)null : long.Parse(device);
                 TageOhneInternet = ini.GetValue<int>(Section, nameof(TageOhneInternet));
+                var letztePruefung = ini.GetValue<string>(Section, nameof(LetztePruefung));
+                LetztePruefung = string.IsNullOrEmpty(letztePruefung) ? (DateTime?)null : DateTime.Parse(letztePruefung, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
                 MaxTageOhneInternet = ini.GetValue(Section, nameof(MaxTageOhneInternet), MaxTageOhneInternet);
                 var modules = ini.GetValue<string>(Section, nameof(LastModules));
                 LastModules = string.IsNullOrEmpty(modules) ? null : modules.Split(',').ToList();
@@ -129,6 +160,7 @@ namespace de.BrileTia.Registrierung
 
         public void Write()
         {
+            LetztePruefung = LetztePruefung ?? StoredLetztePruefung();
             Directory.CreateDirectory(GetSettingDirectory());
             File.WriteAllText(IniPath, "");
             using (var ini = new INIReaderWriter(IniPath))
@@ -143,6 +175,7 @@ namespace de.BrileTia.Registrierung
                 ini.AddSetValue(Section, nameof(Telefon), Telefon ?? "");
                 ini.AddSetValue(Section, nameof(DeviceID), DeviceID?.ToString() ?? "");
                 ini.AddSetValue(Section, nameof(TageOhneInternet), TageOhneInternet);
+                ini.AddSetValue(Section, nameof(LetztePruefung), LetztePruefung.Value.ToString("o", CultureInfo.InvariantCulture));
                 ini.AddSetValue(Section, nameof(MaxTageOhneInternet), MaxTageOhneInternet);
                 ini.AddSetValue(Section, nameof(LastModules), LastModules == null ? "" : string.Join(",", LastModules));
                 ini.Save();

@@ -53,7 +53,8 @@ namespace de.BrileTia.Registrierung
 
         /// <summary>
         /// Without a stored form the answer is LokaleIniNichtErstellt; otherwise the licence server
-        /// decides, and an unreachable server gives WebError. Never null.
+        /// decides, and an unreachable server gives WebError, or Expired once the days without it
+        /// exceed MaxTageOhneInternet. Never null.
         /// </summary>
         public static StatusResponse RegistrierungPruefen(IRegForm form)
         {
@@ -73,10 +74,13 @@ namespace de.BrileTia.Registrierung
                         throw new InvalidDataException("Unknown answer of the licence server");
                     answer.TryGetValue("module", out var modules);
                     response = new StatusResponse(status, null, status == Status.OK && !string.IsNullOrEmpty(modules) ? modules.Split(',').ToList().AsReadOnly() : null);
+                    stored.WriteCheck(true);
                 }
                 catch (Exception ex) when (ex is WebException || ex is InvalidDataException || ex is InvalidOperationException)
                 {
-                    response = new StatusResponse(Status.WebError, ex);
+                    // Without the server the registration holds for MaxTageOhneInternet days.
+                    stored.WriteCheck(false);
+                    response = new StatusResponse(stored.TageOhneInternet > stored.MaxTageOhneInternet ? Status.Expired : Status.WebError, ex);
                 }
             }
             response.Form = form;

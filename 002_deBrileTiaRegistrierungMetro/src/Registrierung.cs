@@ -486,7 +486,7 @@ namespace de.BrileTia.Registrierung.Metro
                 else
                 {
                     TraceSource.TraceVerbose("Creating new STA-Thread");
-                    res = TaskHelper.ExecuteInSTAThread(code).WaitForResult();
+                    res = TaskHelper.ExecuteInSTAThread(code, true).WaitForResult();
                 }
                 return res;
             }
@@ -545,7 +545,7 @@ namespace de.BrileTia.Registrierung.Metro
             }
 
             // The status enum value is passed as the error code shown to support staff.
-            var res = ShowMessage(msgTitle, isError ? MessageBoxImage.Error : MessageBoxImage.Warning, (uint?)status.Status, rf);
+            var res = ShowMessage(msgTitle, isError ? MessageBoxImage.Error : MessageBoxImage.Warning, (uint?)status?.Status, rf);
 
             // An OK status returns null text earlier, so this first-start hint is never reached
             // with OK.

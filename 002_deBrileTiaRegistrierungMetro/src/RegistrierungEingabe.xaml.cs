@@ -74,7 +74,7 @@ namespace de.BrileTia.Registrierung.Metro
                 // Saved before the check, so a failing check leaves the written values in place.
                 NeueForm.Write();
                 NeuerStatus = Registrierung.RegistrierungPruefenMitLadebalken(NeueForm);
-                if (NeuerStatus.Exception != null)
+                if (NeuerStatus?.Exception != null)
                 {
                     // Wrapped so the catch below reports it; DialogResult stays unset and the
                     // dialog stays open.

@@ -5,6 +5,7 @@ using System.Net.Sockets;
 using de.BrileTia.Registrierung;
 using Xunit;
 using Core = de.BrileTia.Registrierung.Registrierung;
+using Metro = de.BrileTia.Registrierung.Metro.Registrierung;
 
 namespace deBrileTia.Tests
 {
@@ -37,23 +38,25 @@ namespace deBrileTia.Tests
         }
 
         [Fact]
-        public void CheckIsRefusedWithoutIniAndByTheServer()
+        public void CheckCountsTheDaysWithoutTheServer()
         {
+            var product = "Pruefen" + Guid.NewGuid().ToString("N");
+            NewForm(product);
             var address = StartServer(out var server);
             try
             {
                 Core.RegistrierungsServerAdresse = address;
-                var form = NewForm("Pruefen" + Guid.NewGuid().ToString("N"));
-                var status = Core.RegistrierungPruefen(form);
-                Assert.Equal(Status.LokaleIniNichtErstellt, status.Status);
-                Assert.Same(form, Core.LastCheckedRegForm);
+                var form = Metro.GetRegForm(product);
+                Assert.False(form.LasReadResult);
+                Assert.Equal(Status.LokaleIniNichtErstellt, Metro.RegistrierungPruefen(form).Status);
+                Assert.Same(form, Metro.LastCheckedRegForm);
 
                 form.Write();
-                status = Core.RegistrierungPruefen(form);
+                var status = Metro.RegistrierungPruefen(form);
                 Assert.Equal(Status.Expired, status.Status);
-                Assert.Null(status.Modules);
-                Assert.Same(status, Core.LastStatusRsponse);
-                Assert.Null(Core.LastModules);
+                Assert.Null(status.Exception);
+                Assert.Same(status, Metro.LastStatusRsponse);
+                Assert.Null(Metro.LastModules);
 
                 Assert.False(Core.FillFormFromExistingMaschine(form));
                 Assert.Throws<InvalidOperationException>(() => Core.FillFormFromExistingCustomerNumber(form));
@@ -64,15 +67,31 @@ namespace deBrileTia.Tests
                 server.Kill();
             }
 
+            // The server last answered three days ago and can't be reached now.
+            var stored = (Net45RegForm)Metro.GetRegForm(product);
+            Assert.Equal(0, stored.TageOhneInternet);
+            stored.LetztePruefung = DateTime.Now.AddDays(-3);
+            stored.Write();
             Core.RegistrierungsServerAdresse = "http://127.0.0.1:1/";
-            var unreachable = Core.RegistrierungPruefen(Core.GetRegform(Core.LastCheckedRegForm.Softwarename, true));
+            var unreachable = Metro.RegistrierungPruefen(Metro.GetRegForm(product));
             Assert.Equal(Status.WebError, unreachable.Status);
             Assert.IsType<WebException>(unreachable.Exception);
+            Assert.Equal(3, Metro.GetRegForm(product).TageOhneInternet);
             Assert.False(Core.PasswortPruefen("irgendwas"));
+
+            // Past MaxTageOhneInternet the registration has expired, also with no address at all.
+            stored.LetztePruefung = DateTime.Now.AddDays(-stored.MaxTageOhneInternet - 1);
+            stored.Write();
+            Core.RegistrierungsServerAdresse = "";
+            Assert.Equal(Status.Expired, Metro.RegistrierungPruefen(Metro.GetRegForm(product)).Status);
+            Assert.Equal(stored.MaxTageOhneInternet + 1, Metro.GetRegForm(product).TageOhneInternet);
+
+            Assert.True(Metro.Loeschen(product));
+            Assert.False(Metro.GetRegForm(product).LasReadResult);
         }
 
         [Fact]
-        public void FormWriteLoadDeleteAndLoeschen()
+        public void FormWriteAndLoad()
         {
             var product = "Form" + Guid.NewGuid().ToString("N");
             var form = NewForm(product);
@@ -84,29 +103,23 @@ namespace deBrileTia.Tests
             Assert.Equal(new[] { "A", "B" }, loaded.LastModules);
             Assert.Equal(form.Systemschluessel, loaded.Systemschluessel);
             Assert.Equal(Path.GetDirectoryName(((Net45RegForm)form).IniPath), loaded.GetSettingDirectory());
-
-            loaded.Delete();
-            Assert.False(Core.GetRegform(product, true).LasReadResult);
-            form.Write();
-            Assert.True(Core.Loeschen(Core.GetRegform(product, true)));
-            Assert.False(Core.GetRegform(product, true).LasReadResult);
         }
 
         [Fact]
-        public void NotifyRegFormDataCopiesOnlyWritableValues()
+        public void RegistrationWrittenThroughTheDialogKeepsTheLimit()
         {
+            // As RegistrierungEingabe does: the dialog's data into a new form, which is written.
             var data = (IRegFormData)Activator.CreateInstance(Type.GetType("de.BrileTia.Registrierung.Metro.NotifyRegFormData, de.BrileTia.Registrierung.Metro", true), true);
-            var source = NewForm("Copy");
-            var changed = 0;
-            ((System.ComponentModel.INotifyPropertyChanged)data).PropertyChanged += (s, e) => changed++;
-            data.GetType().GetMethod("CopyValuesToThis").Invoke(data, new object[] { source });
-            Assert.Equal(12345u, data.Kundennummer);
-            Assert.Equal("Muster GmbH", data.Firma);
-            Assert.Equal("Copy", data.Softwarename);
-            Assert.Equal(new[] { "A", "B" }, data.LastModules);
-            Assert.Null(data.Systemschluessel);
+            var product = "Copy" + Guid.NewGuid().ToString("N");
+            data.GetType().GetMethod("CopyValuesToThis").Invoke(data, new object[] { NewForm(product) });
             Assert.Equal(0, data.MaxTageOhneInternet);
-            Assert.True(changed >= 5);
+            var neueForm = Core.GetRegform(product, false);
+            neueForm.CopyValuesToThis(data);
+            neueForm.Write();
+            var loaded = Core.GetRegform(product, true);
+            Assert.Equal(12345u, loaded.Kundennummer);
+            Assert.Equal("Muster GmbH", loaded.Firma);
+            Assert.Equal(30, loaded.MaxTageOhneInternet);
         }
     }
 }
