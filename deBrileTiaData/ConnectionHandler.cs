@@ -38,7 +38,7 @@ namespace de.BrileTia.Data
         }
 
         /// <summary>A new open connection; the connection string is built on first use.</summary>
-        public TConnection OpenConnection()
+        private TConnection OpenConnection()
         {
             if (connectionString == null)
                 connectionString = GetConnectionStringBuilder().ConnectionString;

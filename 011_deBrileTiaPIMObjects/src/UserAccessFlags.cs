@@ -39,10 +39,6 @@ namespace de.BrileTia.PIM.Objects
         DouplicateSKU = 8192,
         [LSDescription("Doppelte EANs")]
         DouplicateEAN = 16384,
-        /// <summary>
-        /// This description is the same as the one for DouplicateEAN, so the two rights show the
-        /// same label wherever the descriptions are displayed.
-        /// </summary>
         [LSDescription("Beschreibungsgenerator")]
         DescriptionGenerator = 32768,
         [LSDescription("String Editor")]

@@ -29,23 +29,14 @@ namespace de.BrileTia.UI.Resources
             this.folder = folder;
             this.filePrefix = filePrefix;
             this.fallbackCulture = fallbackCulture;
-            Dispatcher = dispatcher;
         }
-
-        /// <summary>The dispatcher the dictionary belongs to; null for the thread that loads it.</summary>
-        public Dispatcher Dispatcher { get; }
 
         public ResourceDictionary Dictionary
         {
             get
             {
                 if (dictionary == null)
-                {
-                    if (Dispatcher != null && !Dispatcher.CheckAccess())
-                        dictionary = Dispatcher.Invoke(() => GetResourceDictionary(CultureInfo.CurrentUICulture.Name));
-                    else
-                        dictionary = GetResourceDictionary(CultureInfo.CurrentUICulture.Name);
-                }
+                    dictionary = GetResourceDictionary(CultureInfo.CurrentUICulture.Name);
                 return dictionary;
             }
         }

@@ -62,11 +62,9 @@ namespace de.BrileTia.NetInfoman.NativeApi
 
     public static class SplashScreen
     {
-        public static bool IsShown { get; private set; }
-        public static string Text { get; private set; } = "";
-        public static void Show() { IsShown = true; }
-        public static void Close() { IsShown = false; }
-        public static void SetText(string text) { Text = text; }
+        public static void Show() { }
+        public static void Close() { }
+        public static void SetText(string text) { }
     }
 
     public static class FilialadressenEditor

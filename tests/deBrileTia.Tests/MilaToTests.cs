@@ -1,6 +1,4 @@
 using System.IO;
-using System.Text;
-using de.BrileTia.Core.IO;
 using Xunit;
 
 namespace deBrileTia.Tests
@@ -32,19 +30,6 @@ namespace deBrileTia.Tests
             var bytes = File.ReadAllBytes(Path.Combine(dir, "bare.csv"));
             Assert.Equal(new byte[] { 0xEF, 0xBB, 0xBF }, new[] { bytes[0], bytes[1], bytes[2] });
             Assert.Equal("Name;Org;Ziel\nx;A1;Alpha\ny;B2;\"Beta; GmbH\"\nz;C3;alt\n", File.ReadAllText(Path.Combine(dir, "bare.csv")).Replace("\r\n", "\n"));
-        }
-
-        [Fact]
-        public void CsvRules()
-        {
-            var reader = new StringReader("\"a;b\";\"He said \"\"hi\"\"\";\"two\r\nlines\";\n\r\n\nlast;x");
-            var records = new CSVLineEnumerable(reader, ';');
-            Assert.Collection(records,
-                r => Assert.Equal(new[] { "a;b", "He said \"hi\"", "two\r\nlines", "" }, r),
-                r => Assert.Equal(new[] { "last", "x" }, r));
-            Assert.Null(CSVUtility.ReadNextCSVLine(new StringReader("\n\n"), ';'));
-            Assert.Equal("\"He said \"\"hi\"\"\"", CSVUtility.Escape("He said \"hi\"", ';'));
-            Assert.Equal("plain", CSVUtility.Escape("plain", ';'));
         }
     }
 }

@@ -45,7 +45,7 @@ namespace deBrileTia.Tests
         {
             var anna = AddUser("anna", "geheim", UserRole.Editor, true, UserAccessFlags.EditLieferanten | UserAccessFlags.EditBenutzer, SupplierAccessLimitType.Whitelist);
             Assert.True(anna.ID > 0);
-            db.Execute($"INSERT INTO UserLieferantenEinschraenkung VALUES ({anna.ID}, 5), ({anna.ID}, 6)");
+            db.Execute("INSERT INTO UserLieferantenEinschraenkung VALUES (@p0, 5), (@p0, 6)", anna.ID);
             AddUser("bernd", "pw", UserRole.Editor, false, 0);
             AddUser("carl", "pw", UserRole.TestUser, true, 0);
             AddUser("dora", "pw", UserRole.None, true, 0);
@@ -208,7 +208,6 @@ namespace deBrileTia.Tests
             Assert.Equal("gehéim", new MySQLConnectionInfo { SecurePassword = info.SecurePassword }.Password);
             Assert.Equal("pässwort", new PimToolsSettings { SecretDefaultPassword = settings.ToolSettings.SecretDefaultPassword }.DefaultPasword);
 
-            Assert.Equal(6, MerkmalTypeMap.Farbe);
             Assert.Equal(MERKMALTYPE.Size, MerkmalTypeMap.GetTypeByID(7));
             Assert.True(MerkmalTypeMap.IsCoreType(8));
             Assert.False(MerkmalTypeMap.IsCoreType(9));

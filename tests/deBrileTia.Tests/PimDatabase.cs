@@ -14,6 +14,7 @@ namespace deBrileTia.Tests
     {
         private readonly Process server;
         private readonly string dataDir = TestUtil.NewTempDir();
+        private readonly string admin;
 
         public PimDatabase()
         {
@@ -26,7 +27,7 @@ namespace deBrileTia.Tests
             Assert.True(install.WaitForExit(120000) && install.ExitCode == 0, "mariadb-install-db failed");
             server = TestUtil.Start("mariadbd", $"--no-defaults --datadir=\"{dataDir}\" --socket=\"{Path.Combine(dataDir, "mysqld.sock")}\" --port={Port} --bind-address=127.0.0.1 --skip-log-bin --skip-grant-tables --user=root --old-mode=NO_NULL_COLLATION_IDS");
 
-            var admin = $"Server=127.0.0.1;Port={Port};User ID=root;SslMode=None;CharacterSet=utf8mb4";
+            admin = $"Server=127.0.0.1;Port={Port};User ID=root;SslMode=None;CharacterSet=utf8mb4";
             Assert.True(TestUtil.WaitUntil(() =>
             {
                 try
@@ -55,11 +56,17 @@ namespace deBrileTia.Tests
         public MySQLConnectionInfo ConnectionInfo { get; }
         public MySqlHandler Handler { get; }
 
-        /// <summary>Runs setup SQL directly on the test database.</summary>
-        public void Execute(string sql)
+        /// <summary>Runs setup SQL directly on the test database; the values are bound as @p0, @p1, ...</summary>
+        public void Execute(string sql, params object[] values)
         {
-            using (var connection = Handler.OpenConnection())
-                new MySqlCommand(sql, connection).ExecuteNonQuery();
+            using (var connection = new MySqlConnection(admin + ";Database=pimtest"))
+            {
+                connection.Open();
+                var command = new MySqlCommand(sql, connection);
+                for (int i = 0; i < values.Length; i++)
+                    command.Parameters.AddWithValue("@p" + i, values[i]);
+                command.ExecuteNonQuery();
+            }
         }
 
         public void Dispose()

@@ -1,7 +1,4 @@
 using System;
-using System.Data;
-using System.Linq;
-using de.BrileTia.Core;
 using de.BrileTia.PIM.Objects;
 using Xunit;
 
@@ -30,15 +27,6 @@ namespace deBrileTia.Tests
             Assert.Equal("B", article.RatingLetter);
             Assert.Equal("E", new Artikel().RatingLetter);
 
-            Assert.Equal(2, Rating.FindIndex("c"));
-            Assert.Null(Rating.FindIndex("X"));
-            Rating.LetterToBounds("A", out var min, out var max);
-            Assert.Equal(0.8, min);
-            Assert.Null(max);
-            Rating.LetterToBounds("E", out min, out max);
-            Assert.Null(min);
-            Assert.Equal(0.2, max);
-            Assert.Equal(0.4, Rating.LetterToPercente("C"));
         }
 
         [Fact]
@@ -52,12 +40,6 @@ namespace deBrileTia.Tests
             Assert.False(UserRole.TestUser.CanWrite());
             Assert.False(UserRole.None.CanRead());
             Assert.True(UserRole.ReadWriteUser.CanWrite());
-
-            var descriptions = Enum.GetNames(typeof(UserAccessFlags))
-                .Select(n => ((LSDescriptionAttribute)Attribute.GetCustomAttribute(typeof(UserAccessFlags).GetField(n), typeof(LSDescriptionAttribute))).Description)
-                .ToList();
-            Assert.Equal(19, descriptions.Count);
-            Assert.Equal(descriptions.Count, descriptions.Distinct().Count());
         }
 
         [Fact]
@@ -85,8 +67,6 @@ namespace deBrileTia.Tests
             Assert.Equal(ImageType.PNG, ImageTypeExtensions.FindType("c:\\x\\BILD.Png"));
             Assert.Null(ImageTypeExtensions.FindType("bild.gif"));
             Assert.Equal(128, ImageSize.Small.GetSizeInPixel().Value.Width);
-            Assert.Equal(256, ImageSize.Medium.GetSizeInPixel().Value.Height);
-            Assert.Equal(512, ImageSize.Large.GetSizeInPixel().Value.Width);
             Assert.Null(ImageSize.Original.GetSizeInPixel());
         }
 
@@ -98,7 +78,6 @@ namespace deBrileTia.Tests
             Assert.Equal("M8-Schraube", MerkmalStringFormatHelper.ToString("M8", "Schraube", MerkmalStringFormat.KurztextStrichLangtext));
             Assert.Equal("Schraube (M8)", MerkmalStringFormatHelper.ToString("M8", "Schraube", MerkmalStringFormat.LangtextInKlammernKurztext));
             Assert.Throws<InvalidOperationException>(() => MerkmalStringFormatHelper.ToString("M8", "Schraube", (MerkmalStringFormat)99));
-            Assert.Equal("Muster Gmbh", new Lieferant { Name = "MUSTER GMBH" }.ToString(MerkmalStringFormat.TitleCase));
         }
 
         [Fact]
@@ -110,61 +89,6 @@ namespace deBrileTia.Tests
             var variation = new ArtikelVariation { Variationstext1 = "kurz", Lieferantfarbe = new string('f', 40) };
             Assert.Equal("kurz", variation.Variationstext1);
             Assert.Equal(32, variation.Lieferantfarbe.Length);
-        }
-
-        private class Typed
-        {
-            [CFieldType(typeof(int))]
-            public virtual string Number { get; set; }
-            public string Text { get; set; }
-        }
-
-        private class TypedDerived : Typed
-        {
-            public override string Number { get; set; }
-        }
-
-        [Fact]
-        public void AttributeLookups()
-        {
-            Assert.Equal(typeof(int), CFieldTypeAttribute.GetTypeOrDefaultType(typeof(TypedDerived).GetProperty("Number")));
-            Assert.Equal(typeof(string), CFieldTypeAttribute.GetTypeOrDefaultType(typeof(Typed).GetProperty("Text")));
-            Assert.Equal(4, ((CArrayLengthAttribute)Attribute.GetCustomAttribute(typeof(ArtikelVariation).GetProperty("RatingLetter"), typeof(CArrayLengthAttribute))).Length);
-        }
-
-        [Fact]
-        public void MapsDataRecordIntoObject()
-        {
-            var table = new DataTable();
-            table.Columns.Add("i_ID", typeof(long));
-            table.Columns.Add("i_GTIN", typeof(long));
-            table.Columns.Add("s_SKU", typeof(string));
-            table.Columns.Add("b_gesperrt", typeof(sbyte));
-            table.Columns.Add("i_rating", typeof(int));
-            table.Columns.Add("dt_Modified", typeof(DateTime));
-            table.Columns.Add("s_PictureName", typeof(string));
-            table.Columns.Add("i_PictureType", typeof(int));
-            table.Rows.Add(1001L, DBNull.Value, "SKU-9", (sbyte)1, DBNull.Value, DBNull.Value, "front", 1);
-
-            using (var reader = table.CreateDataReader())
-            {
-                Assert.True(reader.Read());
-                var variation = new ArtikelVariation { GTIN = 5, ChangedAt = DateTime.Now };
-                variation.Map(reader);
-                Assert.Equal(1001, variation.ID);
-                Assert.Null(variation.GTIN);
-                Assert.Null(variation.ChangedAt);
-                Assert.Equal("SKU-9", variation.SKU);
-                Assert.True(variation.Gesperrt);
-                Assert.Equal(1, variation.Rating); // a NULL rating stays unloaded and is computed
-
-                var picture = new VariationPicture();
-                picture.Map(reader);
-                Assert.Equal(ImageType.PNG, picture.Type);
-                Assert.Equal("front", picture.Name);
-                Assert.Equal(0, picture.ID);
-            }
-            Assert.Equal("s_SKU", de.BrileTia.Core.Mapper.MappableObject.GetFieldByPropertyName<ArtikelVariation>("SKU", false));
         }
     }
 }

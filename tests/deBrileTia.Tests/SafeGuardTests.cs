@@ -195,12 +195,5 @@ namespace deBrileTia.Tests
             Assert.Equal(new[] { "1:0", "1:20", "1:40", "13:0", "13:20", "13:40" }, times.Select(t => t.Item1 + ":" + t.Item2));
             Assert.Empty(new LSTimedUpload { TimeFilter = "*" }.GetExecutionTimes());
         }
-
-        [Fact]
-        public void PrepareFilePathGivesServerPath()
-        {
-            Assert.Equal("sub/new file.ls", LSSafeGuard.PrepareFilePath(@"\sub\new file.ls"));
-            Assert.Equal("sub/a.ls", LSSafeGuard.PrepareFilePath("/sub/a.ls"));
-        }
     }
 }

@@ -14,11 +14,6 @@ namespace de.BrileTia.Data.SQL.Builder
             query.Render(writer);
             return writer.ToSql();
         }
-
-        public override string ToString()
-        {
-            return this;
-        }
     }
 
     public class SelectBuilder : QueryBuilder<SelectBuilder>
