@@ -109,12 +109,14 @@ namespace de.BrileTia.Registrierung
 
         /// <summary>
         /// Writes the outcome of a check: an answer of the server sets the days without it back to
-        /// 0, else they are the whole days since it last answered.
+        /// 0, else they are the whole days since it last answered. The limit, MaxTageOhneInternet, is
+        /// the core's own and is written, not read.
         /// </summary>
         public void WriteCheck(bool answered)
         {
             LetztePruefung = answered ? DateTime.Now : StoredLetztePruefung();
-            TageOhneInternet = (int)(DateTime.Now - LetztePruefung.Value).TotalDays;
+            // A date ahead of the clock counts its days as well.
+            TageOhneInternet = (int)Math.Abs((DateTime.Now - LetztePruefung.Value).TotalDays);
             Write();
         }
 
@@ -152,7 +154,6 @@ namespace de.BrileTia.Registrierung
                 TageOhneInternet = ini.GetValue<int>(Section, nameof(TageOhneInternet));
                 var letztePruefung = ini.GetValue<string>(Section, nameof(LetztePruefung));
                 LetztePruefung = string.IsNullOrEmpty(letztePruefung) ? (DateTime?)null : DateTime.Parse(letztePruefung, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
-                MaxTageOhneInternet = ini.GetValue(Section, nameof(MaxTageOhneInternet), MaxTageOhneInternet);
                 var modules = ini.GetValue<string>(Section, nameof(LastModules));
                 LastModules = string.IsNullOrEmpty(modules) ? null : modules.Split(',').ToList();
             }
