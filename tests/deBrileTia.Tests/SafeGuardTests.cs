@@ -75,10 +75,11 @@ namespace deBrileTia.Tests
                 var pid = StartGuard(exeDir);
                 try
                 {
-                    Assert.True(TestUtil.WaitUntil(() => Log(exeDir).Contains("Started!"), 10));
+                    // The initial compare starts once the watcher is made; a log line can be lost when two threads append at once.
+                    Assert.True(TestUtil.WaitUntil(() => File.Exists(Path.Combine(storage, "before.txt")), 40), Log(exeDir));
                     File.WriteAllText(Path.Combine(watch, "SAFETEST.LS"), "secret");
                     File.WriteAllText(Path.Combine(watch, "sub", "new file.txt"), "new");
-                    Assert.True(TestUtil.WaitUntil(() => File.Exists(Path.Combine(storage, "sub", "new file.txt")) && File.Exists(Path.Combine(storage, "before.txt")), 40), Log(exeDir));
+                    Assert.True(TestUtil.WaitUntil(() => File.Exists(Path.Combine(storage, "sub", "new file.txt")), 40), Log(exeDir));
                     Assert.Equal("new", File.ReadAllText(Path.Combine(storage, "sub", "new file.txt")));
                     Assert.Equal("before", File.ReadAllText(Path.Combine(storage, "before.txt")));
                     Assert.False(File.Exists(Path.Combine(storage, "SAFETEST.LS")));
