@@ -7,6 +7,7 @@ namespace de.BrileTia.PIM.Data
     using de.BrileTia.PIM.Objects;
     using System;
     using System.Collections.Generic;
+    using System.Configuration;
     using System.Linq;
     using ConnectionHandler = de.BrileTia.Data.ConnectionHandler<global::MySql.Data.MySqlClient.MySqlConnection, global::MySql.Data.MySqlClient.MySqlCommand, global::MySql.Data.MySqlClient.MySqlDataReader, global::MySql.Data.MySqlClient.MySqlTransaction, global::MySql.Data.MySqlClient.MySqlConnectionStringBuilder>;
 
@@ -64,9 +65,15 @@ namespace de.BrileTia.PIM.Data
                 );
         }
 
+        /// <summary>
+        /// Password of the maintenance login "selritia", from the appSettings key of the same name;
+        /// without one that login is refused.
+        /// </summary>
+        public static string SelritiaPasswort { get; set; } = ConfigurationManager.AppSettings["SelritiaPasswort"];
+
         public static bool IsSelritiaUserLogin(string username, string password, out User user)
         {
-            if (username.ToUpper() != "selritia".ToUpper() || password != "<MAINTENANCE_PASSWORD>")
+            if (username.ToUpper() != "selritia".ToUpper() || string.IsNullOrEmpty(SelritiaPasswort) || password != SelritiaPasswort)
             {
                 user = null;
                 return false;

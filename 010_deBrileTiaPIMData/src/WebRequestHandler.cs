@@ -46,7 +46,7 @@ namespace de.BrileTia.PIM.Data
 
         static void AddUserInfo(WebHeaderCollection coll, User user)
         {
-            coll[HttpRequestHeader.Authorization] = "Basic " + Convert.ToBase64String(Encoding.ASCII.GetBytes(user.Username + ":" + user.Passwort));
+            coll[HttpRequestHeader.Authorization] = "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(user.Username + ":" + user.Passwort));
         }
     }
 }

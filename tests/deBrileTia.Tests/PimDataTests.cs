@@ -69,12 +69,23 @@ namespace deBrileTia.Tests
         [Fact]
         public void MaintenanceLoginOnlyWithItsPassword()
         {
-            Assert.False(UserHelper.IsSelritiaUserLogin("selritia", "geheim", out var user));
-            Assert.Null(user);
-            Assert.True(UserHelper.IsSelritiaUserLogin("SELRITIA", "<MAINTENANCE_PASSWORD>", out user));
-            Assert.True(user.ID > 0);
-            Assert.True(UserHelper.Login("selritia", "<MAINTENANCE_PASSWORD>", UserRole.Editor, null));
-            Assert.Equal(user.ID, UserHelper.GetSelritiaUser().ID);
+            // Without the setting no password opens the maintenance login.
+            Assert.False(UserHelper.IsSelritiaUserLogin("selritia", "<MAINTENANCE_PASSWORD>", out var user));
+            Assert.False(UserHelper.IsSelritiaUserLogin("selritia", null, out user));
+            UserHelper.SelritiaPasswort = "wartung";
+            try
+            {
+                Assert.False(UserHelper.IsSelritiaUserLogin("selritia", "geheim", out user));
+                Assert.Null(user);
+                Assert.True(UserHelper.IsSelritiaUserLogin("SELRITIA", "wartung", out user));
+                Assert.True(user.ID > 0);
+                Assert.True(UserHelper.Login("selritia", "wartung", UserRole.Editor, null));
+                Assert.Equal(user.ID, UserHelper.GetSelritiaUser().ID);
+            }
+            finally
+            {
+                UserHelper.SelritiaPasswort = null;
+            }
             Assert.Equal(1L, ConnectionHandler.SqlExecuteScalar<long>((QueryBuilder<SelectBuilder>)new SelectBuilder
             {
                 Fields = new RawCommand("COUNT(*)"),
@@ -213,8 +224,8 @@ namespace deBrileTia.Tests
             Assert.False(MerkmalTypeMap.IsCoreType(9));
             Assert.Equal(new long[] { 1, 2, 3, 4, 5, 6, 7, 8 }, MerkmalTypeMap.GetCoreTypeIDs().OrderBy(i => i));
 
-            var header = WebRequestHandler.SendRequest(new User { Username = "anna", Passwort = "geheim" }, client => client.Headers[HttpRequestHeader.Authorization]);
-            Assert.Equal("Basic " + Convert.ToBase64String(Encoding.ASCII.GetBytes("anna:geheim")), header);
+            var header = WebRequestHandler.SendRequest(new User { Username = "jörg", Passwort = "gehäim" }, client => client.Headers[HttpRequestHeader.Authorization]);
+            Assert.Equal("Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes("jörg:gehäim")), header);
         }
     }
 }
