@@ -123,12 +123,9 @@ namespace de.BrileTia.NetInfoman.Controls {
 
 		private static void PropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) {
 			var obj = d as DBUsedRepresenter;
-			// With PermanentCache on, changes after the first successful draw leave the cache
-			// untouched, so the old picture keeps showing.
-			if (!obj.PermanentCache || obj.cachedImage == null) {
-				obj.cachedImage = null;
-				obj.InvalidateVisual();
-			}
+			// Drops the cache in both modes, so the next render draws the changed items or brushes.
+			obj.cachedImage = null;
+			obj.InvalidateVisual();
 		}
 
 		public const int CachedImageHeigh = 1;
@@ -151,8 +148,8 @@ namespace de.BrileTia.NetInfoman.Controls {
 			// Empty or null items leave cachedImage as it was and raise no ImageRendered.
 			if (count == 0) return;
 
-			Brush trueBrush = SolidColorBrushToDrawingBrush(TrueBrush);
-			Brush falseBrush = SolidColorBrushToDrawingBrush(FalseBrush);
+			using Brush trueBrush = SolidColorBrushToDrawingBrush(TrueBrush);
+			using Brush falseBrush = SolidColorBrushToDrawingBrush(FalseBrush);
 
 			// Without the permanent cache the bitmap matches the current width, rounded up.
 			int totalWidth = PermanentCache ? CachedImageWidth : (int)Math.Ceiling(RenderSize.Width);

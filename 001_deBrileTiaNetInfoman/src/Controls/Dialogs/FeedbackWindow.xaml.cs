@@ -100,7 +100,7 @@ namespace de.BrileTia.NetInfoman.Controls.Dialogs
                             if (System.Text.RegularExpressions.Regex.IsMatch(replyto, @"^([\w-]+(?:\.[\w-]+)*)@((?:[\w-]+\.)*\w[\w-]{0,66})\.([a-z]{2,6}(?:\.[a-z]{2})?)$", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
                                 nvc.Add("replyto", replyto);
 
-                            wc.UploadValues("http://feedback.example/feedbackmailer.php", nvc);
+                            wc.UploadValues("https://feedback.example/feedbackmailer.php", nvc);
                         }
                     }
                     finally
