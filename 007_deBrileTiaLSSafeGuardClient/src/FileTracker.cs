@@ -91,7 +91,7 @@ namespace de.BrileTia.LSSafeGuardClient
                                         break;
                                     var struc = (FileInfoStruct) Marshal.PtrToStructure(new IntPtr(ptr), typeof(FileInfoStruct));
 
-                                    ret.Add(struc.FileName, new FileInfo(struc, bytePosition));
+                                    ret[struc.FileName] = new FileInfo(struc, bytePosition);
                                 }
                             }
                         }
@@ -169,7 +169,7 @@ namespace de.BrileTia.LSSafeGuardClient
 
             public override bool Equals(object obj)
             {
-                return FileName.Equals(obj);
+                return obj is FileInfo info && FileName.Equals(info.FileName);
             }
             public override int GetHashCode()
             {

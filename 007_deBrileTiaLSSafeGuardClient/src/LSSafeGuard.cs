@@ -39,7 +39,7 @@ namespace de.BrileTia.LSSafeGuardClient
 
         static LSSafeGuard()
         {
-            SyncServerUrl = "http://safeguard.example/index.php";
+            SyncServerUrl = "https://safeguard.example/index.php";
 
             if(CommandLineArgument.ContainsKey("localserver"))
                 SyncServerUrl = "http://127.0.0.1/LSSafeGuard/index.php";
@@ -371,6 +371,10 @@ namespace de.BrileTia.LSSafeGuardClient
                             } catch (IOException ex)
                             {
                                 AdvancedLogMessage("Can not access file " + ex.Message);
+                                // to the end of the queue, so a locked file holds up no other upload
+                                Queue.Remove(item);
+                                Queue.Add(item);
+                                Thread.Sleep(10 * 1000); // wait 10 seconds if the file is locked
                                 continue;
                             }
                             

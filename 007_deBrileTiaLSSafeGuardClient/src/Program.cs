@@ -55,7 +55,7 @@ namespace de.BrileTia.LSSafeGuardClient
             var tempFile = Path.Combine(Path.GetTempPath(), Path.GetTempFileName());
             try
             {
-                var p = new Process();
+                using var p = new Process();
                 p.StartInfo.FileName = "LSSafeGuardClient.exe";
                 p.StartInfo.Arguments = $@"{command} ""file={tempFile}""";
                 p.Start();
@@ -95,7 +95,7 @@ namespace de.BrileTia.LSSafeGuardClient
         {
             try
             {
-                var logFile = Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetEntryAssembly().Location), DateTime.Now.ToString("yyyyMMddhhmm") + "_panic.log");
+                var logFile = Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetEntryAssembly().Location), DateTime.Now.ToString("yyyyMMddHHmm") + "_panic.log");
                 File.WriteAllText(logFile, e.ExceptionObject.ToString());
             } catch(Exception)
             {
