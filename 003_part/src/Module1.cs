@@ -463,10 +463,17 @@ internal class Module1
 		{
 			return;
 		}
-		// The text is converted to the ANSI code page; strcpy_s copies at most targetLen bytes
-		// including the terminator, and its return value is ignored.
+		// The text is converted to the ANSI code page and cut to targetLen - 1 bytes, so strcpy_s
+		// always finds room for it and its terminator.
 		global::System.IntPtr intPtr = global::System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(str);
-		strcpy_s(target, (uint)targetLen, (sbyte*)intPtr.ToPointer());
+		sbyte* source = (sbyte*)intPtr.ToPointer();
+		int length = 0;
+		while (source[length] != 0 && length < targetLen - 1)
+		{
+			length++;
+		}
+		source[length] = 0;
+		strcpy_s(target, (uint)targetLen, source);
 		global::System.Runtime.InteropServices.Marshal.FreeHGlobal(intPtr);
 	}
 

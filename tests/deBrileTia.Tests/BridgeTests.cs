@@ -42,6 +42,10 @@ namespace deBrileTia.Tests
             Assert.Equal("Beispiel", GetString(ini, "Allgemein", "Name"));
             Assert.Equal("Zweite", GetString(ini, "Andere", "Name"));
             Assert.Equal("?", GetString(ini, "Allgemein", "Fehlt"));
+            // A value longer than the buffer is cut to fit.
+            var small = stackalloc sbyte[4];
+            Assert.Equal(1, Module1.FastINI_GetValue(ini, Native("Allgemein"), Native("Name"), small, 4));
+            Assert.Equal("Bei", new string(small));
             int count;
             double factor;
             Assert.Equal(1, Module1.FastINI_GetValueInt(ini, Native("Allgemein"), Native("Anzahl"), &count));
