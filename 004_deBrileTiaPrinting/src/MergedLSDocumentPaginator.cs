@@ -133,7 +133,10 @@ namespace de.BrileTia.Printing
             }
             set
             {
-                paginators[index] = value;
+                // The new child is owned like an added one and the replaced child is released.
+                var old = paginators[index];
+                SetItemMergedDocumentPaginatorAndExecuteAction(value, (i) => paginators[index] = i);
+                old.MergedDocumentPaginator = null;
             }
         }
         #endregion
@@ -358,8 +361,11 @@ namespace de.BrileTia.Printing
         /// </returns>
         public bool Remove(LSDocumentPaginator item)
         {
-            item.MergedDocumentPaginator = null;
-            return paginators.Remove(item);
+            // Only a child of this merger is released; another merger's child keeps its owner.
+            var removed = paginators.Remove(item);
+            if (removed)
+                item.MergedDocumentPaginator = null;
+            return removed;
         }
 
         /// <summary>

@@ -130,9 +130,9 @@ namespace de.BrileTia.Printing
         {
             // FindItem returns no queue when no printer name contains "XPS", and the next line
             // then fails on it.
-            var printQueue = new LocalPrintServer()
-                .GetPrintQueues()
-                .FindItem(i => i.Name.Contains("XPS"));
+            using var printServer = new LocalPrintServer();
+            using var printQueues = printServer.GetPrintQueues();
+            var printQueue = printQueues.FindItem(i => i.Name.Contains("XPS"));
             var mediaSize = printQueue.GetPrintCapabilities().PageMediaSizeCapability;
             var builder = new StringBuilder();
             // A fixed "." decimal separator keeps the generated numbers valid C# literals whatever

@@ -76,9 +76,8 @@ namespace de.BrileTia.Printing
         public override int GetPageNumber(PageControl control) => Pages.IndexOf(control as TPageControl)+ 1;
         public override void WithEachVisual(Action<Visual> element)
         {
-            // Reads the field directly, so this throws when no pages have been created since
-            // construction or since ClearGeneratedPages.
-            foreach (TPageControl page in _Pages)
+            // Goes through Pages, so with no pages created yet it visits none.
+            foreach (TPageControl page in Pages)
             {
                 Visual v = (page as Visual);
                 element(v);

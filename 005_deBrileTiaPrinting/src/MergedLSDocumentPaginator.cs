@@ -269,8 +269,11 @@ namespace de.BrileTia.Printing
         /// </summary>
         public bool Remove(LSDocumentPaginator item)
         {
-            item.MergedDocumentPaginator = null;
-            return paginators.Remove(item);
+            // Only a child of this paginator is released; another one's child keeps its owner.
+            var removed = paginators.Remove(item);
+            if (removed)
+                item.MergedDocumentPaginator = null;
+            return removed;
         }
 
         /// <summary>
@@ -295,7 +298,10 @@ namespace de.BrileTia.Printing
 
             set
             {
-                paginators[index] = value;
+                // The new child is owned like an inserted one and the replaced child is released.
+                var existing = paginators[index];
+                SetItemMergedDocumentPaginatorAndExecuteAction(value, (i) => { paginators[index] = i; });
+                existing.MergedDocumentPaginator = null;
             }
         }
 

@@ -429,12 +429,12 @@ namespace de.BrileTia.Printing
         /// </summary>
         public static void GeneratePageSizeDictionary()
         {
-            var server = new System.Printing.LocalPrintServer();
+            using var server = new System.Printing.LocalPrintServer();
+            using var queues = server.GetPrintQueues();
 
             // FindItem returns null when no queue name contains "XPS", and the
             // GetPrintCapabilities call below then throws.
-            var queue = server.GetPrintQueues()
-                .FindItem(i => i.Name.Contains("XPS"));
+            var queue = queues.FindItem(i => i.Name.Contains("XPS"));
             var b = new StringBuilder();
 
             // Forces "." as the decimal separator so the generated text is valid C# under any
@@ -521,7 +521,7 @@ namespace de.BrileTia.Printing
             IProgress progress
         ) => TaskHelper.ExecuteInSTAThread(() =>
             {
-                var printQueue = printServer.GetPrintQueue(printer);
+                using var printQueue = printServer.GetPrintQueue(printer);
                 if (ticket == null)
                 {
                     ticket = printQueue.UserPrintTicket;

@@ -133,9 +133,9 @@ namespace de.BrileTia.Printing
 
         public override void WithEachVisual(Action<Visual> element)
         {
-            // Reads the field directly, so calling this after ClearGeneratedPages or before any
-            // page exists throws.
-            foreach (var page in _Pages)
+            // Goes through Pages, so after ClearGeneratedPages or before any page exists it
+            // visits none.
+            foreach (var page in Pages)
             {
                 var visual = page as Visual;
                 element(visual);

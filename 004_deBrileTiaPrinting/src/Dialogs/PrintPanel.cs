@@ -368,10 +368,6 @@ namespace de.BrileTia.Printing.Dialogs
 
             Size newExtent = CalculateExtent(availableSize, itemCount);
 
-            // The offset is re-clamped against the previous extent and viewport, before they are
-            // updated below.
-            RefreshScrollOffset();
-
             if (newExtent != _extent)
             {
                 _extent = newExtent;
@@ -391,6 +387,9 @@ namespace de.BrileTia.Printing.Dialogs
                     ScrollOwner.InvalidateScrollInfo();
                 }
             }
+
+            // The offset is re-clamped against the new extent and viewport.
+            RefreshScrollOffset();
         }
         #endregion
     }

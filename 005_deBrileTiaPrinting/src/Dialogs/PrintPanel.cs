@@ -367,10 +367,6 @@ namespace de.BrileTia.Printing.Dialogs
 
             var extent = CalculateExtent(availableSize, count);
 
-            // Runs before the new extent and viewport are stored, so the clamp uses the values
-            // from the previous layout pass.
-            RefreshScrollOffset();
-            
             if (extent != _extent)
             {
                 _extent = extent;
@@ -390,6 +386,10 @@ namespace de.BrileTia.Printing.Dialogs
                     ScrollOwner.InvalidateScrollInfo();
                 }
             }
+
+            // Runs after the new extent and viewport are stored, so the clamp uses this layout
+            // pass's values.
+            RefreshScrollOffset();
         }
         #endregion
     }
