@@ -31,7 +31,7 @@ namespace ConfigCreator
 
             if (File.Exists("LSSafeGuardConfig.xml"))
                 loadConfig_Click(this, null);
-            else
+            if (loadedConfig == null) // no file, or it can not be read
             {
                 loadedConfig = new LSSafeGuardConfig();
                 configToDialog();
@@ -113,12 +113,14 @@ namespace ConfigCreator
 
         private void loadConfig_Click(object sender, RoutedEventArgs e)
         {
-            loadedConfig = LSSafeGuardConfig.ReadConfig(file.Text);
-            if (loadedConfig == null)
+            var config = LSSafeGuardConfig.ReadConfig(file.Text);
+            if (config == null)
             {
+                // the config loaded before stays
                 MessageBox.Show("Fehler beim laden!", "Fehler!");
                 return;
             }
+            loadedConfig = config;
             configToDialog();
         }
 
@@ -188,6 +190,7 @@ namespace ConfigCreator
                 {
                     while (!proc.HasExited)
                         Task.Delay(100).Wait();
+                    proc.Dispose();
 
                     string output = "";
                     try
