@@ -18,6 +18,8 @@ namespace de.BrileTia.PIM.Data
             if (liefIDList == null || type == SupplierAccessLimitType.None) { return sb; }
             if (liefIDList.IsEmpty())
             {
+                // An empty blacklist excludes no supplier; an empty whitelist allows none.
+                if (type == SupplierAccessLimitType.Blacklist) { return sb; }
                 sb.Where = new RawCommand("0");
                 return sb;
             }

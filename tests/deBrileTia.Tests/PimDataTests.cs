@@ -104,6 +104,7 @@ namespace deBrileTia.Tests
             Assert.Equal(new long[] { 100, 101 }, Ids<Artikel>(Select().AddSupplierLimit<Artikel>("LieferantID", new long[] { 5, 6 }, SupplierAccessLimitType.Whitelist), 100, 200));
             Assert.Equal(new long[] { 101, 102 }, Ids<Artikel>(Select().AddSupplierLimit<Artikel>("LieferantID", new long[] { 5 }, SupplierAccessLimitType.Blacklist), 100, 200));
             Assert.Empty(Ids<Artikel>(Select().AddSupplierLimit<Artikel>("LieferantID", new long[0], SupplierAccessLimitType.Whitelist), 100, 200));
+            Assert.Equal(3, Ids<Artikel>(Select().AddSupplierLimit<Artikel>("LieferantID", new long[0], SupplierAccessLimitType.Blacklist), 100, 200).Count);
             Assert.Equal(3, Ids<Artikel>(Select().AddSupplierLimit<Artikel>("LieferantID", new long[] { 5 }, SupplierAccessLimitType.None), 100, 200).Count);
 
             Dictionary<long, string> Texts(long? language) => ConnectionHandler.SqlExecuteMapAll<List<Artikel>, Artikel>(
