@@ -216,7 +216,8 @@ namespace de.BrileTia.LSSafeGuardClient
                     else
                     {
                         var fi = new FileInfo(file);
-                        if (fi.LastWriteTime > info.ChangeTime)
+                        // a failed upload is recorded too, but the file still has to be sent
+                        if (fi.LastWriteTime > info.ChangeTime || info.Message.StartsWith("Failed"))
                             Queue.Add(file, WatcherChangeTypes.Changed);
                     }
                     return true;

@@ -126,12 +126,24 @@ namespace deBrileTia.Tests
                 finally
                 {
                     StopGuard(pid);
+                }
+                var tracker = File.ReadAllText(Path.Combine(exeDir, FileTracker.FileName));
+                Assert.Contains(Path.Combine(watch, "a.txt").ToUpper(), tracker);
+                Assert.Contains("Failed after", tracker);
+
+                // After a restart with the right token the initial compare sends the file that failed.
+                WriteConfig(exeDir, "T1");
+                pid = StartGuard(exeDir);
+                try
+                {
+                    Assert.True(TestUtil.WaitUntil(() => File.Exists(Path.Combine(storage, "a.txt")), 40), Log(exeDir));
+                }
+                finally
+                {
+                    StopGuard(pid);
                     server.Kill();
                 }
             }
-            var tracker = File.ReadAllText(Path.Combine(exeDir, FileTracker.FileName));
-            Assert.Contains(Path.Combine(watch, "a.txt").ToUpper(), tracker);
-            Assert.Contains("Failed after", tracker);
         }
 
         [Fact]
