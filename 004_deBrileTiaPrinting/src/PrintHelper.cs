@@ -128,10 +128,10 @@ namespace de.BrileTia.Printing
         /// </summary>
         public static void GeneratePageSizedictionary()
         {
-            // FindItem returns no queue when no printer name contains "XPS", and the next line
-            // then fails on it.
             using var printServer = new LocalPrintServer();
             using var printQueues = printServer.GetPrintQueues();
+            // FindItem returns no queue when no printer name contains "XPS", and the next line
+            // then fails on it.
             var printQueue = printQueues.FindItem(i => i.Name.Contains("XPS"));
             var mediaSize = printQueue.GetPrintCapabilities().PageMediaSizeCapability;
             var builder = new StringBuilder();
