@@ -28,7 +28,7 @@ namespace de.BrileTia.NetInfoman.Controls {
 		/// <summary>
 		/// Default leaves 20 units blank on the left and right of the bars.
 		/// </summary>
-		public static readonly DependencyProperty DrawPaddingProperty = DependencyProperty.Register("DrawPadding", typeof(Thickness?), typeof(DBUsedRepresenter), new PropertyMetadata(new Thickness(20, 00, 20, 0), PropertyChanged));
+		public static readonly DependencyProperty DrawPaddingProperty = DependencyProperty.Register("DrawPadding", typeof(Thickness?), typeof(DBUsedRepresenter), new PropertyMetadata(new Thickness(20, 0, 20, 0), PropertyChanged));
 		public static readonly DependencyProperty FalseBrushProperty = DependencyProperty.Register("FalseBrush", typeof(SolidColorBrush), typeof(DBUsedRepresenter), new PropertyMetadata(null, PropertyChanged));
 		public static readonly DependencyProperty ItemsProperty = DependencyProperty.Register("Items", typeof(IEnumerable<bool>), typeof(DBUsedRepresenter), new PropertyMetadata(null, PropertyChanged));
 		/// <summary>
@@ -83,8 +83,7 @@ namespace de.BrileTia.NetInfoman.Controls {
 			if (child != null) {
 				Size availSize = new Size(Math.Max(0.0, constraint.Width), Math.Max(0.0, constraint.Height));
 				child.Measure(availSize);
-				Size desiredSize = child.DesiredSize;
-				return desiredSize;
+				return child.DesiredSize;
 			}
 			return new Size();
 		}
@@ -122,13 +121,13 @@ namespace de.BrileTia.NetInfoman.Controls {
 		}
 
 		private static void PropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) {
-			var obj = d as DBUsedRepresenter;
+			var representer = d as DBUsedRepresenter;
 			// Drops the cache in both modes, so the next render draws the changed items or brushes.
-			obj.cachedImage = null;
-			obj.InvalidateVisual();
+			representer.cachedImage = null;
+			representer.InvalidateVisual();
 		}
 
-		public const int CachedImageHeigh = 1;
+		public const int CachedImageHeight = 1;
 
 		/// <summary>
 		/// Fixed width lets one bitmap serve any on-screen width by scaling; e.g. 100 items give
@@ -155,30 +154,30 @@ namespace de.BrileTia.NetInfoman.Controls {
 			int totalWidth = PermanentCache ? CachedImageWidth : (int)Math.Ceiling(RenderSize.Width);
 
 			// Float width per item; e.g. 7680 / 3 = 2560.
-			float singleWidth = (float)totalWidth / (float)count;
+			float singleWidth = (float)totalWidth / count;
 
-			using (Bitmap bitmap = new Bitmap(totalWidth, CachedImageHeigh)) {
+			using (Bitmap bitmap = new Bitmap(totalWidth, CachedImageHeight)) {
 				using (Graphics graphics = Graphics.FromImage(bitmap)) {
 					for (int index = 0; index < count; index++) {
 						Brush brushToUse = values[index] ? trueBrush : falseBrush;
 						// A null brush leaves that slot transparent, so only the background shows
 						// through.
 						if (brushToUse != null)
-							graphics.FillRectangle(brushToUse, (float)((double)index / count * totalWidth), 0, singleWidth, 1);
+							graphics.FillRectangle(brushToUse, (float)((double)index / count * totalWidth), 0, singleWidth, CachedImageHeight);
 					}
 				}
 				// PNG round trip converts the GDI+ bitmap into a WPF image source.
 				using (var stream = new MemoryStream()) {
 					bitmap.Save(stream, ImageFormat.Png);
 					stream.Position = 0;
-					var temp = new BitmapImage();
-					temp.BeginInit();
-					temp.StreamSource = stream;
+					var image = new BitmapImage();
+					image.BeginInit();
+					image.StreamSource = stream;
 					// OnLoad decodes at once, so the image stays valid after the stream is
 					// disposed.
-					temp.CacheOption = BitmapCacheOption.OnLoad;
-					temp.EndInit();
-					cachedImage = temp;
+					image.CacheOption = BitmapCacheOption.OnLoad;
+					image.EndInit();
+					cachedImage = image;
 				}
 			}
 			// Raised only after a new image was built.

@@ -26,7 +26,7 @@ namespace de.BrileTia.NetInfoman.Controls.Dialogs
             GenerateAdditionalInfo(parentWindow);
         }
 
-        private void cencel_Click(object sender, RoutedEventArgs e)
+        private void cancel_Click(object sender, RoutedEventArgs e)
         {
             this.DialogResult = false;
         }

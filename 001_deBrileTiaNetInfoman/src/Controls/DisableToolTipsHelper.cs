@@ -6,10 +6,10 @@ namespace de.BrileTia.NetInfoman.Controls {
 	/// Attached flag that switches tooltips on or off for an element and, by inheritance, its
 	/// descendants.
 	/// </summary>
-	internal static class DiableToolTipsHelper {
+	internal static class DisableToolTipsHelper {
 		public static readonly DependencyProperty IsToolTipEnabledProperty =
 			DependencyProperty.RegisterAttached("IsToolTipEnabled",
-				typeof(bool), typeof(DiableToolTipsHelper),
+				typeof(bool), typeof(DisableToolTipsHelper),
 				new FrameworkPropertyMetadata(true, FrameworkPropertyMetadataOptions.Inherits,
 					new PropertyChangedCallback(IsToolTipEnabledPropertyChanged)));
 
