@@ -127,7 +127,7 @@ namespace de.BrileTia.NetInfoman.Controls {
 			representer.InvalidateVisual();
 		}
 
-		public const int CachedImageHeight = 1;
+		public const int CachedImageHeigh = 1;
 
 		/// <summary>
 		/// Fixed width lets one bitmap serve any on-screen width by scaling; e.g. 100 items give
@@ -156,14 +156,14 @@ namespace de.BrileTia.NetInfoman.Controls {
 			// Float width per item; e.g. 7680 / 3 = 2560.
 			float singleWidth = (float)totalWidth / count;
 
-			using (Bitmap bitmap = new Bitmap(totalWidth, CachedImageHeight)) {
+			using (Bitmap bitmap = new Bitmap(totalWidth, CachedImageHeigh)) {
 				using (Graphics graphics = Graphics.FromImage(bitmap)) {
 					for (int index = 0; index < count; index++) {
 						Brush brushToUse = values[index] ? trueBrush : falseBrush;
 						// A null brush leaves that slot transparent, so only the background shows
 						// through.
 						if (brushToUse != null)
-							graphics.FillRectangle(brushToUse, (float)((double)index / count * totalWidth), 0, singleWidth, CachedImageHeight);
+							graphics.FillRectangle(brushToUse, (float)((double)index / count * totalWidth), 0, singleWidth, CachedImageHeigh);
 					}
 				}
 				// PNG round trip converts the GDI+ bitmap into a WPF image source.
