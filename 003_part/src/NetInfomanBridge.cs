@@ -1,4 +1,4 @@
-internal class Module1
+internal class NetInfomanBridge
 {
 	[System.Runtime.InteropServices.DllImport("msvcrt.dll", EntryPoint = "malloc", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, SetLastError = true)]
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
@@ -26,8 +26,7 @@ internal class Module1
 	/// </summary>
 	internal static unsafe string GetIniFileName(tagINIFile* @file)
 	{
-		global::System.String @string = ((global::System.IO.FileStream)GetIniRootMember(@file).BaseStream).Name;
-		return @string;
+		return ((global::System.IO.FileStream)GetIniRootMember(@file).BaseStream).Name;
 	}
 
 	internal static unsafe int FastINI_Create(sbyte* fileName, int** filePtr)
@@ -37,18 +36,18 @@ internal class Module1
 		// a GCHandle to the last exception. Only the first 4 bytes are zeroed before both slots
 		// are overwritten, and storing each handle as a 32-bit int assumes a 32-bit process.
 		memset(tag, 0, 4u);
-		*(int*)tag = (int)global::System.Runtime.InteropServices.GCHandle.ToIntPtr(global::System.Runtime.InteropServices.GCHandle.Alloc(null));
-		*(int*)((nint)tag + 4) = (int)global::System.Runtime.InteropServices.GCHandle.ToIntPtr(global::System.Runtime.InteropServices.GCHandle.Alloc(null));
+		tag->ini = (int)global::System.Runtime.InteropServices.GCHandle.ToIntPtr(global::System.Runtime.InteropServices.GCHandle.Alloc(null));
+		tag->exception = (int)global::System.Runtime.InteropServices.GCHandle.ToIntPtr(global::System.Runtime.InteropServices.GCHandle.Alloc(null));
 		*filePtr = (int*)tag;
 		try
 		{
-			SetIniRoot(tag, new global::de.BrileTia.Core.IO.INIReaderWriter(new global::System.String(fileName)));
+			SetIniRoot(tag, new global::de.BrileTia.Core.IO.INIReaderWriter(new string(fileName)));
 		}
 		catch (global::System.Exception exception)
 		{
 			// Failures are never thrown across to the native side; the exception is parked in the
 			// slot at offset 4 and the call returns 0.
-			SetExceptionRoot((void*)((nint)tag + 4), exception);
+			SetExceptionRoot(&tag->exception, exception);
 			return 0;
 		}
 		return 1;
@@ -90,10 +89,10 @@ internal class Module1
 		}
 		// The handle targets are cleared before the handles are freed, and the handles before the
 		// block, because each freeing step reads the handle values out of the block.
-		SetExceptionRoot((void*)((nint)ptr + 4), null);
+		SetExceptionRoot(&ptr->exception, null);
 		SetIniRoot(ptr, null);
-		global::System.Runtime.InteropServices.GCHandle.FromIntPtr(new global::System.IntPtr(*(int*)ptr)).Free();
-		global::System.Runtime.InteropServices.GCHandle.FromIntPtr(new global::System.IntPtr(*(int*)((nint)ptr + 4))).Free();
+		global::System.Runtime.InteropServices.GCHandle.FromIntPtr(new global::System.IntPtr(ptr->ini)).Free();
+		global::System.Runtime.InteropServices.GCHandle.FromIntPtr(new global::System.IntPtr(ptr->exception)).Free();
 		free(ptr);
 		*ini = null;
 	}
@@ -111,7 +110,7 @@ internal class Module1
 		}
 		catch (global::System.Exception exception)
 		{
-			SetExceptionRoot((void*)((nint)ptr + 4), exception);
+			SetExceptionRoot(&ptr->exception, exception);
 			return 0;
 		}
 		return 1;
@@ -124,19 +123,18 @@ internal class Module1
 		{
 			return 0;
 		}
-		global::System.String @string = null;
 		try
 		{
-			global::System.String value = new global::System.String(group);
-			global::System.String value2 = new global::System.String(prop);
-			@string = GetIniRootMember(ptr).GetValue<global::System.String>(value, value2);
+			string groupName = new string(group);
+			string propName = new string(prop);
+			string value = GetIniRootMember(ptr).GetValue<string>(groupName, propName);
 			// Output is copied only when the caller passes a non-null buffer of non-zero length; a
 			// missing value also leaves the buffer untouched but still returns 1.
-			ManagedStringToNativeString(@string, targetOutput, targetOutputLength);
+			ManagedStringToNativeString(value, targetOutput, targetOutputLength);
 		}
 		catch (global::System.Exception exception)
 		{
-			SetExceptionRoot((void*)((nint)ptr + 4), exception);
+			SetExceptionRoot(&ptr->exception, exception);
 			return 0;
 		}
 		return 1;
@@ -151,15 +149,14 @@ internal class Module1
 		}
 		try
 		{
-			global::de.BrileTia.Core.IO.INIReaderWriter iNIReaderWriter = GetIniRootMember(ptr);
-			global::System.String value = new global::System.String(group);
-			global::System.String propName = new global::System.String(prop);
-			int value2 = iNIReaderWriter.GetValue<int>(value, propName);
-			*targetOutput = value2;
+			global::de.BrileTia.Core.IO.INIReaderWriter iniReaderWriter = GetIniRootMember(ptr);
+			string groupName = new string(group);
+			string propName = new string(prop);
+			*targetOutput = iniReaderWriter.GetValue<int>(groupName, propName);
 		}
 		catch (global::System.Exception exception)
 		{
-			SetExceptionRoot((void*)((nint)ptr + 4), exception);
+			SetExceptionRoot(&ptr->exception, exception);
 			return 0;
 		}
 		return 1;
@@ -174,15 +171,14 @@ internal class Module1
 		}
 		try
 		{
-			global::de.BrileTia.Core.IO.INIReaderWriter iNIReaderWriter = GetIniRootMember(ptr);
-			global::System.String value = new global::System.String(group);
-			global::System.String propName = new global::System.String(prop);
-			double value2 = iNIReaderWriter.GetValue<double>(value, propName);
-			*targetOutput = value2;
+			global::de.BrileTia.Core.IO.INIReaderWriter iniReaderWriter = GetIniRootMember(ptr);
+			string groupName = new string(group);
+			string propName = new string(prop);
+			*targetOutput = iniReaderWriter.GetValue<double>(groupName, propName);
 		}
 		catch (global::System.Exception exception)
 		{
-			SetExceptionRoot((void*)((nint)ptr + 4), exception);
+			SetExceptionRoot(&ptr->exception, exception);
 			return 0;
 		}
 		return 1;
@@ -199,7 +195,7 @@ internal class Module1
 		{
 			return;
 		}
-		GetIniRootMember(ptr).AddSetValue(new global::System.String(group), new global::System.String(prop), (object)new global::System.String(value));
+		GetIniRootMember(ptr).AddSetValue(new string(group), new string(prop), new string(value));
 	}
 
 	internal static unsafe void FastINI_SetValueInt(int* ini, sbyte* group, sbyte* prop, int value)
@@ -209,7 +205,7 @@ internal class Module1
 		{
 			return;
 		}
-		GetIniRootMember(ptr).AddSetValue(new global::System.String(group), new global::System.String(prop), (object)value);
+		GetIniRootMember(ptr).AddSetValue(new string(group), new string(prop), value);
 	}
 
 	internal static unsafe void FastINI_SetValueDouble(int* ini, sbyte* group, sbyte* prop, double value)
@@ -219,14 +215,14 @@ internal class Module1
 		{
 			return;
 		}
-		GetIniRootMember(ptr).AddSetValue(new global::System.String(group), new global::System.String(prop), (object)value);
+		GetIniRootMember(ptr).AddSetValue(new string(group), new string(prop), value);
 	}
 
 	internal static unsafe int FastINI_SetValueAutoSave(int* ini, sbyte* group, sbyte* prop, sbyte* value)
 	{
-		global::System.String string3 = null;
-		global::System.String text = null;
-		global::System.String string4 = null;
+		string newValue = null;
+		string propName = null;
+		string groupName = null;
 		global::de.BrileTia.Core.IO.WindowsIniFile windowsIniFile = null;
 		tagINIFile* ptr = (tagINIFile*)ini;
 		int result;
@@ -236,26 +232,24 @@ internal class Module1
 		}
 		else
 		{
-			string4 = new global::System.String(group);
-			text = new global::System.String(prop);
-			string3 = new global::System.String(value);
+			groupName = new string(group);
+			propName = new string(prop);
+			newValue = new string(value);
 			// Only a changed value is written. The cached reader is updated and the single key is
 			// written straight into the file by name, so the rest of the in-memory data is not
 			// saved. Exceptions in these AutoSave methods are not caught.
-			if (GetIniRootMember(ptr).GetValue<global::System.String>(string4, text) != string3)
+			if (GetIniRootMember(ptr).GetValue<string>(groupName, propName) != newValue)
 			{
-				GetIniRootMember(ptr).AddSetValue(string4, text, (object)string3);
+				GetIniRootMember(ptr).AddSetValue(groupName, propName, newValue);
 				windowsIniFile = new global::de.BrileTia.Core.IO.WindowsIniFile(GetIniFileName(ptr));
-				int result2;
-				if (windowsIniFile.WriteValue(string4, text, string3))
+				if (windowsIniFile.WriteValue(groupName, propName, newValue))
 				{
-					result2 = 1;
+					result = 1;
 				}
 				else
 				{
-					result2 = 0;
+					result = 0;
 				}
-				result = result2;
 			}
 			else
 			{
@@ -267,9 +261,9 @@ internal class Module1
 
 	internal static unsafe int FastINI_SetValueIntAutoSave(int* ini, sbyte* group, sbyte* prop, int value)
 	{
-		global::System.String text = null;
-		global::System.String text2 = null;
-		global::System.String string3 = null;
+		string groupName = null;
+		string propName = null;
+		string valueText = null;
 		global::de.BrileTia.Core.IO.WindowsIniFile windowsIniFile = null;
 		tagINIFile* ptr = (tagINIFile*)ini;
 		int result;
@@ -279,27 +273,25 @@ internal class Module1
 		}
 		else
 		{
-			text = new global::System.String(group);
-			text2 = new global::System.String(prop);
+			groupName = new string(group);
+			propName = new string(prop);
 			// The default passed is value - 1 so that a missing key never compares equal to value
 			// and is always written; for value 5 a missing key yields 4, which differs from 5.
-			if (GetIniRootMember(ptr).GetValue<int>(text, text2, value - 1) != value)
+			if (GetIniRootMember(ptr).GetValue<int>(groupName, propName, value - 1) != value)
 			{
-				GetIniRootMember(ptr).AddSetValue(text, text2, (object)value);
+				GetIniRootMember(ptr).AddSetValue(groupName, propName, value);
 				// The file gets the current-culture ToString text, so a double such as 1.5 may be
 				// written with a comma as separator.
-				string3 = value.ToString();
+				valueText = value.ToString();
 				windowsIniFile = new global::de.BrileTia.Core.IO.WindowsIniFile(GetIniFileName(ptr));
-				int result2;
-				if (windowsIniFile.WriteValue(text, text2, string3))
+				if (windowsIniFile.WriteValue(groupName, propName, valueText))
 				{
-					result2 = 1;
+					result = 1;
 				}
 				else
 				{
-					result2 = 0;
+					result = 0;
 				}
-				result = result2;
 			}
 			else
 			{
@@ -311,9 +303,9 @@ internal class Module1
 
 	internal static unsafe int FastINI_SetValueDoubleAutoSave(int* ini, sbyte* group, sbyte* prop, double value)
 	{
-		global::System.String text = null;
-		global::System.String text2 = null;
-		global::System.String string3 = null;
+		string groupName = null;
+		string propName = null;
+		string valueText = null;
 		global::de.BrileTia.Core.IO.WindowsIniFile windowsIniFile = null;
 		tagINIFile* ptr = (tagINIFile*)ini;
 		int result;
@@ -323,24 +315,22 @@ internal class Module1
 		}
 		else
 		{
-			text = new global::System.String(group);
-			text2 = new global::System.String(prop);
+			groupName = new string(group);
+			propName = new string(prop);
 			// Same missing-key default as the int version: for 2.5 a missing key yields 1.5.
-			if (GetIniRootMember(ptr).GetValue<double>(text, text2, value - 1.0) != value)
+			if (GetIniRootMember(ptr).GetValue<double>(groupName, propName, value - 1.0) != value)
 			{
-				GetIniRootMember(ptr).AddSetValue(text, text2, (object)value);
-				string3 = value.ToString();
+				GetIniRootMember(ptr).AddSetValue(groupName, propName, value);
+				valueText = value.ToString();
 				windowsIniFile = new global::de.BrileTia.Core.IO.WindowsIniFile(GetIniFileName(ptr));
-				int result2;
-				if (windowsIniFile.WriteValue(text, text2, string3))
+				if (windowsIniFile.WriteValue(groupName, propName, valueText))
 				{
-					result2 = 1;
+					result = 1;
 				}
 				else
 				{
-					result2 = 0;
+					result = 0;
 				}
-				result = result2;
 			}
 			else
 			{
@@ -363,7 +353,7 @@ internal class Module1
 		}
 		catch (global::System.Exception exception)
 		{
-			SetExceptionRoot((void*)((nint)ptr + 4), exception);
+			SetExceptionRoot(&ptr->exception, exception);
 			return 0;
 		}
 		return 1;
@@ -371,29 +361,27 @@ internal class Module1
 
 	internal static unsafe int FastINI_GetLastException(int* ini, sbyte* targetOutput, int targetOutputLength, int includeStackTrace)
 	{
-		string text = null;
 		tagINIFile* ptr = (tagINIFile*)ini;
 		int result;
 		if (ptr == null)
 		{
 			result = 0;
 		}
-		else if (GetExceptionRootValue((void*)((nint)ptr + 4)) != null)
+		else if (GetExceptionRootValue(&ptr->exception) != null)
 		{
-			string text2;
+			string message;
 			// Only exactly 1 gives the full text with stack trace; any other value gives just the
 			// message.
 			if (includeStackTrace == 1)
 			{
-				text2 = GetExceptionRootMember((void*)((nint)ptr + 4)).ToString();
+				message = GetExceptionRootMember(&ptr->exception).ToString();
 			}
 			else
 			{
-				text2 = GetExceptionRootMember((void*)((nint)ptr + 4)).Message;
+				message = GetExceptionRootMember(&ptr->exception).Message;
 			}
-			text = text2;
-			ManagedStringToNativeString(text, targetOutput, targetOutputLength);
-			SetExceptionRoot((void*)((nint)ptr + 4), null);
+			ManagedStringToNativeString(message, targetOutput, targetOutputLength);
+			SetExceptionRoot(&ptr->exception, null);
 			result = 1;
 		}
 		else
@@ -411,16 +399,14 @@ internal class Module1
 	internal static unsafe global::System.Exception GetExceptionRootMember(void* s)
 	{
 		global::System.Runtime.InteropServices.GCHandle handle = (global::System.Runtime.InteropServices.GCHandle)(new global::System.IntPtr(*(int*)s));
-		global::System.Exception result = (global::System.Exception)handle.Target;
-		return result;
+		return (global::System.Exception)handle.Target;
 	}
 
 	[System.Security.SecuritySafeCritical]
 	internal static unsafe global::System.Exception GetExceptionRootValue(void* s)
 	{
 		global::System.Runtime.InteropServices.GCHandle handle = (global::System.Runtime.InteropServices.GCHandle)(new global::System.IntPtr(*(int*)s));
-		global::System.Exception result = (global::System.Exception)handle.Target;
-		return result;
+		return (global::System.Exception)handle.Target;
 	}
 
 	[System.Security.SecurityCritical]
@@ -436,16 +422,14 @@ internal class Module1
 	internal static unsafe global::de.BrileTia.Core.IO.INIReaderWriter GetIniRootMember(void* s)
 	{
 		global::System.Runtime.InteropServices.GCHandle handle = (global::System.Runtime.InteropServices.GCHandle)(new global::System.IntPtr(*(int*)s));
-		global::de.BrileTia.Core.IO.INIReaderWriter result = (global::de.BrileTia.Core.IO.INIReaderWriter)handle.Target;
-		return result;
+		return (global::de.BrileTia.Core.IO.INIReaderWriter)handle.Target;
 	}
 
 	[System.Security.SecuritySafeCritical]
 	internal static unsafe global::de.BrileTia.Core.IO.INIReaderWriter GetIniRootValue(void* s)
 	{
 		global::System.Runtime.InteropServices.GCHandle handle = (global::System.Runtime.InteropServices.GCHandle)(new global::System.IntPtr(*(int*)s));
-		global::de.BrileTia.Core.IO.INIReaderWriter result = (global::de.BrileTia.Core.IO.INIReaderWriter)handle.Target;
-		return result;
+		return (global::de.BrileTia.Core.IO.INIReaderWriter)handle.Target;
 	}
 
 	[System.Security.SecurityCritical]
@@ -457,7 +441,7 @@ internal class Module1
 		return s;
 	}
 
-	internal static unsafe void ManagedStringToNativeString(global::System.String str, sbyte* target, int targetLen)
+	internal static unsafe void ManagedStringToNativeString(string str, sbyte* target, int targetLen)
 	{
 		if (target == null || str == null || targetLen == 0)
 		{
@@ -484,13 +468,13 @@ internal class Module1
 	/// </summary>
 	internal static unsafe void NULLCheckNetInfomanCallbacksStruct(tagNetInfomanCallbacks* callbacks)
 	{
-		int num = 0;
-		while ((uint)num < 3u)
+		int index = 0;
+		while (index < 3)
 		{
-			int* slot = (int*)((nint)callbacks + (nint)num * 4);
+			int* slot = (int*)((nint)callbacks + (nint)index * 4);
 			if (*slot != 0)
 			{
-				num++;
+				index++;
 				continue;
 			}
 			global::System.Windows.Forms.MessageBox.Show("One ore more function pointer inside NetInfomanCallbacks structure were not set! Please set all references before calling NetInfoman_Init");
@@ -511,8 +495,8 @@ internal class Module1
 	{
 		try
 		{
-			global::System.IntPtr parent2 = new global::System.IntPtr((void*)parent);
-			global::de.BrileTia.NetInfoman.NativeApi.FilialadressenEditor.Show(parent2, menuID);
+			global::System.IntPtr parentHandle = new global::System.IntPtr((void*)parent);
+			global::de.BrileTia.NetInfoman.NativeApi.FilialadressenEditor.Show(parentHandle, menuID);
 		}
 		catch (global::System.Exception ex)
 		{
@@ -538,8 +522,8 @@ internal class Module1
 	{
 		try
 		{
-			global::System.IntPtr parent2 = new global::System.IntPtr((void*)parent);
-			global::de.BrileTia.NetInfoman.NativeApi.FilialadressenEditor.ShowDialog(parent2);
+			global::System.IntPtr parentHandle = new global::System.IntPtr((void*)parent);
+			global::de.BrileTia.NetInfoman.NativeApi.FilialadressenEditor.ShowDialog(parentHandle);
 		}
 		catch (global::System.Exception ex)
 		{
@@ -551,8 +535,8 @@ internal class Module1
 	{
 		try
 		{
-			global::System.IntPtr parent2 = new global::System.IntPtr((void*)parent);
-			global::de.BrileTia.NetInfoman.NativeApi.KundenEditor.Show(parent2, menuID);
+			global::System.IntPtr parentHandle = new global::System.IntPtr((void*)parent);
+			global::de.BrileTia.NetInfoman.NativeApi.KundenEditor.Show(parentHandle, menuID);
 		}
 		catch (global::System.Exception ex)
 		{
@@ -578,8 +562,8 @@ internal class Module1
 	{
 		try
 		{
-			global::System.IntPtr parent2 = new global::System.IntPtr((void*)parent);
-			global::de.BrileTia.NetInfoman.NativeApi.KundenEditor.ShowDialog(parent2);
+			global::System.IntPtr parentHandle = new global::System.IntPtr((void*)parent);
+			global::de.BrileTia.NetInfoman.NativeApi.KundenEditor.ShowDialog(parentHandle);
 		}
 		catch (global::System.Exception ex)
 		{
@@ -591,8 +575,8 @@ internal class Module1
 	{
 		try
 		{
-			global::System.IntPtr parent2 = new global::System.IntPtr((void*)parent);
-			global::de.BrileTia.NetInfoman.NativeApi.LieferantenAdressdatenEditor.Show(parent2, menuID);
+			global::System.IntPtr parentHandle = new global::System.IntPtr((void*)parent);
+			global::de.BrileTia.NetInfoman.NativeApi.LieferantenAdressdatenEditor.Show(parentHandle, menuID);
 		}
 		catch (global::System.Exception ex)
 		{
@@ -618,8 +602,8 @@ internal class Module1
 	{
 		try
 		{
-			global::System.IntPtr parent2 = new global::System.IntPtr((void*)parent);
-			global::de.BrileTia.NetInfoman.NativeApi.LieferantenAdressdatenEditor.ShowDialog(parent2);
+			global::System.IntPtr parentHandle = new global::System.IntPtr((void*)parent);
+			global::de.BrileTia.NetInfoman.NativeApi.LieferantenAdressdatenEditor.ShowDialog(parentHandle);
 		}
 		catch (global::System.Exception ex)
 		{
@@ -631,8 +615,8 @@ internal class Module1
 	{
 		try
 		{
-			global::System.IntPtr parent2 = new global::System.IntPtr((void*)parent);
-			global::de.BrileTia.NetInfoman.NativeApi.MengenschluesselEditor.Show(parent2, menuID);
+			global::System.IntPtr parentHandle = new global::System.IntPtr((void*)parent);
+			global::de.BrileTia.NetInfoman.NativeApi.MengenschluesselEditor.Show(parentHandle, menuID);
 		}
 		catch (global::System.Exception ex)
 		{
@@ -658,8 +642,8 @@ internal class Module1
 	{
 		try
 		{
-			global::System.IntPtr parent2 = new global::System.IntPtr((void*)parent);
-			global::de.BrileTia.NetInfoman.NativeApi.MengenschluesselEditor.ShowDialog(parent2);
+			global::System.IntPtr parentHandle = new global::System.IntPtr((void*)parent);
+			global::de.BrileTia.NetInfoman.NativeApi.MengenschluesselEditor.ShowDialog(parentHandle);
 		}
 		catch (global::System.Exception ex)
 		{
@@ -671,8 +655,8 @@ internal class Module1
 	{
 		try
 		{
-			global::System.IntPtr parent2 = new global::System.IntPtr((void*)parent);
-			global::de.BrileTia.NetInfoman.NativeApi.MerkmalEditor.Show(parent2, menuID, liste);
+			global::System.IntPtr parentHandle = new global::System.IntPtr((void*)parent);
+			global::de.BrileTia.NetInfoman.NativeApi.MerkmalEditor.Show(parentHandle, menuID, liste);
 		}
 		catch (global::System.Exception ex)
 		{
@@ -698,8 +682,8 @@ internal class Module1
 	{
 		try
 		{
-			global::System.IntPtr parent2 = new global::System.IntPtr((void*)parent);
-			global::de.BrileTia.NetInfoman.NativeApi.MerkmalEditor.ShowDialog(parent2, liste);
+			global::System.IntPtr parentHandle = new global::System.IntPtr((void*)parent);
+			global::de.BrileTia.NetInfoman.NativeApi.MerkmalEditor.ShowDialog(parentHandle, liste);
 		}
 		catch (global::System.Exception ex)
 		{
@@ -711,8 +695,8 @@ internal class Module1
 	{
 		try
 		{
-			global::System.IntPtr parent2 = new global::System.IntPtr((void*)parent);
-			global::de.BrileTia.NetInfoman.NativeApi.VerkauferEditor.Show(parent2, menuID);
+			global::System.IntPtr parentHandle = new global::System.IntPtr((void*)parent);
+			global::de.BrileTia.NetInfoman.NativeApi.VerkauferEditor.Show(parentHandle, menuID);
 		}
 		catch (global::System.Exception ex)
 		{
@@ -738,8 +722,8 @@ internal class Module1
 	{
 		try
 		{
-			global::System.IntPtr parent2 = new global::System.IntPtr((void*)parent);
-			global::de.BrileTia.NetInfoman.NativeApi.VerkauferEditor.ShowDialog(parent2);
+			global::System.IntPtr parentHandle = new global::System.IntPtr((void*)parent);
+			global::de.BrileTia.NetInfoman.NativeApi.VerkauferEditor.ShowDialog(parentHandle);
 		}
 		catch (global::System.Exception ex)
 		{
@@ -753,19 +737,17 @@ internal class Module1
 		{
 			// A null pointer means no selected item, passed on as a null int?; otherwise the value
 			// is copied out before the call.
-			int? num;
+			int? selected;
 			if (selectedIdent != null)
 			{
-				int? num2 = new int?(*selectedIdent);
-				num = num2;
+				selected = *selectedIdent;
 			}
 			else
 			{
-				num = null;
+				selected = null;
 			}
-			int? selectedIdent2 = num;
-			global::System.IntPtr parent2 = new global::System.IntPtr((void*)parent);
-			global::de.BrileTia.NetInfoman.NativeApi.EinzelteilAnzeigen.Show(parent2, menuID, selectedIdent2);
+			global::System.IntPtr parentHandle = new global::System.IntPtr((void*)parent);
+			global::de.BrileTia.NetInfoman.NativeApi.EinzelteilAnzeigen.Show(parentHandle, menuID, selected);
 		}
 		catch (global::System.Exception ex)
 		{
@@ -791,19 +773,17 @@ internal class Module1
 	{
 		try
 		{
-			int? num;
+			int? selected;
 			if (selectedIdent != null)
 			{
-				int? num2 = new int?(*selectedIdent);
-				num = num2;
+				selected = *selectedIdent;
 			}
 			else
 			{
-				num = null;
+				selected = null;
 			}
-			int? selectedIdent2 = num;
-			global::System.IntPtr parent2 = new global::System.IntPtr((void*)parent);
-			global::de.BrileTia.NetInfoman.NativeApi.EinzelteilAnzeigen.ShowDialog(parent2, selectedIdent2);
+			global::System.IntPtr parentHandle = new global::System.IntPtr((void*)parent);
+			global::de.BrileTia.NetInfoman.NativeApi.EinzelteilAnzeigen.ShowDialog(parentHandle, selected);
 		}
 		catch (global::System.Exception ex)
 		{
@@ -832,8 +812,6 @@ internal class Module1
 	/// </summary>
 	internal static unsafe void SplashScreen_SetText(sbyte* str)
 	{
-		global::System.String text = null;
-		text = new global::System.String(str);
-		global::de.BrileTia.NetInfoman.NativeApi.SplashScreen.SetText(text);
+		global::de.BrileTia.NetInfoman.NativeApi.SplashScreen.SetText(new string(str));
 	}
 }
