@@ -175,9 +175,9 @@ namespace de.BrileTia.Printing
                 // The handler removes itself from Loaded before it runs the callback, so the
                 // callback runs once at most. The variable is declared first so the lambda can
                 // refer to the handler that contains it.
-                Action lodedContainer = null;
-                RoutedEventHandler loadedEventHandler = (s, e) => lodedContainer();
-                lodedContainer = () => {
+                Action loadedContainer = null;
+                RoutedEventHandler loadedEventHandler = (s, e) => loadedContainer();
+                loadedContainer = () => {
                     pp.Loaded -= loadedEventHandler;
                     loadedCallback();
                 };

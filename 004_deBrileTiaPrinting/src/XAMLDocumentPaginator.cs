@@ -79,8 +79,7 @@ namespace de.BrileTia.Printing
             // Goes through Pages, so with no pages created yet it visits none.
             foreach (TPageControl page in Pages)
             {
-                Visual v = (page as Visual);
-                element(v);
+                element(page);
             }
         }
        /// <summary>

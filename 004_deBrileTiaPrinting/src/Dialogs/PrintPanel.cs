@@ -203,25 +203,25 @@ namespace de.BrileTia.Printing.Dialogs
             using (generator.StartAt(startPo, GeneratorDirection.Forward, true))
                 for (int itemIndex = firstVisiblePageIndex; itemIndex <= lastVisiblePageIndex; ++itemIndex, ++childIndex)
                 {
-                    var tmp = generator.GenerateNext(out bool newlyRealized) as UIElement;
+                    var child = generator.GenerateNext(out bool newlyRealized) as UIElement;
                     // Only new containers are inserted and prepared; reused ones are already
                     // children at childIndex, which keeps children in item order.
                     if (newlyRealized)
                     {
                         if (childIndex >= childs.Count)
                         {
-                            AddInternalChild(tmp);
+                            AddInternalChild(child);
                         }
                         else
                         {
-                            InsertInternalChild(childIndex, tmp);
+                            InsertInternalChild(childIndex, child);
                         }
-                        generator.PrepareItemContainer(tmp);
+                        generator.PrepareItemContainer(child);
                     }
 
                     // Every realized page is measured with the fixed ItemSize regardless of its
                     // content, so all pages share one height.
-                    tmp.Measure(ItemSize);
+                    child.Measure(ItemSize);
                 }
             // Runs after generation so that children outside the new visible range are removed
             // from both the generator and the panel.
