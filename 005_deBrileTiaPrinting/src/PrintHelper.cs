@@ -480,15 +480,15 @@ namespace de.BrileTia.Printing
             {
                 // The handler must exist before the action that removes it can refer to it, so the
                 // action is captured through this variable and assigned afterwards.
-                Action lodedContainer = null;
-                RoutedEventHandler loadedEventHandler = (s, e) => lodedContainer();
-                lodedContainer = new Action(() =>
+                Action loadedContainer = null;
+                RoutedEventHandler loadedEventHandler = (s, e) => loadedContainer();
+                loadedContainer = () =>
                 {
                     // Unsubscribes first, so a window that is loaded again does not run the
                     // callback a second time.
                     preview.Loaded -= loadedEventHandler;
                     loadedCallback();
-                });
+                };
 
                 preview.Loaded += loadedEventHandler;
             }

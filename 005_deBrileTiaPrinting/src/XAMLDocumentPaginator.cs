@@ -137,8 +137,7 @@ namespace de.BrileTia.Printing
             // visits none.
             foreach (var page in Pages)
             {
-                var visual = page as Visual;
-                element(visual);
+                element(page);
             }
         }
 

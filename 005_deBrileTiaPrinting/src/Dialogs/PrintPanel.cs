@@ -189,18 +189,18 @@ namespace de.BrileTia.Printing.Dialogs
             FirstVisiblePage = start;
 
             var children = InternalChildren; 
-            var childrenGen = ItemContainerGenerator;
-            var gen = childrenGen.GeneratorPositionFromIndex(start);
+            var generator = ItemContainerGenerator;
+            var startPosition = generator.GeneratorPositionFromIndex(start);
             // A nonzero Offset means start has no container yet and lies after the realized child
-            // at gen.Index, so new children are inserted one slot later.
-            int childIndex = (gen.Offset == 0) ? gen.Index : gen.Index + 1; 
+            // at startPosition.Index, so new children are inserted one slot later.
+            int childIndex = (startPosition.Offset == 0) ? startPosition.Index : startPosition.Index + 1; 
 
-            using (childrenGen.StartAt(gen, GeneratorDirection.Forward, true))
+            using (generator.StartAt(startPosition, GeneratorDirection.Forward, true))
             {
               for (int itemIndex = start; itemIndex <= end; itemIndex++, childIndex++)
               {
                 bool newlyRealized;
-                var child = childrenGen.GenerateNext(out newlyRealized) as UIElement;
+                var child = generator.GenerateNext(out newlyRealized) as UIElement;
                 // Only new containers are inserted and prepared; containers realized earlier are
                 // already in the child list.
                 if (newlyRealized)
@@ -213,7 +213,7 @@ namespace de.BrileTia.Printing.Dialogs
                   {
                     InsertInternalChild(childIndex, child);
                   }
-                  childrenGen.PrepareItemContainer(child);
+                  generator.PrepareItemContainer(child);
                 }
                 child.Measure(ItemSize);
               }
@@ -267,17 +267,17 @@ namespace de.BrileTia.Printing.Dialogs
         private void CleanUpItems(int minDesiredGenerated, int maxDesiredGenerated)
         {
           var children = InternalChildren;
-          var iCG = ItemContainerGenerator;
+          var generator = ItemContainerGenerator;
             
           // Runs backwards so that removing a child does not shift the indices still to be
           // visited.
           for (int i = children.Count - 1; i >= 0; i--)
             {
                 var childGeneratorPos = new GeneratorPosition(i, 0);
-                int itemIndex = iCG.IndexFromGeneratorPosition(childGeneratorPos);
+                int itemIndex = generator.IndexFromGeneratorPosition(childGeneratorPos);
                 if (itemIndex < minDesiredGenerated || itemIndex > maxDesiredGenerated)
                 {
-                  iCG.Remove(childGeneratorPos, 1);
+                  generator.Remove(childGeneratorPos, 1);
                   RemoveInternalChildRange(i, 1);
                 }
             }
