@@ -395,10 +395,10 @@ internal partial class Module1
 
     /// <summary>
     /// Returns a block of _Count * _Sz bytes, or null when _Count is zero. _Sz must not be zero,
-    /// because the overflow test divides by it. aqr must later get the same _Count and _Sz, since
+    /// because the overflow test divides by it. Deallocate must later get the same _Count and _Sz, since
     /// its 4096-byte test decides whether it reads a stored back pointer.
     /// </summary>
-    internal static unsafe void* aqq(uint _Count, uint _Sz, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool _Try_aligned_allocation)
+    internal static unsafe void* Allocate(uint _Count, uint _Sz, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool _Try_aligned_allocation)
     {
         if (_Count == 0u)
         {
@@ -447,10 +447,10 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// _Count and _Sz must match the aqq call that produced _Ptr. For blocks of 4096 bytes or more,
+    /// _Count and _Sz must match the Allocate call that produced _Ptr. For blocks of 4096 bytes or more,
     /// the real start is recovered from the int stored 4 bytes below _Ptr before delete is called.
     /// </summary>
-    internal static unsafe void aqr(void* _Ptr, uint _Count, uint _Sz)
+    internal static unsafe void Deallocate(void* _Ptr, uint _Count, uint _Sz)
     {
         if (_Count > uint.MaxValue / _Sz)
         {
@@ -458,7 +458,7 @@ internal partial class Module1
         }
         if (4096u <= _Count * _Sz)
         {
-            // aqq only returns large blocks on a 32-byte boundary, so any other address is
+            // Allocate only returns large blocks on a 32-byte boundary, so any other address is
             // rejected.
             if (((nint)_Ptr & 31) != 0)
             {
@@ -471,7 +471,7 @@ internal partial class Module1
                 _invalid_parameter_noinfo_noreturn();
             }
             uint offset = (uint)(int)((nint)_Ptr - (int)block);
-            // aqq's rounding always leaves the aligned address 4 to 35 bytes past the block start.
+            // Allocate's rounding always leaves the aligned address 4 to 35 bytes past the block start.
             // For example, a start of 32k + 28 gives 4 and a start of 32k + 29 gives 35. Anything
             // outside that range is rejected.
             if (4u > offset)
@@ -554,7 +554,7 @@ internal partial class Module1
     /// 16, it returns 0 and leaves *index unchanged. For example, length 3 with *index = 3 gives 0
     /// and *index stays 3. A returned 0 cannot be told apart from an embedded NUL character.
     /// </summary>
-    internal static unsafe sbyte ass(std.fs* str, uint* index)
+    internal static unsafe sbyte NextChar(std.fs* str, uint* index)
     {
         uint position = (uint)(*(int*)index);
         sbyte result;
@@ -574,7 +574,7 @@ internal partial class Module1
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static bool ast(sbyte c)
+    internal static bool IsDigit(sbyte c)
     {
         // Subtracting 48 with byte wraparound maps '0'..'9' to 0..9 and every other value to 10 or
         // more. For example, '7' (55) gives 7 and '/' (47) wraps to 255.
@@ -582,7 +582,7 @@ internal partial class Module1
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static bool asu(sbyte c)
+    internal static bool IsBlank(sbyte c)
     {
         // Only a space or a tab counts; newline and carriage return do not.
         return c == 32 || c == 9;
@@ -592,7 +592,7 @@ internal partial class Module1
     /// Base 0 lets strtol choose the base from the text: a "0x" prefix means hex, a leading "0"
     /// means octal, and anything else is decimal. self is not used.
     /// </summary>
-    internal static unsafe int asw(ls.g.__l2.co* self, sbyte* start, sbyte** end)
+    internal static unsafe int ParseInteger(ls.g.__l2.co* self, sbyte* start, sbyte** end)
     {
         return Module1.strtol(start, end, 0);
     }
@@ -624,29 +624,29 @@ internal partial class Module1
     /// These forwarders reinterpret the same memory as another type, so both layouts must agree at
     /// every offset the callee uses.
     /// </summary>
-    internal static unsafe void atm(std.gh* self)
+    internal static unsafe void DestroyFunction(std.gh* self)
     {
-        awy((std.ie*)self);
+        TidyFunction((std.ie*)self);
     }
 
-    internal static unsafe void ato(std.gg* self)
+    internal static unsafe void DestroyFunction(std.gg* self)
     {
-        axd((std.ig*)self);
+        TidyFunction((std.ig*)self);
     }
 
-    internal static unsafe void atq(std.gf* self)
+    internal static unsafe void DestroyFunction(std.gf* self)
     {
-        axh((std.gk*)self);
+        TidyFunction((std.gk*)self);
     }
 
-    internal static unsafe void ats(std.ge* self)
+    internal static unsafe void DestroyFunction(std.ge* self)
     {
-        axk((std.gl*)self);
+        TidyFunction((std.gl*)self);
     }
 
-    internal static unsafe void atu(std.gc* self)
+    internal static unsafe void DestroyFunction(std.gc* self)
     {
-        axo((std.ij*)self);
+        TidyFunction((std.ij*)self);
     }
 
     /// <summary>
@@ -663,25 +663,25 @@ internal partial class Module1
     /// The value_t tag is the first byte and the value starts right after it at offset 1, with no
     /// padding between them.
     /// </summary>
-    internal static unsafe void atw(nlohmann.gi* self)
+    internal static unsafe void DestroyJson(nlohmann.gi* self)
     {
-        avj((nlohmann.gi.json_value*)((nint)self + 1), (nlohmann.detail.value_t)(*(byte*)self));
+        DestroyJsonValue((nlohmann.gi.json_value*)((nint)self + 1), (nlohmann.detail.value_t)(*(byte*)self));
     }
 
-    internal static unsafe uint atx(std.gr* self)
+    internal static unsafe uint GetValarraySize(std.gr* self)
     {
         return (uint)(*(int*)((nint)self + 4));
     }
 
     /// <summary>
-    /// avq runs on self before avr copies _Right's int at offset 4 and its first int. atx reads the
+    /// ReleaseBlock runs on self before GrowValarray copies _Right's int at offset 4 and its first int. GetValarraySize reads the
     /// same offset-4 field.
     /// </summary>
     [System.Runtime.CompilerServices.SpecialName]
-    internal static unsafe std.gr* aty(std.gr* self, std.gr* _Right)
+    internal static unsafe std.gr* CopyValarray(std.gr* self, std.gr* _Right)
     {
-        avq(self, false);
-        avr(self, (uint)(*(int*)((nint)_Right + 4)), *(int*)_Right, 1u);
+        ReleaseBlock(self, false);
+        GrowValarray(self, (uint)(*(int*)((nint)_Right + 4)), *(int*)_Right, 1u);
         return self;
     }
 
@@ -708,16 +708,16 @@ internal partial class Module1
     /// Appends one character and keeps a NUL right after the last character. The buffer therefore
     /// needs one byte beyond the capacity at offset 20.
     /// </summary>
-    internal static unsafe void auf(std.fs* self, sbyte _Ch)
+    internal static unsafe void PushBackChar(std.fs* self, sbyte _Ch)
     {
         uint num = (uint)(*(int*)((nint)self + 16));
-        // When the length equals the capacity, awe is called with length + 1 before writing. For
-        // example, length 15 and capacity 15 calls awe(self, 16, false).
+        // When the length equals the capacity, GrowString is called with length + 1 before writing. For
+        // example, length 15 and capacity 15 calls GrowString(self, 16, false).
         if ((int)num == *(int*)((nint)self + 20))
         {
-            awe(self, num + 1u, false);
+            GrowString(self, num + 1u, false);
         }
-        // The data pointer is read only after awe, so it reflects whatever offset 20 holds by
+        // The data pointer is read only after GrowString, so it reflects whatever offset 20 holds by
         // then.
         sbyte* data = (*(uint*)((nint)self + 20) >= 16u) ? (*(sbyte**)self) : ((sbyte*)self);
         *(sbyte*)(*(int*)((nint)self + 16) + (nint)data) = _Ch;
@@ -728,7 +728,7 @@ internal partial class Module1
     /// <summary>
     /// The length is counted the same way as in aqc and excludes the terminator.
     /// </summary>
-    internal static unsafe std.fs* auj(std.fs* self, sbyte* _Ptr)
+    internal static unsafe std.fs* Append(std.fs* self, sbyte* _Ptr)
     {
         uint count;
         if (*_Ptr == 0)
@@ -745,24 +745,24 @@ internal partial class Module1
             while (*end != 0);
             count = (uint)((int)((nint)end - (nint)_Ptr));
         }
-        return auj(self, _Ptr, count);
+        return Append(self, _Ptr, count);
     }
 
-    internal static unsafe std.fs* auj(std.fs* self, std.fs* _Right)
+    internal static unsafe std.fs* Append(std.fs* self, std.fs* _Right)
     {
-        return auj(self, _Right, 0u, uint.MaxValue);
+        return Append(self, _Right, 0u, uint.MaxValue);
     }
 
     /// <summary>
-    /// Assigning an object to itself leaves it untouched. Otherwise awd runs before awn copies
+    /// Assigning an object to itself leaves it untouched. Otherwise TidyString runs before MoveString copies
     /// _Right.
     /// </summary>
-    internal static unsafe std.fs* aul(std.fs* self, std.fs* _Right)
+    internal static unsafe std.fs* MoveAssignString(std.fs* self, std.fs* _Right)
     {
         if ((nint)self != (nint)_Right)
         {
-            awd(self, true, 0u);
-            awn(self, _Right);
+            TidyString(self, true, 0u);
+            MoveString(self, _Right);
         }
         return self;
     }
@@ -779,9 +779,9 @@ internal partial class Module1
     {
     }
 
-    internal static unsafe void aur(std.ie* self)
+    internal static unsafe void DestroyFuncClass(std.ie* self)
     {
-        awy(self);
+        TidyFunction(self);
     }
 
     internal static unsafe std.ie* aus(std.ie* self)
@@ -790,9 +790,9 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe void auu(std.ig* self)
+    internal static unsafe void DestroyFuncClass(std.ig* self)
     {
-        axd(self);
+        TidyFunction(self);
     }
 
     internal static unsafe std.ig* auv(std.ig* self)
@@ -816,9 +816,9 @@ internal partial class Module1
         return *(int*)((nint)self + 36) == 0;
     }
 
-    internal static unsafe void auz(std.gk* self)
+    internal static unsafe void DestroyFuncClass(std.gk* self)
     {
-        axh(self);
+        TidyFunction(self);
     }
 
     internal static unsafe std.gk* ava(std.gk* self)
@@ -838,9 +838,9 @@ internal partial class Module1
         return *(int*)((nint)self + 36) == 0;
     }
 
-    internal static unsafe void ave(std.gl* self)
+    internal static unsafe void DestroyFuncClass(std.gl* self)
     {
-        axk(self);
+        TidyFunction(self);
     }
 
     internal static unsafe std.gl* avf(std.gl* self)
@@ -849,9 +849,9 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe void avh(std.ij* self)
+    internal static unsafe void DestroyFuncClass(std.ij* self)
     {
-        axo(self);
+        TidyFunction(self);
     }
 
     internal static unsafe std.ij* avi(std.ij* self)

@@ -176,13 +176,13 @@ internal partial class Module1
             length = (uint)((long)cursor - (long)_Ptr);
         }
 
-        return awl(self, _Ptr, length);
+        return Assign(self, _Ptr, length);
     }
 
     internal static unsafe std.fs* AppendString(std.fs* self, std.fs* _Right)
     {
         // Offset 0 with count uint.MaxValue means the whole of _Right.
-        return auj(self, _Right, 0u, uint.MaxValue);
+        return Append(self, _Right, 0u, uint.MaxValue);
     }
 
     /// <summary>
@@ -217,12 +217,12 @@ internal partial class Module1
         *(uint*)((long)self + 0x14) = *(uint*)((long)_Right + 0x14);
         // Size and reserve are copied before _Right is reset, because the reset overwrites them;
         // reordering would copy the emptied state.
-        awd(_Right, false, 0u);
+        TidyString(_Right, false, 0u);
     }
 
     internal static unsafe void DeallocateObject(std.ix* _Al, nlohmann.iy* _Ptr, uint _Count)
     {
-        aqr(_Ptr, _Count, 14u);
+        Deallocate(_Ptr, _Count, 14u);
     }
 
     internal static unsafe std.ix* GetObjectAllocator(std.ix* self)
@@ -232,7 +232,7 @@ internal partial class Module1
 
     internal static unsafe void DeallocateArray(std.ja* _Al, std.ik* _Ptr, uint _Count)
     {
-        aqr(_Ptr, _Count, 12u);
+        Deallocate(_Ptr, _Count, 12u);
     }
 
     internal static unsafe std.ja* GetArrayAllocator(std.ja* self)
@@ -242,7 +242,7 @@ internal partial class Module1
 
     internal static unsafe void DeallocateBinary(std.jc* _Al, std.jd* _Ptr, uint _Count)
     {
-        aqr(_Ptr, _Count, 8u);
+        Deallocate(_Ptr, _Count, 8u);
     }
 
     internal static unsafe std.jc* GetBinaryAllocator(std.jc* self)
@@ -341,7 +341,7 @@ internal partial class Module1
 
     internal static unsafe std.ji* Increment(std.ji* self)
     {
-        bat((std.kh*)self);
+        IncrementTreeIterator((std.kh*)self);
         return self;
     }
 
@@ -386,7 +386,7 @@ internal partial class Module1
                 // Each element is 9 bytes: a one-byte type tag at offset 0 followed by the value
                 // payload at offset 1. The tag tells the destroy call which payload member is
                 // live.
-                avj((nlohmann.gi.json_value*)((long)current + 1L), (nlohmann.detail.value_t)(*(byte*)((long)current + 0)));
+                DestroyJsonValue((nlohmann.gi.json_value*)((long)current + 1L), (nlohmann.detail.value_t)(*(byte*)((long)current + 0)));
                 current = (nlohmann.gi*)((long)current + (long)9L);
             }while (current != last);
         }
@@ -401,7 +401,7 @@ internal partial class Module1
     internal static unsafe void PopBackJson(std.ik* self)
     {
         nlohmann.gi* last = (nlohmann.gi*)((long)*(nlohmann.gi**)((long)self + 0x04) - 9);
-        avj((nlohmann.gi.json_value*)((long)last + 1L), (nlohmann.detail.value_t)(*(byte*)((long)last + 0)));
+        DestroyJsonValue((nlohmann.gi.json_value*)((long)last + 1L), (nlohmann.detail.value_t)(*(byte*)((long)last + 0)));
         *(nlohmann.gi**)((long)self + 0x04) = (nlohmann.gi*)((long)*(nlohmann.gi**)((long)self + 0x04) + -9);
     }
 
@@ -445,7 +445,7 @@ internal partial class Module1
 
     internal static unsafe void DeallocateStrings(std.jm* _Al, std.fs* _Ptr, uint _Count)
     {
-        aqr(_Ptr, _Count, 24u);
+        Deallocate(_Ptr, _Count, 24u);
     }
 
     internal static unsafe std.jm* GetStringAllocator(std.jm* self)
@@ -488,7 +488,7 @@ internal partial class Module1
 
     internal static unsafe void DeallocateChars(std.iq* self, sbyte* _Ptr, uint _Count)
     {
-        aqr(_Ptr, _Count, 1u);
+        Deallocate(_Ptr, _Count, 1u);
     }
 
     internal static unsafe sbyte* GetAddress(std.iq* self, sbyte* _Val)
@@ -584,7 +584,7 @@ internal partial class Module1
         // Assigning a string to itself is skipped so its buffer is not rewritten from itself.
         if (self != _Right)
         {
-            awl(self, _Right, 0u, uint.MaxValue);
+            Assign(self, _Right, 0u, uint.MaxValue);
         }
 
         return self;
@@ -597,17 +597,17 @@ internal partial class Module1
 
     internal static unsafe void FreeObject(std.ix* self, nlohmann.iy* _Ptr, uint _Count)
     {
-        aqr(_Ptr, _Count, 14u);
+        Deallocate(_Ptr, _Count, 14u);
     }
 
     internal static unsafe void FreeArray(std.ja* self, std.ik* _Ptr, uint _Count)
     {
-        aqr(_Ptr, _Count, 12u);
+        Deallocate(_Ptr, _Count, 12u);
     }
 
     internal static unsafe void FreeBinary(std.jc* self, std.jd* _Ptr, uint _Count)
     {
-        aqr(_Ptr, _Count, 8u);
+        Deallocate(_Ptr, _Count, 8u);
     }
 
     internal static unsafe nlohmann.gi* GetJsonPointer(std.df* self)
@@ -709,7 +709,7 @@ internal partial class Module1
 
     internal static unsafe std.ef* Increment(std.ef* self)
     {
-        bat((std.kh*)self);
+        IncrementTreeIterator((std.kh*)self);
         return self;
     }
 
@@ -770,10 +770,10 @@ internal partial class Module1
                 // The left link is read before the node is freed, since the node memory is gone
                 // after the next two calls.
                 next = *(std.kc**)((long)next + 0);
-                ceb(((std.jj*)((long)_Rootnode + 16)), 0u);
+                DestroyPair(((std.jj*)((long)_Rootnode + 16)), 0u);
                 // Nodes are 52 bytes each and go back through the same size they were allocated
                 // with.
-                aqr(_Rootnode, 1u, 52u);
+                Deallocate(_Rootnode, 1u, 52u);
                 _Rootnode = next;
             }while (*(sbyte*)((long)next + 13) == 0);
         }
@@ -781,25 +781,25 @@ internal partial class Module1
 
     internal static unsafe nlohmann.gi.json_value* InitJsonValue(nlohmann.gi.json_value* self, nlohmann.iy* value)
     {
-        *(int*)((long)self + 0) = bfm(value);
+        *(int*)((long)self + 0) = CreateJsonBinary(value);
         return self;
     }
 
     internal static unsafe nlohmann.gi.json_value* InitJsonValue(nlohmann.gi.json_value* self, std.ik* value)
     {
-        *(int*)((long)self + 0) = bfp(value);
+        *(int*)((long)self + 0) = CreateJsonArray(value);
         return self;
     }
 
     internal static unsafe nlohmann.gi.json_value* InitJsonValue(nlohmann.gi.json_value* self, std.jd* value)
     {
-        *(int*)((long)self + 0) = bfs(value);
+        *(int*)((long)self + 0) = CreateJsonObject(value);
         return self;
     }
 
     internal static unsafe nlohmann.gi.json_value* InitJsonValue(nlohmann.gi.json_value* self, std.fs* value)
     {
-        *(int*)((long)self + 0) = bfv(value);
+        *(int*)((long)self + 0) = CreateJsonString(value);
         return self;
     }
 
@@ -848,7 +848,7 @@ internal partial class Module1
             {
                 do
                 {
-                    avj((nlohmann.gi.json_value*)((long)current + 1L), (nlohmann.detail.value_t)(*(byte*)((long)current + 0)));
+                    DestroyJsonValue((nlohmann.gi.json_value*)((long)current + 1L), (nlohmann.detail.value_t)(*(byte*)((long)current + 0)));
                     current = (nlohmann.gi*)((long)current + (long)9L);
                 }while (current != last);
             }
@@ -856,7 +856,7 @@ internal partial class Module1
             first = *(nlohmann.gi**)((long)self + 0);
             // Capacity in elements is (end-of-storage - first) / 9, the same count used when it
             // was allocated.
-            aqr(first, (uint)(((long)*(nlohmann.gi**)((long)self + 0x08) - (long)first) / 9), 9u);
+            Deallocate(first, (uint)(((long)*(nlohmann.gi**)((long)self + 0x08) - (long)first) / 9), 9u);
             *(nlohmann.gi**)((long)self + 0) = null;
             *(nlohmann.gi**)((long)self + 0x04) = null;
             *(nlohmann.gi**)((long)self + 0x08) = null;
@@ -888,7 +888,7 @@ internal partial class Module1
         {
             do
             {
-                avj((nlohmann.gi.json_value*)((long)current + 1L), (nlohmann.detail.value_t)(*(byte*)((long)current + 0)));
+                DestroyJsonValue((nlohmann.gi.json_value*)((long)current + 1L), (nlohmann.detail.value_t)(*(byte*)((long)current + 0)));
                 current = (nlohmann.gi*)((long)current + (long)9L);
             }while (current != _Last);
         }
@@ -908,7 +908,7 @@ internal partial class Module1
 
     internal static unsafe void FreeStrings(std.jm* self, std.fs* _Ptr, uint _Count)
     {
-        aqr(_Ptr, _Count, 24u);
+        Deallocate(_Ptr, _Count, 24u);
     }
 
     internal static unsafe std.ic* GetStringStorageConst(std.hy* self)
@@ -929,7 +929,7 @@ internal partial class Module1
 
     internal static unsafe sbyte* AllocateChars(std.iq* self, uint _Count)
     {
-        return (sbyte*)aqq(_Count, 1u, true);
+        return (sbyte*)Allocate(_Count, 1u, true);
     }
 
     internal static unsafe void ReleaseStringVal(std.hu* self, std.iq* _Al)
@@ -938,7 +938,7 @@ internal partial class Module1
 
     internal static unsafe std.fs* AssignString(std.fs* self, std.fs* _Right)
     {
-        return awl(self, _Right, 0u, uint.MaxValue);
+        return Assign(self, _Right, 0u, uint.MaxValue);
     }
 
     [System.Runtime.CompilerServices.SpecialName()]
@@ -949,7 +949,7 @@ internal partial class Module1
 
     internal static unsafe void DeallocateChars(std.ju* self, sbyte* _Ptr, uint _Count)
     {
-        aqr(_Ptr, _Count, 1u);
+        Deallocate(_Ptr, _Count, 1u);
     }
 
     [System.Runtime.CompilerServices.SpecialName()]
@@ -992,12 +992,12 @@ internal partial class Module1
 
     internal static unsafe void DeallocateJson(std.ka* self, nlohmann.gi* _Ptr, uint _Count)
     {
-        aqr(_Ptr, _Count, 9u);
+        Deallocate(_Ptr, _Count, 9u);
     }
 
     internal static unsafe nlohmann.gi* AllocateJson(std.ka* self, uint _Count)
     {
-        return (nlohmann.gi*)aqq(_Count, 9u, true);
+        return (nlohmann.gi*)Allocate(_Count, 9u, true);
     }
 
     internal static unsafe nlohmann.gi** GetEndPtrConst(std.je* self)
@@ -1063,7 +1063,7 @@ internal partial class Module1
 
     internal static unsafe void DeallocateNodes(std.kl* self, std.kc* _Ptr, uint _Count)
     {
-        aqr(_Ptr, _Count, 52u);
+        Deallocate(_Ptr, _Count, 52u);
     }
 
     internal static unsafe std.kc** GetTreeHeadPtrConst(std.ke* self)
@@ -1150,7 +1150,7 @@ internal partial class Module1
 
     internal static unsafe std.fs* AllocateStrings(std.jm* self, uint _Count)
     {
-        return (std.fs*)aqq(_Count, 24u, true);
+        return (std.fs*)Allocate(_Count, 24u, true);
     }
 
     internal static unsafe uint GetCharMaxSize(std.ju* _Al)
@@ -1160,7 +1160,7 @@ internal partial class Module1
 
     internal static unsafe sbyte* AllocateChars(std.ju* self, uint _Count)
     {
-        return (sbyte*)aqq(_Count, 1u, true);
+        return (sbyte*)Allocate(_Count, 1u, true);
     }
 
     internal static unsafe std.kh* InitTreeIterator(std.kh* self, std.kc* _Pnode, std.kd* _Plist)
@@ -1222,7 +1222,7 @@ internal partial class Module1
 
     internal static unsafe void DeallocateNodes(std.km* self, std.kc* _Ptr, uint _Count)
     {
-        aqr(_Ptr, _Count, 52u);
+        Deallocate(_Ptr, _Count, 52u);
     }
 
     internal static unsafe uint GetJsonMaxSize(std.ko* _Al)
@@ -1232,12 +1232,12 @@ internal partial class Module1
 
     internal static unsafe nlohmann.gi* AllocateJson(std.ko* self, uint _Count)
     {
-        return (nlohmann.gi*)aqq(_Count, 9u, true);
+        return (nlohmann.gi*)Allocate(_Count, 9u, true);
     }
 
     internal static unsafe void DeallocateJson(std.ko* self, nlohmann.gi* _Ptr, uint _Count)
     {
-        aqr(_Ptr, _Count, 9u);
+        Deallocate(_Ptr, _Count, 9u);
     }
 
     internal static unsafe uint GetCharMaxSizeConst(std.ju* self)
@@ -1281,42 +1281,42 @@ internal partial class Module1
     {
         // Reads with default date format options; the true flag is passed the same way to every
         // reader below.
-        return bct(j, name, value, true, default(ls.DateTimeFormat));
+        return ReadDateTime(j, name, value, true, default(ls.DateTimeFormat));
     }
 
     [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool ReadString(nlohmann.gi* j, sbyte* name, a.kv* str)
     {
-        return bcu(j, name, str, true);
+        return ReadString(j, name, str, true);
     }
 
     [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool ReadString(nlohmann.gi* j, sbyte* name, a.kw* str)
     {
-        return bcz(j, name, str, true);
+        return ReadString(j, name, str, true);
     }
 
     [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool ReadString(nlohmann.gi* j, sbyte* name, a.kx* str)
     {
-        return bda(j, name, str, true);
+        return ReadString(j, name, str, true);
     }
 
     [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool ReadString(nlohmann.gi* j, sbyte* name, a.ky* str)
     {
-        return bdc(j, name, str, true);
+        return ReadString(j, name, str, true);
     }
 
     [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool ReadString(nlohmann.gi* j, sbyte* name, a.kz* str)
     {
-        return bdd(j, name, str, true);
+        return ReadString(j, name, str, true);
     }
 
     [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool ReadString(nlohmann.gi* j, sbyte* name, a.la* str)
     {
-        return bde(j, name, str, true);
+        return ReadString(j, name, str, true);
     }
 }
