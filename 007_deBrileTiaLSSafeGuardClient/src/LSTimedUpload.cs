@@ -52,8 +52,8 @@ namespace de.BrileTia.LSSafeGuardClient
             if (spaceIndex < 0)//kein space das Format ist falsch 
                 return exc;
 
-            var hourFilter = FilterPaceHolderTo(TimeFilter.Substring(0, spaceIndex), 24);
-            var minuteFilter = FilterPaceHolderTo(TimeFilter.Substring(spaceIndex+1), 60);
+            var hourFilter = FilterPlaceholderTo(TimeFilter.Substring(0, spaceIndex), 24);
+            var minuteFilter = FilterPlaceholderTo(TimeFilter.Substring(spaceIndex+1), 60);
 
             DateTime basicTime = new DateTime(2000, 1, 1, 0, 0, 0);
 
@@ -67,7 +67,7 @@ namespace de.BrileTia.LSSafeGuardClient
             return exc;
         }
 
-        private List<int> FilterPaceHolderTo(string filter, int max)
+        private List<int> FilterPlaceholderTo(string filter, int max)
         {
             if (String.IsNullOrWhiteSpace(filter))
                 filter = "*"; // sollte nichts exestiren setzten wir es direkt
