@@ -43,7 +43,7 @@ namespace MilaTo
             using (var sr = OpenFile(sourceFile, Encoding.UTF8))
             {
                 var headerLine = CSVUtility.ReadNextCSVLine(sr, ';');
-                var sourceSpaltenIndex = (headerLine as List<string>).IndexOf(replaceColumnName);
+                var sourceSpaltenIndex = headerLine.IndexOf(replaceColumnName);
                 if (sourceSpaltenIndex < 0)
                 {
                     throw new Exception("Source File besitzt keine Spalte mit den Namen: " + replaceColumnName);
@@ -54,12 +54,12 @@ namespace MilaTo
                 // takes effect for every row it is called on.
                 void WithEachRow(List<string> line)
                 {
-                    var organizationsName = line[sourceSpaltenIndex];
-                    if (replacementKeyValuePairs.ContainsKey(organizationsName))
+                    var lookupKey = line[sourceSpaltenIndex];
+                    if (replacementKeyValuePairs.ContainsKey(lookupKey))
                     {
                         // Lookup key is always read from the named column; only the write goes to
                         // the target index, which may be another column.
-                        line[targetSpaltenIndex] = replacementKeyValuePairs[organizationsName];
+                        line[targetSpaltenIndex] = replacementKeyValuePairs[lookupKey];
                     }
                     var newLine = new List<string>();
                     foreach (var element in line)
@@ -109,7 +109,7 @@ namespace MilaTo
             {
                 // Bijective base-26 with 'A' as 1: "AB" gives 1*26 + 2 = 28, minus 1 is index 27.
                 // Expects uppercase A-Z, which the -letter argument supplies.
-                sum += ((name[i] - 65) + 1) * fak;
+                sum += (name[i] - 'A' + 1) * fak;
                 fak = fak * 26;
             }
             return sum - 1;
