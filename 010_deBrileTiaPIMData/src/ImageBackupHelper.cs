@@ -110,15 +110,15 @@ namespace de.BrileTia.PIM.Data
 			if (!picture.IstHauptbild)
 			{
 				identifier.Append('_');
-				var tmpname = picture.Name;
-				if (!string.IsNullOrWhiteSpace(tmpname) && tmpname.StartsWith("_"))
+				var pictureName = picture.Name;
+				if (!string.IsNullOrWhiteSpace(pictureName) && pictureName.StartsWith("_"))
 				{
-					tmpname = tmpname.Substring(1);
+					pictureName = pictureName.Substring(1);
 				}
 
-				if (!string.IsNullOrWhiteSpace(tmpname))
+				if (!string.IsNullOrWhiteSpace(pictureName))
 				{
-					identifier.Append(tmpname);
+					identifier.Append(pictureName);
 				}
 				else
 				{

@@ -38,9 +38,9 @@ namespace de.BrileTia.PIM.Data
 			};
 
 			// Every ImageSize name plus "_" counts as a cache prefix, alongside "w_".
-			foreach (ImageSize a in System.Enum.GetValues(typeof(ImageSize)))
+			foreach (ImageSize size in System.Enum.GetValues(typeof(ImageSize)))
 			{
-				dimensionList.Add(a + "_");
+				dimensionList.Add(size + "_");
 			}
 
 			// Upper-cased because IsCacheName compares against the upper-cased file name.
@@ -80,8 +80,8 @@ namespace de.BrileTia.PIM.Data
 		/// </summary>
 		public static string GetPath(long id)
 		{
-			long a = id / 1000;
-			return Path.Combine((a / 1000).ToString(), a.ToString(), id.ToString());
+			long thousands = id / 1000;
+			return Path.Combine((thousands / 1000).ToString(), thousands.ToString(), id.ToString());
 		}
 
 		public static long IDToSQLID(string id)
@@ -101,7 +101,7 @@ namespace de.BrileTia.PIM.Data
 			// Unparseable IDs map to 0, which equals InvalidID.
 			if (!Converter.TryParse(id, out long internalID))
 			{
-				return 0;
+				return InvalidID;
 			}
 			return internalID ^ XORKey;
 		}

@@ -10,7 +10,7 @@ namespace de.BrileTia.PIM.Data
 	{
 		static MerkmalTypeMap()
 		{
-			var tmp = new Dictionary<MERKMALTYPE, long>()
+			var typeIDs = new Dictionary<MERKMALTYPE, long>()
 			{
 				{ MERKMALTYPE.Hauptgruppe, 2 },
 				{ MERKMALTYPE.Artikelgruppe, 3 },
@@ -25,15 +25,15 @@ namespace de.BrileTia.PIM.Data
 			// Indexed by the enum value, so every MERKMALTYPE value must be below 12; unmapped
 			// slots stay 0.
 			toID = new long[12];
-			foreach (var kv in tmp)
+			foreach (var kv in typeIDs)
 			{
 				toID[(int)kv.Key] = kv.Value;
 			}
 
 			// Sized to the largest ID plus one; index 0 is never assigned and keeps the enum
 			// default.
-			toType = new MERKMALTYPE[tmp.Select(i => i.Value).Max() + 1];
-			foreach (var kv in tmp)
+			toType = new MERKMALTYPE[typeIDs.Select(i => i.Value).Max() + 1];
+			foreach (var kv in typeIDs)
 			{
 				toType[kv.Value] = kv.Key;
 			}

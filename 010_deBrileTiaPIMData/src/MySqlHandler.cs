@@ -33,7 +33,7 @@ namespace de.BrileTia.PIM.Data
 
 		protected override MySqlConnectionStringBuilder GetConnectionStringBuilder()
 		{
-			var settings = new MySqlConnectionStringBuilder
+			return new MySqlConnectionStringBuilder
 			{
 				Server = DBSettings.Server,
 				Port = DBSettings.Port,
@@ -43,8 +43,6 @@ namespace de.BrileTia.PIM.Data
 				SslMode = DBSettings.UseSSL ? MySqlSslMode.Required : MySqlSslMode.None,
 				CharacterSet = "utf8mb4",
 			};
-
-			return settings;
 		}
 	}
 }

@@ -21,11 +21,11 @@ namespace de.BrileTia.PIM.Data
 		/// <summary>
 		/// Internal so endpoints come only from the fixed list below.
 		/// </summary>
-		internal PimServerConnectionpoints(string name, string pimWebserver, string mysqhlHost, string mysqlUserName, string mysqlPassword, string mysqldatabase, uint mysqlPort, bool mysqlUserSSL)
+		internal PimServerConnectionpoints(string name, string pimWebserver, string mysqlHost, string mysqlUserName, string mysqlPassword, string mysqldatabase, uint mysqlPort, bool mysqlUseSSL)
 		{
 			Name = name;
 			PimServerAddress = pimWebserver;
-			MySQLSettings = new MySQLConnectionInfo(mysqhlHost, mysqlUserName, mysqlPassword, mysqldatabase, mysqlPort, mysqlUserSSL);
+			MySQLSettings = new MySQLConnectionInfo(mysqlHost, mysqlUserName, mysqlPassword, mysqldatabase, mysqlPort, mysqlUseSSL);
 		}
 
 		public static ReadOnlyCollection<PimServerConnectionpoints> Endpoints

@@ -113,14 +113,14 @@ namespace de.BrileTia.PIM.Data
                 {
                     double? min, max;
                     Rating.LetterToBounds(sign, out min, out max);
-                    var tmp = new AndWhere();
+                    var bounds = new AndWhere();
                     if (min != null)
-                        tmp.Add(new FieldValueComparer(percentSQLFieldName, Operator.GreaterAndEquals, min));
+                        bounds.Add(new FieldValueComparer(percentSQLFieldName, Operator.GreaterAndEquals, min));
                     if (max != null)
-                        tmp.Add(new FieldValueComparer(percentSQLFieldName, Operator.Smaller, max));
-                    if(tmp.Count == 1)
-                        return (IWhereBuilder)tmp[0];
-                    return tmp;
+                        bounds.Add(new FieldValueComparer(percentSQLFieldName, Operator.Smaller, max));
+                    if(bounds.Count == 1)
+                        return bounds[0];
+                    return bounds;
                 }
                 return new FieldValueComparer(percentSQLFieldName, op, val);
             }
@@ -147,7 +147,7 @@ namespace de.BrileTia.PIM.Data
             if (result.Count == 0)
                 return null;
             if(result.Count == 1)
-                return (IWhereBuilder)result[0];
+                return result[0];
             return result;
         }
     }

@@ -38,19 +38,18 @@ namespace de.BrileTia.PIM.Data
 
         public static User GetSelritiaUser()
         {
-            var tmp = User.SelritiaUser;
-            var use = tmp;
-            use.ID = ConnectionHandler.SqlExecuteScalar<long?>((QueryBuilder<SelectBuilder>)new SelectBuilder
+            var user = User.SelritiaUser;
+            user.ID = ConnectionHandler.SqlExecuteScalar<long?>((QueryBuilder<SelectBuilder>)new SelectBuilder
             {
                 Fields = Field.FromMappableObject<User>("ID"),
                 From = TableName.FromMappableObject<User>(),
                 Where = FieldValueComparer.FromMappableObject<User>("Username", Operator.Equal, "selritia")
             }) ?? 0;
-            if (tmp.ID == 0)
+            if (user.ID == 0)
             {
-                tmp.ID = ConnectionHandler.SqlExecuteNonQuery(tmp.ToInsertBuilder());
+                user.ID = ConnectionHandler.SqlExecuteNonQuery(user.ToInsertBuilder());
             }
-            return tmp;
+            return user;
         }
 
         public static List<UserLieferantenEinschraenkung> GetUserLieferantenEinschraenkung(this User user)
