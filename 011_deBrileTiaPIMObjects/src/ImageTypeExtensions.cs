@@ -97,10 +97,9 @@ namespace de.BrileTia.PIM.Objects
       var list = new List<string>();
 
       // Extensions are listed in enum order, so duplicates across types are kept.
-      foreach (var type in Enum.GetValues(typeof (ImageType)))
+      foreach (ImageType type in Enum.GetValues(typeof (ImageType)))
       {
-        var exts = ((ImageType) type).GetFileExtensions();
-        list.AddRange(exts);
+        list.AddRange(type.GetFileExtensions());
       }
 
       return list;
