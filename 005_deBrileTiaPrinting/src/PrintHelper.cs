@@ -435,7 +435,7 @@ namespace de.BrileTia.Printing
             // FindItem returns null when no queue name contains "XPS", and the
             // GetPrintCapabilities call below then throws.
             var queue = queues.FindItem(i => i.Name.Contains("XPS"));
-            var b = new StringBuilder();
+            var builder = new StringBuilder();
 
             // Forces "." as the decimal separator so the generated text is valid C# under any
             // current culture.
@@ -443,21 +443,21 @@ namespace de.BrileTia.Printing
 
             foreach (var element in queue.GetPrintCapabilities().PageMediaSizeCapability)
             {
-                b.Append("{ ");
-                b.Append(nameof(PageMediaSizeName));
-                b.Append('.');
-                b.Append(element.PageMediaSizeName);
-                b.Append(", new ");
-                b.Append(nameof(PageRect));
-                b.Append('(');
-                b.Append(element.Width.Value.ToString(numberFormat));
-                b.Append(", ");
-                b.Append(element.Height.Value.ToString(numberFormat));
-                b.Append(") },");
-                b.AppendLine();
+                builder.Append("{ ");
+                builder.Append(nameof(PageMediaSizeName));
+                builder.Append('.');
+                builder.Append(element.PageMediaSizeName);
+                builder.Append(", new ");
+                builder.Append(nameof(PageRect));
+                builder.Append('(');
+                builder.Append(element.Width.Value.ToString(numberFormat));
+                builder.Append(", ");
+                builder.Append(element.Height.Value.ToString(numberFormat));
+                builder.Append(") },");
+                builder.AppendLine();
             }
 
-            var str = b.ToString();
+            var source = builder.ToString();
         }
 
 

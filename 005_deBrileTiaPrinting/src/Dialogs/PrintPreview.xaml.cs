@@ -44,9 +44,9 @@ namespace de.BrileTia.Printing.Dialogs
       InitializeComponent();
       RenderOptions.SetBitmapScalingMode(this, BitmapScalingMode.HighQuality);
 
-      Loaded += MetroWindow_Loaded_FireOnce; ;
+      Loaded += MetroWindow_Loaded_FireOnce;
 
-      Title = $"{Title } - {document.DocumentName}";
+      Title = $"{Title} - {document.DocumentName}";
 
       SetupViewModel(document);
       SetupWindowStatesHandler();
@@ -137,7 +137,7 @@ namespace de.BrileTia.Printing.Dialogs
                Keyboard.IsKeyDown(Key.RightCtrl))
       {
         double newZoomValue = zoomSlider.Value 
-          + ((double)e.Delta / 1000);
+          + e.Delta / 1000.0;
         if (newZoomValue < zoomSlider.Minimum)
         {
           newZoomValue = zoomSlider.Minimum;
