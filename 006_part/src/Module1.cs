@@ -240,12 +240,12 @@ internal partial class Module1
     [System.Security.SuppressUnmanagedCodeSecurity]
     internal static extern void terminate();
 
-    internal static int apu()
+    internal static int GetIntMin()
     {
         return int.MinValue;
     }
 
-    internal static unsafe void apz(std.exception_ptr* self)
+    internal static unsafe void DestroyExceptionPtr(std.exception_ptr* self)
     {
         __ExceptionPtrDestroy((void*)self);
     }
@@ -254,7 +254,7 @@ internal partial class Module1
     /// Returns self so assignments can be chained.
     /// </summary>
     [System.Runtime.CompilerServices.SpecialName]
-    internal static unsafe std.exception_ptr* aqa(std.exception_ptr* self, std.exception_ptr* _Rhs)
+    internal static unsafe std.exception_ptr* AssignExceptionPtr(std.exception_ptr* self, std.exception_ptr* _Rhs)
     {
         __ExceptionPtrCopy((void*)self, (void*)_Rhs);
         return self;
@@ -279,7 +279,7 @@ internal partial class Module1
     /// Compares as unsigned bytes even though the pointers are sbyte, so 0xE9 sorts after 'a' (97).
     /// It does not stop at a NUL. The result is always -1, 0 or 1, and _Count = 0 gives 0.
     /// </summary>
-    internal static unsafe int aqb(sbyte* _First1, sbyte* _First2, uint _Count)
+    internal static unsafe int CompareChars(sbyte* _First1, sbyte* _First2, uint _Count)
     {
         for (; 0u < _Count; _Count--)
         {
@@ -303,7 +303,7 @@ internal partial class Module1
     /// Length of a NUL-terminated string, excluding the terminator. An empty string gives 0, and
     /// the byte distance is truncated to 32 bits.
     /// </summary>
-    internal static unsafe uint aqc(sbyte* _First)
+    internal static unsafe uint GetCharsLength(sbyte* _First)
     {
         if (*_First == 0)
         {
@@ -321,7 +321,7 @@ internal partial class Module1
     /// <summary>
     /// A zero count returns _First1 without calling memmove. memmove handles overlapping ranges.
     /// </summary>
-    internal static unsafe sbyte* aqe(sbyte* _First1, sbyte* _First2, uint _Count)
+    internal static unsafe sbyte* MoveChars(sbyte* _First1, sbyte* _First2, uint _Count)
     {
         if (_Count == 0u)
         {
@@ -330,7 +330,7 @@ internal partial class Module1
         return (sbyte*)Module1.memmove((void*)_First1, (void*)_First2, _Count);
     }
 
-    internal static unsafe void aqf(sbyte* _Left, sbyte* _Right)
+    internal static unsafe void AssignChar(sbyte* _Left, sbyte* _Right)
     {
         *_Left = *_Right;
     }
@@ -338,36 +338,36 @@ internal partial class Module1
     /// <summary>
     /// Keeps only the low 8 bits of *_Meta.
     /// </summary>
-    internal static unsafe sbyte aqg(int* _Meta)
+    internal static unsafe sbyte ToCharType(int* _Meta)
     {
         return (sbyte)(*_Meta);
     }
 
     /// <summary>
-    /// Reading through byte gives 0..255, so a character never equals the -1 that aqi returns.
+    /// Reading through byte gives 0..255, so a character never equals the -1 that GetEof returns.
     /// </summary>
-    internal static unsafe int aqh(sbyte* _Ch)
+    internal static unsafe int ToIntType(sbyte* _Ch)
     {
         return (byte)(*_Ch);
     }
 
-    internal static int aqi()
+    internal static int GetEof()
     {
         return -1;
     }
 
-    internal static unsafe void aqj(std._Container_base0* self)
+    internal static unsafe void OrphanAll(std._Container_base0* self)
     {
     }
 
-    internal static unsafe void aqk(std._Iterator_base0* self, void* container)
+    internal static unsafe void Adopt(std._Iterator_base0* self, void* container)
     {
     }
 
     /// <summary>
     /// Always returns null; no container is ever reported.
     /// </summary>
-    internal static unsafe std._Container_base0* aql(std._Iterator_base0* self)
+    internal static unsafe std._Container_base0* GetContainer(std._Iterator_base0* self)
     {
         return null;
     }
@@ -376,7 +376,7 @@ internal partial class Module1
     /// other is not read; self's first int is always reset to 0.
     /// </summary>
     [System.Runtime.CompilerServices.SpecialName]
-    internal static unsafe std._Container_base12* aqm(std._Container_base12* self, std._Container_base12* other)
+    internal static unsafe std._Container_base12* CopyContainerBase(std._Container_base12* self, std._Container_base12* other)
     {
         *(int*)self = 0;
         return self;
@@ -385,7 +385,7 @@ internal partial class Module1
     /// <summary>
     /// A null _Parent leaves self unchanged. Otherwise self takes _Parent's first int.
     /// </summary>
-    internal static unsafe void aqp(std._Iterator_base12* self, std._Container_base12* _Parent)
+    internal static unsafe void Adopt(std._Iterator_base12* self, std._Container_base12* _Parent)
     {
         if (_Parent != null)
         {
@@ -488,18 +488,18 @@ internal partial class Module1
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    internal static unsafe std.fq* aqs(std.fq* self, std.fq* other)
+    internal static unsafe std.fq* CopyAllocator(std.fq* self, std.fq* other)
     {
         return self;
     }
 
-    internal static unsafe std.fr* aqv(std.fr* self)
+    internal static unsafe std.fr* InitEmpty(std.fr* self)
     {
         return self;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    internal static unsafe std.fr* aqv(std.fr* self, std.fr* other)
+    internal static unsafe std.fr* InitEmpty(std.fr* self, std.fr* other)
     {
         return self;
     }
@@ -507,34 +507,34 @@ internal partial class Module1
     /// <summary>
     /// Reads the first int of the position and reinterprets it as unsigned.
     /// </summary>
-    internal static unsafe uint ark(nlohmann.detail.position_t* self)
+    internal static unsafe uint GetCharsReadTotal(nlohmann.detail.position_t* self)
     {
         return (uint)(*(int*)self);
     }
 
     /// <summary>
-    /// asm stores 0, which aso treats as the test that is true; asn stores 1.
+    /// SetBegin stores 0, which IsBegin treats as the test that is true; SetEnd stores 1.
     /// </summary>
-    internal static unsafe void asm(nlohmann.detail.primitive_iterator_t* self)
+    internal static unsafe void SetBegin(nlohmann.detail.primitive_iterator_t* self)
     {
         *(int*)self = 0;
     }
 
-    internal static unsafe void asn(nlohmann.detail.primitive_iterator_t* self)
+    internal static unsafe void SetEnd(nlohmann.detail.primitive_iterator_t* self)
     {
         *(int*)self = 1;
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static unsafe bool aso(nlohmann.detail.primitive_iterator_t* self)
+    internal static unsafe bool IsBegin(nlohmann.detail.primitive_iterator_t* self)
     {
         return *(int*)self == 0;
     }
 
     /// <summary>
-    /// Sets the iterator to int.MinValue, the same value apu returns. asq and asr both return self.
+    /// Sets the iterator to int.MinValue, the same value GetIntMin returns. InitPrimitiveIterator and IncrementPrimitiveIterator both return self.
     /// </summary>
-    internal static unsafe nlohmann.detail.primitive_iterator_t* asq(nlohmann.detail.primitive_iterator_t* self)
+    internal static unsafe nlohmann.detail.primitive_iterator_t* InitPrimitiveIterator(nlohmann.detail.primitive_iterator_t* self)
     {
         *(int*)self = int.MinValue;
         return self;
@@ -543,7 +543,7 @@ internal partial class Module1
     /// <summary>
     /// Increments the int in place without checking for overflow.
     /// </summary>
-    internal static unsafe nlohmann.detail.primitive_iterator_t* asr(nlohmann.detail.primitive_iterator_t* self)
+    internal static unsafe nlohmann.detail.primitive_iterator_t* IncrementPrimitiveIterator(nlohmann.detail.primitive_iterator_t* self)
     {
         *(int*)self = *(int*)self + 1;
         return self;
@@ -650,10 +650,10 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Sets the int at offset 36 to 0; allocator is not used. The same zeroing appears in aus, auv,
-    /// ava, avf and avi.
+    /// Sets the int at offset 36 to 0; allocator is not used. The same zeroing appears in InitFuncClass, InitFuncClass,
+    /// InitFuncClass, InitFuncClass and InitFuncClass.
     /// </summary>
-    internal static unsafe std.gc* atv(std.gc* self, void* allocator)
+    internal static unsafe std.gc* InitFunction(std.gc* self, void* allocator)
     {
         *(int*)((nint)self + 36) = 0;
         return self;
@@ -686,20 +686,20 @@ internal partial class Module1
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static unsafe bool aua(std.fs* self)
+    internal static unsafe bool IsStringEmpty(std.fs* self)
     {
         return *(int*)((nint)self + 16) == 0;
     }
 
     /// <summary>
-    /// auc and aud read the same length field at offset 16 that aua tests for zero.
+    /// GetStringSize and GetStringLength read the same length field at offset 16 that IsStringEmpty tests for zero.
     /// </summary>
-    internal static unsafe uint auc(std.fs* self)
+    internal static unsafe uint GetStringSize(std.fs* self)
     {
         return (uint)(*(int*)((nint)self + 16));
     }
 
-    internal static unsafe uint aud(std.fs* self)
+    internal static unsafe uint GetStringLength(std.fs* self)
     {
         return (uint)(*(int*)((nint)self + 16));
     }
@@ -710,12 +710,12 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void PushBackChar(std.fs* self, sbyte _Ch)
     {
-        uint num = (uint)(*(int*)((nint)self + 16));
+        uint size = (uint)(*(int*)((nint)self + 16));
         // When the length equals the capacity, GrowString is called with length + 1 before writing. For
         // example, length 15 and capacity 15 calls GrowString(self, 16, false).
-        if ((int)num == *(int*)((nint)self + 20))
+        if ((int)size == *(int*)((nint)self + 20))
         {
-            GrowString(self, num + 1u, false);
+            GrowString(self, size + 1u, false);
         }
         // The data pointer is read only after GrowString, so it reflects whatever offset 20 holds by
         // then.
@@ -726,7 +726,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The length is counted the same way as in aqc and excludes the terminator.
+    /// The length is counted the same way as in GetCharsLength and excludes the terminator.
     /// </summary>
     internal static unsafe std.fs* Append(std.fs* self, sbyte* _Ptr)
     {
@@ -767,15 +767,15 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe void aun(std.hu* self)
+    internal static unsafe void DestroyStringBase(std.hu* self)
     {
     }
 
-    internal static unsafe void auo(std.hy* self)
+    internal static unsafe void DestroyStringBase(std.hy* self)
     {
     }
 
-    internal static unsafe void aup(std.ic* self)
+    internal static unsafe void DestroyStringBase(std.ic* self)
     {
     }
 
@@ -784,7 +784,7 @@ internal partial class Module1
         TidyFunction(self);
     }
 
-    internal static unsafe std.ie* aus(std.ie* self)
+    internal static unsafe std.ie* InitFuncClass(std.ie* self)
     {
         *(int*)((nint)self + 36) = 0;
         return self;
@@ -795,23 +795,23 @@ internal partial class Module1
         TidyFunction(self);
     }
 
-    internal static unsafe std.ig* auv(std.ig* self)
+    internal static unsafe std.ig* InitFuncClass(std.ig* self)
     {
         *(int*)((nint)self + 36) = 0;
         return self;
     }
 
     /// <summary>
-    /// Offset 36 holds the pointer that auy tests for zero, so a freshly zeroed object reports true
+    /// Offset 36 holds the pointer that IsFunctionEmpty tests for zero, so a freshly zeroed object reports true
     /// there.
     /// </summary>
-    internal static unsafe std.ih* auw(std.gk* self)
+    internal static unsafe std.ih* GetFunctionImpl(std.gk* self)
     {
         return (std.ih*)(*(int*)((nint)self + 36));
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static unsafe bool auy(std.gk* self)
+    internal static unsafe bool IsFunctionEmpty(std.gk* self)
     {
         return *(int*)((nint)self + 36) == 0;
     }
@@ -821,19 +821,19 @@ internal partial class Module1
         TidyFunction(self);
     }
 
-    internal static unsafe std.gk* ava(std.gk* self)
+    internal static unsafe std.gk* InitFuncClass(std.gk* self)
     {
         *(int*)((nint)self + 36) = 0;
         return self;
     }
 
-    internal static unsafe std.ii* avb(std.gl* self)
+    internal static unsafe std.ii* GetFunctionImpl(std.gl* self)
     {
         return (std.ii*)(*(int*)((nint)self + 36));
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static unsafe bool avd(std.gl* self)
+    internal static unsafe bool IsFunctionEmpty(std.gl* self)
     {
         return *(int*)((nint)self + 36) == 0;
     }
@@ -843,7 +843,7 @@ internal partial class Module1
         TidyFunction(self);
     }
 
-    internal static unsafe std.gl* avf(std.gl* self)
+    internal static unsafe std.gl* InitFuncClass(std.gl* self)
     {
         *(int*)((nint)self + 36) = 0;
         return self;
@@ -854,27 +854,27 @@ internal partial class Module1
         TidyFunction(self);
     }
 
-    internal static unsafe std.ij* avi(std.ij* self)
+    internal static unsafe std.ij* InitFuncClass(std.ij* self)
     {
         *(int*)((nint)self + 36) = 0;
         return self;
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static unsafe bool avm(nlohmann.gi* self)
+    internal static unsafe bool IsJsonString(nlohmann.gi* self)
     {
         // Tests the tag byte. In nlohmann::json's value_t, 3 is string.
         return *(byte*)self == 3;
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static unsafe bool avn(nlohmann.gi* self)
+    internal static unsafe bool IsJsonArray(nlohmann.gi* self)
     {
         // In nlohmann::json's value_t, 2 is array.
         return *(byte*)self == 2;
     }
 
-    internal static unsafe void avp(nlohmann.gi* self)
+    internal static unsafe void AssertInvariant(nlohmann.gi* self)
     {
     }
 }
