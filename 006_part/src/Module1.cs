@@ -650,8 +650,8 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Sets the int at offset 36 to 0; allocator is not used. The same zeroing appears in InitFuncClass, InitFuncClass,
-    /// InitFuncClass, InitFuncClass and InitFuncClass.
+    /// Sets the int at offset 36 to 0; allocator is not used. The same zeroing appears in the five InitFuncClass
+    /// overloads.
     /// </summary>
     internal static unsafe std.gc* InitFunction(std.gc* self, void* allocator)
     {
