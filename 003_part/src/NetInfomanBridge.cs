@@ -1,24 +1,34 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Security;
+using System.Windows.Forms;
+using de.BrileTia.Core.IO;
+using de.BrileTia.NetInfoman.NativeApi;
+
 internal class NetInfomanBridge
 {
-	[System.Runtime.InteropServices.DllImport("msvcrt.dll", EntryPoint = "malloc", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, SetLastError = true)]
-	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
-	[System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void* malloc(uint p0);
+	[DllImport("msvcrt.dll", EntryPoint = "malloc", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void* malloc(uint size);
 
-	[System.Runtime.InteropServices.DllImport("msvcrt.dll", EntryPoint = "memset", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, SetLastError = true)]
-	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
-	[System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void* memset(void* p0, int p1, uint p2);
+	[DllImport("msvcrt.dll", EntryPoint = "memset", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void* memset(void* destination, int value, uint count);
 
-	[System.Runtime.InteropServices.DllImport("msvcrt.dll", EntryPoint = "free", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, SetLastError = true)]
-	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
-	[System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void free(void* p0);
+	[DllImport("msvcrt.dll", EntryPoint = "free", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void free(void* block);
 
-	[System.Runtime.InteropServices.DllImport("msvcrt.dll", EntryPoint = "strcpy_s", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, SetLastError = true)]
-	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
-	[System.Security.SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe int strcpy_s(sbyte* p0, uint p1, sbyte* p2);
+	[DllImport("msvcrt.dll", EntryPoint = "strcpy_s", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int strcpy_s(sbyte* destination, uint destinationSize, sbyte* source);
 
 	/// <summary>
 	/// The file name is taken from the FileStream beneath the reader's stream, so this needs the
@@ -26,7 +36,7 @@ internal class NetInfomanBridge
 	/// </summary>
 	internal static unsafe string GetIniFileName(tagINIFile* @file)
 	{
-		return ((global::System.IO.FileStream)GetIniRootMember(@file).BaseStream).Name;
+		return ((FileStream)GetIniRootMember(@file).BaseStream).Name;
 	}
 
 	internal static unsafe int FastINI_Create(sbyte* fileName, int** filePtr)
@@ -36,14 +46,14 @@ internal class NetInfomanBridge
 		// a GCHandle to the last exception. Only the first 4 bytes are zeroed before both slots
 		// are overwritten, and storing each handle as a 32-bit int assumes a 32-bit process.
 		memset(tag, 0, 4u);
-		tag->ini = (int)global::System.Runtime.InteropServices.GCHandle.ToIntPtr(global::System.Runtime.InteropServices.GCHandle.Alloc(null));
-		tag->exception = (int)global::System.Runtime.InteropServices.GCHandle.ToIntPtr(global::System.Runtime.InteropServices.GCHandle.Alloc(null));
+		tag->ini = (int)GCHandle.ToIntPtr(GCHandle.Alloc(null));
+		tag->exception = (int)GCHandle.ToIntPtr(GCHandle.Alloc(null));
 		*filePtr = (int*)tag;
 		try
 		{
-			SetIniRoot(tag, new global::de.BrileTia.Core.IO.INIReaderWriter(new string(fileName)));
+			SetIniRoot(tag, new INIReaderWriter(new string(fileName)));
 		}
-		catch (global::System.Exception exception)
+		catch (Exception exception)
 		{
 			// Failures are never thrown across to the native side; the exception is parked in the
 			// slot at offset 4 and the call returns 0.
@@ -82,7 +92,7 @@ internal class NetInfomanBridge
 		{
 			return;
 		}
-		global::System.IDisposable disposable = GetIniRootValue(ptr);
+		IDisposable disposable = GetIniRootValue(ptr);
 		if (disposable != null)
 		{
 			disposable.Dispose();
@@ -91,8 +101,8 @@ internal class NetInfomanBridge
 		// block, because each freeing step reads the handle values out of the block.
 		SetExceptionRoot(&ptr->exception, null);
 		SetIniRoot(ptr, null);
-		global::System.Runtime.InteropServices.GCHandle.FromIntPtr(new global::System.IntPtr(ptr->ini)).Free();
-		global::System.Runtime.InteropServices.GCHandle.FromIntPtr(new global::System.IntPtr(ptr->exception)).Free();
+		GCHandle.FromIntPtr(new IntPtr(ptr->ini)).Free();
+		GCHandle.FromIntPtr(new IntPtr(ptr->exception)).Free();
 		free(ptr);
 		*ini = null;
 	}
@@ -108,7 +118,7 @@ internal class NetInfomanBridge
 		{
 			GetIniRootMember(ptr).Read();
 		}
-		catch (global::System.Exception exception)
+		catch (Exception exception)
 		{
 			SetExceptionRoot(&ptr->exception, exception);
 			return 0;
@@ -132,7 +142,7 @@ internal class NetInfomanBridge
 			// missing value also leaves the buffer untouched but still returns 1.
 			ManagedStringToNativeString(value, targetOutput, targetOutputLength);
 		}
-		catch (global::System.Exception exception)
+		catch (Exception exception)
 		{
 			SetExceptionRoot(&ptr->exception, exception);
 			return 0;
@@ -149,12 +159,12 @@ internal class NetInfomanBridge
 		}
 		try
 		{
-			global::de.BrileTia.Core.IO.INIReaderWriter iniReaderWriter = GetIniRootMember(ptr);
+			INIReaderWriter iniReaderWriter = GetIniRootMember(ptr);
 			string groupName = new string(group);
 			string propName = new string(prop);
 			*targetOutput = iniReaderWriter.GetValue<int>(groupName, propName);
 		}
-		catch (global::System.Exception exception)
+		catch (Exception exception)
 		{
 			SetExceptionRoot(&ptr->exception, exception);
 			return 0;
@@ -171,12 +181,12 @@ internal class NetInfomanBridge
 		}
 		try
 		{
-			global::de.BrileTia.Core.IO.INIReaderWriter iniReaderWriter = GetIniRootMember(ptr);
+			INIReaderWriter iniReaderWriter = GetIniRootMember(ptr);
 			string groupName = new string(group);
 			string propName = new string(prop);
 			*targetOutput = iniReaderWriter.GetValue<double>(groupName, propName);
 		}
-		catch (global::System.Exception exception)
+		catch (Exception exception)
 		{
 			SetExceptionRoot(&ptr->exception, exception);
 			return 0;
@@ -223,7 +233,7 @@ internal class NetInfomanBridge
 		string newValue = null;
 		string propName = null;
 		string groupName = null;
-		global::de.BrileTia.Core.IO.WindowsIniFile windowsIniFile = null;
+		WindowsIniFile windowsIniFile = null;
 		tagINIFile* ptr = (tagINIFile*)ini;
 		int result;
 		if (ptr == null)
@@ -241,7 +251,7 @@ internal class NetInfomanBridge
 			if (GetIniRootMember(ptr).GetValue<string>(groupName, propName) != newValue)
 			{
 				GetIniRootMember(ptr).AddSetValue(groupName, propName, newValue);
-				windowsIniFile = new global::de.BrileTia.Core.IO.WindowsIniFile(GetIniFileName(ptr));
+				windowsIniFile = new WindowsIniFile(GetIniFileName(ptr));
 				if (windowsIniFile.WriteValue(groupName, propName, newValue))
 				{
 					result = 1;
@@ -264,7 +274,7 @@ internal class NetInfomanBridge
 		string groupName = null;
 		string propName = null;
 		string valueText = null;
-		global::de.BrileTia.Core.IO.WindowsIniFile windowsIniFile = null;
+		WindowsIniFile windowsIniFile = null;
 		tagINIFile* ptr = (tagINIFile*)ini;
 		int result;
 		if (ptr == null)
@@ -283,7 +293,7 @@ internal class NetInfomanBridge
 				// The file gets the current-culture ToString text, so a double such as 1.5 may be
 				// written with a comma as separator.
 				valueText = value.ToString();
-				windowsIniFile = new global::de.BrileTia.Core.IO.WindowsIniFile(GetIniFileName(ptr));
+				windowsIniFile = new WindowsIniFile(GetIniFileName(ptr));
 				if (windowsIniFile.WriteValue(groupName, propName, valueText))
 				{
 					result = 1;
@@ -306,7 +316,7 @@ internal class NetInfomanBridge
 		string groupName = null;
 		string propName = null;
 		string valueText = null;
-		global::de.BrileTia.Core.IO.WindowsIniFile windowsIniFile = null;
+		WindowsIniFile windowsIniFile = null;
 		tagINIFile* ptr = (tagINIFile*)ini;
 		int result;
 		if (ptr == null)
@@ -322,7 +332,7 @@ internal class NetInfomanBridge
 			{
 				GetIniRootMember(ptr).AddSetValue(groupName, propName, value);
 				valueText = value.ToString();
-				windowsIniFile = new global::de.BrileTia.Core.IO.WindowsIniFile(GetIniFileName(ptr));
+				windowsIniFile = new WindowsIniFile(GetIniFileName(ptr));
 				if (windowsIniFile.WriteValue(groupName, propName, valueText))
 				{
 					result = 1;
@@ -351,7 +361,7 @@ internal class NetInfomanBridge
 		{
 			GetIniRootMember(ptr).Save();
 		}
-		catch (global::System.Exception exception)
+		catch (Exception exception)
 		{
 			SetExceptionRoot(&ptr->exception, exception);
 			return 0;
@@ -395,48 +405,48 @@ internal class NetInfomanBridge
 	/// The Get...Member and Get...Value pairs do the same thing: they read the GCHandle stored at
 	/// the given address and cast its target.
 	/// </summary>
-	[System.Security.SecuritySafeCritical]
-	internal static unsafe global::System.Exception GetExceptionRootMember(void* s)
+	[SecuritySafeCritical]
+	internal static unsafe Exception GetExceptionRootMember(void* s)
 	{
-		global::System.Runtime.InteropServices.GCHandle handle = (global::System.Runtime.InteropServices.GCHandle)(new global::System.IntPtr(*(int*)s));
-		return (global::System.Exception)handle.Target;
+		GCHandle handle = (GCHandle)(new IntPtr(*(int*)s));
+		return (Exception)handle.Target;
 	}
 
-	[System.Security.SecuritySafeCritical]
-	internal static unsafe global::System.Exception GetExceptionRootValue(void* s)
+	[SecuritySafeCritical]
+	internal static unsafe Exception GetExceptionRootValue(void* s)
 	{
-		global::System.Runtime.InteropServices.GCHandle handle = (global::System.Runtime.InteropServices.GCHandle)(new global::System.IntPtr(*(int*)s));
-		return (global::System.Exception)handle.Target;
+		GCHandle handle = (GCHandle)(new IntPtr(*(int*)s));
+		return (Exception)handle.Target;
 	}
 
-	[System.Security.SecurityCritical]
-	[global::System.Diagnostics.DebuggerStepThrough]
-	internal static unsafe void* SetExceptionRoot(void* s, global::System.Exception t)
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal static unsafe void* SetExceptionRoot(void* s, Exception t)
 	{
-		global::System.Runtime.InteropServices.GCHandle handle = (global::System.Runtime.InteropServices.GCHandle)(new global::System.IntPtr(*(int*)s));
+		GCHandle handle = (GCHandle)(new IntPtr(*(int*)s));
 		handle.Target = t;
 		return s;
 	}
 
-	[System.Security.SecuritySafeCritical]
-	internal static unsafe global::de.BrileTia.Core.IO.INIReaderWriter GetIniRootMember(void* s)
+	[SecuritySafeCritical]
+	internal static unsafe INIReaderWriter GetIniRootMember(void* s)
 	{
-		global::System.Runtime.InteropServices.GCHandle handle = (global::System.Runtime.InteropServices.GCHandle)(new global::System.IntPtr(*(int*)s));
-		return (global::de.BrileTia.Core.IO.INIReaderWriter)handle.Target;
+		GCHandle handle = (GCHandle)(new IntPtr(*(int*)s));
+		return (INIReaderWriter)handle.Target;
 	}
 
-	[System.Security.SecuritySafeCritical]
-	internal static unsafe global::de.BrileTia.Core.IO.INIReaderWriter GetIniRootValue(void* s)
+	[SecuritySafeCritical]
+	internal static unsafe INIReaderWriter GetIniRootValue(void* s)
 	{
-		global::System.Runtime.InteropServices.GCHandle handle = (global::System.Runtime.InteropServices.GCHandle)(new global::System.IntPtr(*(int*)s));
-		return (global::de.BrileTia.Core.IO.INIReaderWriter)handle.Target;
+		GCHandle handle = (GCHandle)(new IntPtr(*(int*)s));
+		return (INIReaderWriter)handle.Target;
 	}
 
-	[System.Security.SecurityCritical]
-	[global::System.Diagnostics.DebuggerStepThrough]
-	internal static unsafe void* SetIniRoot(void* s, global::de.BrileTia.Core.IO.INIReaderWriter t)
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal static unsafe void* SetIniRoot(void* s, INIReaderWriter t)
 	{
-		global::System.Runtime.InteropServices.GCHandle handle = (global::System.Runtime.InteropServices.GCHandle)(new global::System.IntPtr(*(int*)s));
+		GCHandle handle = (GCHandle)(new IntPtr(*(int*)s));
 		handle.Target = t;
 		return s;
 	}
@@ -449,7 +459,7 @@ internal class NetInfomanBridge
 		}
 		// The text is converted to the ANSI code page and cut to targetLen - 1 bytes, so strcpy_s
 		// always finds room for it and its terminator.
-		global::System.IntPtr intPtr = global::System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(str);
+		IntPtr intPtr = Marshal.StringToHGlobalAnsi(str);
 		sbyte* source = (sbyte*)intPtr.ToPointer();
 		int length = 0;
 		while (source[length] != 0 && length < targetLen - 1)
@@ -458,7 +468,7 @@ internal class NetInfomanBridge
 		}
 		source[length] = 0;
 		strcpy_s(target, (uint)targetLen, source);
-		global::System.Runtime.InteropServices.Marshal.FreeHGlobal(intPtr);
+		Marshal.FreeHGlobal(intPtr);
 	}
 
 	/// <summary>
@@ -477,14 +487,14 @@ internal class NetInfomanBridge
 				index++;
 				continue;
 			}
-			global::System.Windows.Forms.MessageBox.Show("One ore more function pointer inside NetInfomanCallbacks structure were not set! Please set all references before calling NetInfoman_Init");
+			MessageBox.Show("One ore more function pointer inside NetInfomanCallbacks structure were not set! Please set all references before calling NetInfoman_Init");
 			break;
 		}
 	}
 
 	internal static void NetInfoman_Shutdown()
 	{
-		global::de.BrileTia.NetInfoman.NativeApi.NetInfoman.Shutdown();
+		NetInfoman.Shutdown();
 	}
 
 	/// <summary>
@@ -495,19 +505,19 @@ internal class NetInfomanBridge
 	{
 		try
 		{
-			global::System.IntPtr parentHandle = new global::System.IntPtr((void*)parent);
-			global::de.BrileTia.NetInfoman.NativeApi.FilialadressenEditor.Show(parentHandle, menuID);
+			IntPtr parentHandle = new IntPtr((void*)parent);
+			FilialadressenEditor.Show(parentHandle, menuID);
 		}
-		catch (global::System.Exception ex)
+		catch (Exception ex)
 		{
-			global::System.Windows.Forms.MessageBox.Show(ex.ToString());
+			MessageBox.Show(ex.ToString());
 		}
 	}
 
 	internal static int FilialEditor_IsOpen()
 	{
 		int result;
-		if (global::de.BrileTia.NetInfoman.NativeApi.FilialadressenEditor.IsOpen())
+		if (FilialadressenEditor.IsOpen())
 		{
 			result = 1;
 		}
@@ -522,12 +532,12 @@ internal class NetInfomanBridge
 	{
 		try
 		{
-			global::System.IntPtr parentHandle = new global::System.IntPtr((void*)parent);
-			global::de.BrileTia.NetInfoman.NativeApi.FilialadressenEditor.ShowDialog(parentHandle);
+			IntPtr parentHandle = new IntPtr((void*)parent);
+			FilialadressenEditor.ShowDialog(parentHandle);
 		}
-		catch (global::System.Exception ex)
+		catch (Exception ex)
 		{
-			global::System.Windows.Forms.MessageBox.Show(ex.ToString());
+			MessageBox.Show(ex.ToString());
 		}
 	}
 
@@ -535,19 +545,19 @@ internal class NetInfomanBridge
 	{
 		try
 		{
-			global::System.IntPtr parentHandle = new global::System.IntPtr((void*)parent);
-			global::de.BrileTia.NetInfoman.NativeApi.KundenEditor.Show(parentHandle, menuID);
+			IntPtr parentHandle = new IntPtr((void*)parent);
+			KundenEditor.Show(parentHandle, menuID);
 		}
-		catch (global::System.Exception ex)
+		catch (Exception ex)
 		{
-			global::System.Windows.Forms.MessageBox.Show(ex.ToString());
+			MessageBox.Show(ex.ToString());
 		}
 	}
 
 	internal static int KundenEditor_IsOpen()
 	{
 		int result;
-		if (global::de.BrileTia.NetInfoman.NativeApi.KundenEditor.IsOpen())
+		if (KundenEditor.IsOpen())
 		{
 			result = 1;
 		}
@@ -562,12 +572,12 @@ internal class NetInfomanBridge
 	{
 		try
 		{
-			global::System.IntPtr parentHandle = new global::System.IntPtr((void*)parent);
-			global::de.BrileTia.NetInfoman.NativeApi.KundenEditor.ShowDialog(parentHandle);
+			IntPtr parentHandle = new IntPtr((void*)parent);
+			KundenEditor.ShowDialog(parentHandle);
 		}
-		catch (global::System.Exception ex)
+		catch (Exception ex)
 		{
-			global::System.Windows.Forms.MessageBox.Show(ex.ToString());
+			MessageBox.Show(ex.ToString());
 		}
 	}
 
@@ -575,19 +585,19 @@ internal class NetInfomanBridge
 	{
 		try
 		{
-			global::System.IntPtr parentHandle = new global::System.IntPtr((void*)parent);
-			global::de.BrileTia.NetInfoman.NativeApi.LieferantenAdressdatenEditor.Show(parentHandle, menuID);
+			IntPtr parentHandle = new IntPtr((void*)parent);
+			LieferantenAdressdatenEditor.Show(parentHandle, menuID);
 		}
-		catch (global::System.Exception ex)
+		catch (Exception ex)
 		{
-			global::System.Windows.Forms.MessageBox.Show(ex.ToString());
+			MessageBox.Show(ex.ToString());
 		}
 	}
 
 	internal static int LieferantenAdressdatenEditor_IsOpen()
 	{
 		int result;
-		if (global::de.BrileTia.NetInfoman.NativeApi.LieferantenAdressdatenEditor.IsOpen())
+		if (LieferantenAdressdatenEditor.IsOpen())
 		{
 			result = 1;
 		}
@@ -602,12 +612,12 @@ internal class NetInfomanBridge
 	{
 		try
 		{
-			global::System.IntPtr parentHandle = new global::System.IntPtr((void*)parent);
-			global::de.BrileTia.NetInfoman.NativeApi.LieferantenAdressdatenEditor.ShowDialog(parentHandle);
+			IntPtr parentHandle = new IntPtr((void*)parent);
+			LieferantenAdressdatenEditor.ShowDialog(parentHandle);
 		}
-		catch (global::System.Exception ex)
+		catch (Exception ex)
 		{
-			global::System.Windows.Forms.MessageBox.Show(ex.ToString());
+			MessageBox.Show(ex.ToString());
 		}
 	}
 
@@ -615,19 +625,19 @@ internal class NetInfomanBridge
 	{
 		try
 		{
-			global::System.IntPtr parentHandle = new global::System.IntPtr((void*)parent);
-			global::de.BrileTia.NetInfoman.NativeApi.MengenschluesselEditor.Show(parentHandle, menuID);
+			IntPtr parentHandle = new IntPtr((void*)parent);
+			MengenschluesselEditor.Show(parentHandle, menuID);
 		}
-		catch (global::System.Exception ex)
+		catch (Exception ex)
 		{
-			global::System.Windows.Forms.MessageBox.Show(ex.ToString());
+			MessageBox.Show(ex.ToString());
 		}
 	}
 
 	internal static int MengenschluesselEditor_IsOpen()
 	{
 		int result;
-		if (global::de.BrileTia.NetInfoman.NativeApi.MengenschluesselEditor.IsOpen())
+		if (MengenschluesselEditor.IsOpen())
 		{
 			result = 1;
 		}
@@ -642,12 +652,12 @@ internal class NetInfomanBridge
 	{
 		try
 		{
-			global::System.IntPtr parentHandle = new global::System.IntPtr((void*)parent);
-			global::de.BrileTia.NetInfoman.NativeApi.MengenschluesselEditor.ShowDialog(parentHandle);
+			IntPtr parentHandle = new IntPtr((void*)parent);
+			MengenschluesselEditor.ShowDialog(parentHandle);
 		}
-		catch (global::System.Exception ex)
+		catch (Exception ex)
 		{
-			global::System.Windows.Forms.MessageBox.Show(ex.ToString());
+			MessageBox.Show(ex.ToString());
 		}
 	}
 
@@ -655,19 +665,19 @@ internal class NetInfomanBridge
 	{
 		try
 		{
-			global::System.IntPtr parentHandle = new global::System.IntPtr((void*)parent);
-			global::de.BrileTia.NetInfoman.NativeApi.MerkmalEditor.Show(parentHandle, menuID, liste);
+			IntPtr parentHandle = new IntPtr((void*)parent);
+			MerkmalEditor.Show(parentHandle, menuID, liste);
 		}
-		catch (global::System.Exception ex)
+		catch (Exception ex)
 		{
-			global::System.Windows.Forms.MessageBox.Show(ex.ToString());
+			MessageBox.Show(ex.ToString());
 		}
 	}
 
 	internal static int MerkmalEditor_IsOpen(int liste)
 	{
 		int result;
-		if (global::de.BrileTia.NetInfoman.NativeApi.MerkmalEditor.IsOpen(liste))
+		if (MerkmalEditor.IsOpen(liste))
 		{
 			result = 1;
 		}
@@ -682,12 +692,12 @@ internal class NetInfomanBridge
 	{
 		try
 		{
-			global::System.IntPtr parentHandle = new global::System.IntPtr((void*)parent);
-			global::de.BrileTia.NetInfoman.NativeApi.MerkmalEditor.ShowDialog(parentHandle, liste);
+			IntPtr parentHandle = new IntPtr((void*)parent);
+			MerkmalEditor.ShowDialog(parentHandle, liste);
 		}
-		catch (global::System.Exception ex)
+		catch (Exception ex)
 		{
-			global::System.Windows.Forms.MessageBox.Show(ex.ToString());
+			MessageBox.Show(ex.ToString());
 		}
 	}
 
@@ -695,19 +705,19 @@ internal class NetInfomanBridge
 	{
 		try
 		{
-			global::System.IntPtr parentHandle = new global::System.IntPtr((void*)parent);
-			global::de.BrileTia.NetInfoman.NativeApi.VerkauferEditor.Show(parentHandle, menuID);
+			IntPtr parentHandle = new IntPtr((void*)parent);
+			VerkauferEditor.Show(parentHandle, menuID);
 		}
-		catch (global::System.Exception ex)
+		catch (Exception ex)
 		{
-			global::System.Windows.Forms.MessageBox.Show(ex.ToString());
+			MessageBox.Show(ex.ToString());
 		}
 	}
 
 	internal static int VerkauferEditor_IsOpen()
 	{
 		int result;
-		if (global::de.BrileTia.NetInfoman.NativeApi.VerkauferEditor.IsOpen())
+		if (VerkauferEditor.IsOpen())
 		{
 			result = 1;
 		}
@@ -722,12 +732,12 @@ internal class NetInfomanBridge
 	{
 		try
 		{
-			global::System.IntPtr parentHandle = new global::System.IntPtr((void*)parent);
-			global::de.BrileTia.NetInfoman.NativeApi.VerkauferEditor.ShowDialog(parentHandle);
+			IntPtr parentHandle = new IntPtr((void*)parent);
+			VerkauferEditor.ShowDialog(parentHandle);
 		}
-		catch (global::System.Exception ex)
+		catch (Exception ex)
 		{
-			global::System.Windows.Forms.MessageBox.Show(ex.ToString());
+			MessageBox.Show(ex.ToString());
 		}
 	}
 
@@ -746,19 +756,19 @@ internal class NetInfomanBridge
 			{
 				selected = null;
 			}
-			global::System.IntPtr parentHandle = new global::System.IntPtr((void*)parent);
-			global::de.BrileTia.NetInfoman.NativeApi.EinzelteilAnzeigen.Show(parentHandle, menuID, selected);
+			IntPtr parentHandle = new IntPtr((void*)parent);
+			EinzelteilAnzeigen.Show(parentHandle, menuID, selected);
 		}
-		catch (global::System.Exception ex)
+		catch (Exception ex)
 		{
-			global::System.Windows.Forms.MessageBox.Show(ex.ToString());
+			MessageBox.Show(ex.ToString());
 		}
 	}
 
 	internal static int EinzelteilAnzeigen_IsOpen()
 	{
 		int result;
-		if (global::de.BrileTia.NetInfoman.NativeApi.EinzelteilAnzeigen.IsOpen())
+		if (EinzelteilAnzeigen.IsOpen())
 		{
 			result = 1;
 		}
@@ -782,28 +792,28 @@ internal class NetInfomanBridge
 			{
 				selected = null;
 			}
-			global::System.IntPtr parentHandle = new global::System.IntPtr((void*)parent);
-			global::de.BrileTia.NetInfoman.NativeApi.EinzelteilAnzeigen.ShowDialog(parentHandle, selected);
+			IntPtr parentHandle = new IntPtr((void*)parent);
+			EinzelteilAnzeigen.ShowDialog(parentHandle, selected);
 		}
-		catch (global::System.Exception ex)
+		catch (Exception ex)
 		{
-			global::System.Windows.Forms.MessageBox.Show(ex.ToString());
+			MessageBox.Show(ex.ToString());
 		}
 	}
 
 	internal static void NetInfoman_Dump()
 	{
-		global::de.BrileTia.NetInfoman.NativeApi.NetInfomanDumper.Dump();
+		NetInfomanDumper.Dump();
 	}
 
 	internal static void SplashScreen_Show()
 	{
-		global::de.BrileTia.NetInfoman.NativeApi.SplashScreen.Show();
+		SplashScreen.Show();
 	}
 
 	internal static void SplashScreen_Close()
 	{
-		global::de.BrileTia.NetInfoman.NativeApi.SplashScreen.Close();
+		SplashScreen.Close();
 	}
 
 	/// <summary>
@@ -812,6 +822,6 @@ internal class NetInfomanBridge
 	/// </summary>
 	internal static unsafe void SplashScreen_SetText(sbyte* str)
 	{
-		global::de.BrileTia.NetInfoman.NativeApi.SplashScreen.SetText(new string(str));
+		SplashScreen.SetText(new string(str));
 	}
 }
