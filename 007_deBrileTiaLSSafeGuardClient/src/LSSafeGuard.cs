@@ -319,9 +319,9 @@ namespace de.BrileTia.LSSafeGuardClient
                     // ist es die richtige Zeit dann reinstellen in die Queue
                     if (Settings.TimedUploads.CanExecuteNow())
                     {
-                        foreach (var fi in Settings.TimedUploads.Files)
+                        foreach (var file in Settings.TimedUploads.Files)
                         {
-                            Queue.Add(fi, WatcherChangeTypes.Changed);
+                            Queue.Add(file, WatcherChangeTypes.Changed);
                         }
                     }
 
@@ -387,16 +387,16 @@ namespace de.BrileTia.LSSafeGuardClient
                             nameValues.Add("filepath", PrepareFilePath(item.File.Substring(Settings.WatchPath.Length)));
                             nameValues.Add("accesstoken", Settings.AccessToken);
 
-                            using (var ret = Upload.UploadMultipartFormData(SyncServerUrl, null, nameValues, upInfo))
+                            using (var response = Upload.UploadMultipartFormData(SyncServerUrl, null, nameValues, upInfo))
                             {
-                                string resp = null;
-                                using (var reader = new StreamReader(ret.GetResponseStream()))
+                                string responseText = null;
+                                using (var reader = new StreamReader(response.GetResponseStream()))
                                 {
-                                    resp = reader.ReadToEnd();
+                                    responseText = reader.ReadToEnd();
                                 }
 
-                                if (resp.Contains("error:"))
-                                    throw new Exception("Server returned: " + resp);
+                                if (responseText.Contains("error:"))
+                                    throw new Exception("Server returned: " + responseText);
                                 
 
                             }
