@@ -38,14 +38,14 @@ namespace de.BrileTia.PIM.Data
 		{
 		}
 
-		public MySQLConnectionInfo(string mysqhlHost, string mysqlUserName, string mysqlPassword, string mysqldatabase, uint mysqlPort, bool mysqlUserSSL)
+		public MySQLConnectionInfo(string mysqlHost, string mysqlUserName, string mysqlPassword, string mysqldatabase, uint mysqlPort, bool mysqlUseSSL)
 		{
-			Server = mysqhlHost;
+			Server = mysqlHost;
 			Usernane = mysqlUserName;
 			Password = mysqlPassword;
 			Database = mysqldatabase;
 			Port = mysqlPort;
-			UseSSL = mysqlUserSSL;
+			UseSSL = mysqlUseSSL;
 		}
 
 		/// <summary>

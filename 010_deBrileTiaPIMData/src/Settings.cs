@@ -132,8 +132,7 @@ namespace de.BrileTia.PIM.Data
                 using (var fs = File.OpenRead(SettingsFile))
                 {
                     var ser = new XmlSerializer(typeof(Settings));
-                    var result = ser.Deserialize(fs) as Settings;
-                    return result;
+                    return ser.Deserialize(fs) as Settings;
                 }
             }
             catch (Exception)

@@ -44,9 +44,9 @@ namespace de.BrileTia.PIM.Data
             SendRequest<object>(user, wc => { callback(wc); return null; });
         }
 
-        static void AddUserInfo(WebHeaderCollection coll, User user)
+        static void AddUserInfo(WebHeaderCollection headers, User user)
         {
-            coll[HttpRequestHeader.Authorization] = "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(user.Username + ":" + user.Passwort));
+            headers[HttpRequestHeader.Authorization] = "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(user.Username + ":" + user.Passwort));
         }
     }
 }
