@@ -41,10 +41,10 @@ namespace de.BrileTia.PIM.Objects
     {
       // Objects that do not implement IAddedInfo are left untouched and give false, so callers can
       // pass any object.
-      var iaci = o as IAddedInfo;
-      if (iaci != null)
+      var addedInfo = o as IAddedInfo;
+      if (addedInfo != null)
       {
-        SetAddedInfo(iaci, user);
+        SetAddedInfo(addedInfo, user);
         return true;
       }
 
@@ -59,10 +59,10 @@ namespace de.BrileTia.PIM.Objects
     public static bool TrySetChangedInfo(this object o, User user)
     {
       // The same pattern as TrySetAddedInfo, keyed on IChangedInfo instead.
-      var iaci = o as IChangedInfo;
-      if (iaci != null)
+      var changedInfo = o as IChangedInfo;
+      if (changedInfo != null)
       {
-        SetChangedInfo(iaci, user);
+        SetChangedInfo(changedInfo, user);
         return true;
       }
 
