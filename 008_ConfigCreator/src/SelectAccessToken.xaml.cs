@@ -23,9 +23,9 @@ namespace ConfigCreator
 
         public static string Select()
         {
-            SelectAccessToken w = new SelectAccessToken();
-            if (w.ShowDialog() == true)
-                return ((AccessTokenItem)w.liste.SelectedItem).Token;
+            SelectAccessToken window = new SelectAccessToken();
+            if (window.ShowDialog() == true)
+                return ((AccessTokenItem)window.liste.SelectedItem).Token;
             return null;
         }
 
@@ -55,29 +55,29 @@ namespace ConfigCreator
                     {
                         using (WebClient client = new WebClient())
                         {
-                            JObject jobj = JObject.Parse(client.DownloadString(url));
+                            JObject answer = JObject.Parse(client.DownloadString(url));
 
                             Application.Current.Dispatcher.Invoke(() =>
                                 {
                                     liste.Items.Clear();
                                 });
 
-                            if ((string)jobj["status"] == "ok")
+                            if ((string)answer["status"] == "ok")
                             {
-                                foreach (JObject token in jobj["tokens"]["tokens"])
+                                foreach (JObject token in answer["tokens"]["tokens"])
                                 {
-                                    AccessTokenItem at = new AccessTokenItem();
-                                    at.Name = (string)token["beschreibung"];
-                                    at.Token = (string)token["token"];
+                                    AccessTokenItem item = new AccessTokenItem();
+                                    item.Name = (string)token["beschreibung"];
+                                    item.Token = (string)token["token"];
 
                                     Application.Current.Dispatcher.Invoke(() =>
                                         {
-                                            liste.Items.Add(at);
+                                            liste.Items.Add(item);
                                         });
                                 }
                             }
                             else
-                                MessageBox.Show((string)jobj["status"], "Fehler!");
+                                MessageBox.Show((string)answer["status"], "Fehler!");
                         }
                     }
                     catch (Exception ex)
