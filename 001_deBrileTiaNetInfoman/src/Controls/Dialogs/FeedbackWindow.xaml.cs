@@ -50,15 +50,15 @@ namespace de.BrileTia.NetInfoman.Controls.Dialogs
             this.absender.Text = form.EMail;
 
             // Dictionary.Add throws on a duplicate key, so every key here must stay unique.
-            var kvp = new Dictionary<string, string>();
-            kvp.Add("Software", form.Softwarename);
-            kvp.Add("Kundenummer", form.Kundennummer.ToString());
-            kvp.Add("Name", form.Name);
-            kvp.Add("Standort", form.Standort);
-            kvp.Add("E-Mail", form.EMail);
-            kvp.Add("Telefon", form.Telefon);
+            var fields = new Dictionary<string, string>();
+            fields.Add("Software", form.Softwarename);
+            fields.Add("Kundenummer", form.Kundennummer.ToString());
+            fields.Add("Name", form.Name);
+            fields.Add("Standort", form.Standort);
+            fields.Add("E-Mail", form.EMail);
+            fields.Add("Telefon", form.Telefon);
 
-                logtext += string.Join(Environment.NewLine, kvp.Select(p => "  " + p.Key + ": " + p.Value));
+                logtext += string.Join(Environment.NewLine, fields.Select(p => "  " + p.Key + ": " + p.Value));
         }
             else
                 logtext += "N/A";
